@@ -1,0 +1,16 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Dorvodor.Presenter.Generic.Entities
+{
+    /// <summary>
+    /// Selects which keystrokes a password view accepts through SetAllowableKeys.
+    /// </summary>
+    public enum KeyPressType
+    {
+        AllCharacters,
+        AlphaNumeric,
+        Alpha,
+        Numeric,
+        NoSpaces,
+    }
+}

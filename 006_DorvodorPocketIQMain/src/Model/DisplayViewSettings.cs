@@ -1,0 +1,7 @@
+namespace Dorvodor.PocketIQ.Main.Model
+{
+    static class DisplayViewSettings
+    {
+        static public bool showSafetyMessageView = false;
+    }
+}
