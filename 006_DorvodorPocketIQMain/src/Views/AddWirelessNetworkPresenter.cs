@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Dorvodor.CE.Net;
+using Dorvodor.CE.Net.CM;
 using Dorvodor.IQ.PluginSupport;
 using Dorvodor.PocketIQ.Infrastructure;
 using Dorvodor.PocketIQ.Infrastructure.Constants;

@@ -6,6 +6,8 @@ using OpenNETCF.IoC;
 using OpenNETCF.Windows.Forms;
 
 using Dorvodor.CE.Windows.Forms;
+using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
 using Dorvodor.PocketIQ.Controls;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
 using Dorvodor.PocketIQ.Infrastructure.Views;

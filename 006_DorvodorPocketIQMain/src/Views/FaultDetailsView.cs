@@ -37,7 +37,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             if (null != ClearFault)
             {
                 ClearFault(sender, e);
-                this.RootWorkItem.Workspaces[Dorvodor.PocketIQ.Infrastructure.Constants.CommonWorkspaces.Body].Show(this.PreviousView);
+                Dorvodor.PocketIQ.Infrastructure.Constants.CommonWorkspaces.Body.Show(this.PreviousView);
             }
         }
 
