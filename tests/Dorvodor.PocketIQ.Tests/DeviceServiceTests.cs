@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Dorvodor.IQ.Urs.DeviceService;
@@ -14,10 +13,7 @@ namespace Dorvodor.PocketIQ.Tests
         [Fact]
         public void DeviceStatusGetSendsAuthAndReadsStatus()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = UrsServerFixture.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();

@@ -7,6 +7,7 @@ using Dorvodor.IQ.Platform.ActivationCodeDecoder;
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Urs.DeviceService;
 using Dorvodor.PocketIQ.Infrastructure.Entities;
+using ManifestItem = Dorvodor.PocketIQ.Infrastructure.Entities.ManifestItem;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using OpenNETCF.IoC;
 
