@@ -1,6 +1,5 @@
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Dorvodor.CE.Forms.NotSupported;
 using Dorvodor.CE.Windows.Forms;
 
 namespace Dorvodor.PocketIQ.Controls

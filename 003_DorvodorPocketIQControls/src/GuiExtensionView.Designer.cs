@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Dorvodor.PocketIQ.Common.Shell;
 
 namespace Dorvodor.PocketIQ.Controls
 {

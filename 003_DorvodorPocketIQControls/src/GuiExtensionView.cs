@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Dorvodor.PocketIQ.Common.Shell;
 
 namespace Dorvodor.PocketIQ.Controls
 {

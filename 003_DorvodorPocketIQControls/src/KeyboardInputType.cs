@@ -23,7 +23,12 @@ namespace Dorvodor.PocketIQ.Controls
         /// <summary>
         /// Model the input control of the text input panel on the keyboard symbol panel.
         /// </summary>
-        Symbol = 3
+        Symbol = 3,
+
+        /// <summary>
+        /// Letters and digits: the alpha keyboard, which has a row of digits.
+        /// </summary>
+        AlphaNumeric = Alpha
     }
 
     /// <summary>

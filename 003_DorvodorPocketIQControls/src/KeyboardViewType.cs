@@ -18,6 +18,21 @@ namespace Dorvodor.PocketIQ.Controls
         /// <summary>
         /// A Symbol keyboard view.
         /// </summary>
-        Symbol = 2
+        Symbol = 2,
+
+        /// <summary>
+        /// The numeric view, by the name newer callers use.
+        /// </summary>
+        Numbers = Numeric,
+
+        /// <summary>
+        /// The alpha view, by the name newer callers use.
+        /// </summary>
+        NormalText = Alpha,
+
+        /// <summary>
+        /// The alpha view, used for password entry.
+        /// </summary>
+        Password = Alpha
     }
 }

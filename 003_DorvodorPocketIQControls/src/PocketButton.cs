@@ -5,6 +5,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Dorvodor.CE.Drawing;
 using Dorvodor.CE.Windows.Forms;
+using ButtonState = Dorvodor.CE.Windows.Forms.ButtonState;
+using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
 
 namespace Dorvodor.PocketIQ.Controls
 {

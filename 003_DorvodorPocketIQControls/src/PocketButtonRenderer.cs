@@ -3,7 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dorvodor.CE.Drawing;
 using Dorvodor.CE.Windows.Forms;
-using Dorvodor.CE.Windows.Forms.Native;
+using ButtonState = Dorvodor.CE.Windows.Forms.ButtonState;
+using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
 
 namespace Dorvodor.PocketIQ.Controls
 {

@@ -13,6 +13,15 @@ namespace Dorvodor.PocketIQ.Controls
         Default = 0,
         Accept = 1,
         Cancel = 2,
-        Custom = 3
+        Custom = 3,
+        Secondary = 4,
+        Small = 5,
+        Alert = 6,
+        Warning = 7,
+        Negative = 8,
+        Ok = 9,
+        Orange = 10,
+        Image = 11,
+        Transparent = 12
     }
 }

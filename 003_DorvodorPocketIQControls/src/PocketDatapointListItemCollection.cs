@@ -133,6 +133,20 @@ namespace Dorvodor.PocketIQ.Controls
 					}
 
 		/// <summary>
+		/// The collection enumerates as TouchListItem and as PocketDatapointListItem, so these two
+		/// searches are typed here; the LINQ ones could not infer the item type.
+		/// </summary>
+		public PocketDatapointListItem FirstOrDefault(Func<PocketDatapointListItem, bool> predicate)
+		{
+			return Enumerable.FirstOrDefault<PocketDatapointListItem>(this, predicate);
+		}
+
+		public PocketDatapointListItem SingleOrDefault(Func<PocketDatapointListItem, bool> predicate)
+		{
+			return Enumerable.SingleOrDefault<PocketDatapointListItem>(this, predicate);
+		}
+
+		/// <summary>
 		/// Indexes the of.
 		/// </summary>
 		/// <param name="pocketDatapointListItem">The pocket datapoint list item.</param>

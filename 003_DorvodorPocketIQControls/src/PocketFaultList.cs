@@ -3,6 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Dorvodor.CE.Windows.Forms;
+using DrawMode = Dorvodor.CE.Windows.Forms.DrawMode;
+using DrawItemEventArgs = Dorvodor.CE.Windows.Forms.DrawItemEventArgs;
+using DrawItemState = Dorvodor.CE.Windows.Forms.DrawItemState;
+using ButtonState = Dorvodor.CE.Windows.Forms.ButtonState;
+using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
+using MeasureItemEventArgs = Dorvodor.CE.Windows.Forms.MeasureItemEventArgs;
 using Dorvodor.IQ.TouchControls;
 
 namespace Dorvodor.PocketIQ.Controls

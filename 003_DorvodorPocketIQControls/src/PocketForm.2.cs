@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Dorvodor.CE35;
 using Win32 = System.Windows.Forms;
-using Dorvodor.PocketIQ.Infrastructure.Controls;
 using Dorvodor.CE.Windows.Forms;
 using Message = Microsoft.WindowsCE.Forms.Message;
 using Dorvodor.IQ.Common;
@@ -14,8 +12,25 @@ namespace Dorvodor.PocketIQ.Controls
 {
   #region PocketForm
 
-  public partial class PocketForm : PocketFormHelper, IPocketFormType
+  public partial class PocketForm
   {
+    // The form last activated owns the message boxes; a closing form hands that back to its owner.
+    private static readonly System.Runtime.CompilerServices.StrongBox<Form> _current = new System.Runtime.CompilerServices.StrongBox<Form>();
+    private PocketMessageBoxForm _currentMessageBox;
+
+    protected override void OnActivated( EventArgs e )
+    {
+      _current.Value = this;
+      base.OnActivated( e );
+    }
+
+    protected override void OnClosed( EventArgs e )
+    {
+      if ( _current.Value == this )
+        _current.Value = Owner;
+      base.OnClosed( e );
+    }
+
     #region Static
 
     #region Message Box

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
+using Message = System.Windows.Forms.Message;
 using Dorvodor.CE.Drawing;
 using Dorvodor.CE.Windows.Forms;
 using Dorvodor.CE.Windows.Win32;
@@ -16,7 +17,7 @@ namespace Dorvodor.PocketIQ.Controls
 	/// Base window for the device: arrow keys move between fields and lists, wheel messages go to
 	/// the focused IPocketControl, and busy messages go through the task dialog service.
 	/// </summary>
-	public class PocketForm : NativeForm
+	public partial class PocketForm : NativeForm
 	{
 		#region Fields
 

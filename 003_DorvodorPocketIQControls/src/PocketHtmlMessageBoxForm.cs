@@ -10,7 +10,7 @@ namespace Dorvodor.PocketIQ.Controls
   /// Full-screen dialog with an optional icon-and-caption header band, an HTML body and up to three
   /// buttons along the bottom. MessageResult stays None until a button is clicked.
   /// </summary>
-  internal class PocketHtmlMessageBoxForm : PocketForm
+  public class PocketHtmlMessageBoxForm : PocketForm
   {
     #region Constructor
 
@@ -496,17 +496,17 @@ namespace Dorvodor.PocketIQ.Controls
     /// </summary>
     private void pocketButton1_Click(object sender, System.EventArgs e)
     {
-      result = pocketButton1.DialogResult;
+      result = (PocketDialogResult)pocketButton1.DialogResult;
     }
 
     private void pocketButton2_Click(object sender, System.EventArgs e)
     {
-      result = pocketButton2.DialogResult;
+      result = (PocketDialogResult)pocketButton2.DialogResult;
     }
 
     private void pocketButton3_Click(object sender, System.EventArgs e)
     {
-      result = pocketButton3.DialogResult;
+      result = (PocketDialogResult)pocketButton3.DialogResult;
     }
     /// <summary>
     /// When focus moves from a button into the browser, it is put back on pocketButton1.

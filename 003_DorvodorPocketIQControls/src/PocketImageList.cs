@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using Dorvodor.Common;
 
 namespace Dorvodor.PocketIQ.Controls
 {

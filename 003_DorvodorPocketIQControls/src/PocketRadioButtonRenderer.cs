@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Dorvodor.CE.Forms.NotSupported;
 using Dorvodor.CE.Windows.Forms;
 using Dorvodor.CE.Windows.Forms.VisualStyles;
 

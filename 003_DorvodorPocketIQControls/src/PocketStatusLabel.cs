@@ -4,6 +4,8 @@ namespace Dorvodor.PocketIQ.Controls
     using System.Drawing;
     using System.Windows.Forms;
     using Dorvodor.CE.Windows.Forms;
+    using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+    using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
 
     public class PocketStatusLabel : Control
     {

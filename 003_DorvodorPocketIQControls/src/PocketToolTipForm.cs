@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Dorvodor.CE.Drawing;
 using Dorvodor.CE.Windows.Forms;
+using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
 using Dorvodor.CE.Windows.Win32;
 
 namespace Dorvodor.PocketIQ.Controls

@@ -3,6 +3,8 @@ namespace Dorvodor.PocketIQ.Controls {
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Dorvodor.CE.Windows.Forms;
+	using TextFormatFlags = Dorvodor.CE.Windows.Forms.TextFormatFlags;
+	using TextRenderer = Dorvodor.CE.Windows.Forms.TextRenderer;
 
 	public class PocketTreeNode {
 		public PocketTreeNode()

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Dorvodor.CE.Forms.NotSupported;
 using Dorvodor.CE.Windows.Forms;
 
 namespace Dorvodor.PocketIQ.Controls

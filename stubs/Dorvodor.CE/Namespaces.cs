@@ -1,4 +1,4 @@
-// Stand-in for the maker's Dorvodor.CE root and the CE namespaces the project imports without using a type from them.
+// Stand-in for the maker's Dorvodor.CE root namespace.
 using System;
 
 namespace Dorvodor.CE
@@ -10,16 +10,4 @@ namespace Dorvodor.CE
             get { return Environment.NewLine; }
         }
     }
-}
-
-namespace Dorvodor.CE35
-{
-}
-
-namespace Dorvodor.CE.Runtime.InteropServices
-{
-}
-
-namespace Dorvodor.CE.Windows.Forms.Native
-{
 }

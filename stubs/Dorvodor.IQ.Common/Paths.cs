@@ -1,7 +1,6 @@
 // Stand-in for Dorvodor.IQ.Common.Paths (the maker's utility library): the device folders.
 using System;
 using System.IO;
-using System.Reflection;
 
 namespace Dorvodor.IQ.Common
 {
@@ -13,22 +12,14 @@ namespace Dorvodor.IQ.Common
     {
         public const string RootDirectory = @"\FlashFX Disk";
 
-        public static readonly string XvdsDirectory = Path.Combine(RootDirectory, @"Dorvodor\xvds");
+        public const string XvdsDirectory = @"\FlashFX Disk\Dorvodor\xvds";
 
-        public static readonly string InstallFiles = Path.Combine(RootDirectory, "InstallFiles");
+        public const string InstallFiles = @"\FlashFX Disk\InstallFiles";
 
+        /// <summary>The program's folder (the application base directory).</summary>
         public static string ApplicationDirectory
         {
-            get
-            {
-                Assembly entry = Assembly.GetEntryAssembly();
-                if (entry != null)
-                {
-                    return Path.GetDirectoryName(entry.Location);
-                }
-
-                return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            }
+            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'); }
         }
 
         /// <summary>Saved reports; the same folder the report list reads (ApplicationDirectory\Reports).</summary>

@@ -37,7 +37,7 @@ namespace Dorvodor.Presenter.Generic.Presenters
 
             ICalibrationEnumView = view;
             ICalibrationEnumView.Cancel += new EventHandler(ICalibrationEnumView_Cancel);
-            ICalibrationEnumView.ItemSelected += new EventHandler<OpenNETCF.GenericEventArgs<EnumItem>>(ICalibrationEnumView_ItemSelected);
+            ICalibrationEnumView.ItemSelected += new EventHandler<OpenNETCF.IoC.GenericEventArgs<EnumItem>>(ICalibrationEnumView_ItemSelected);
         }
 
         private void ICalibrationEnumView_Cancel(object sender, EventArgs e)
@@ -48,7 +48,7 @@ namespace Dorvodor.Presenter.Generic.Presenters
         /// <summary>
         /// Each selection is sent as its own write request, with no check for one already waiting.
         /// </summary>
-        private void ICalibrationEnumView_ItemSelected(object sender, OpenNETCF.GenericEventArgs<EnumItem> e)
+        private void ICalibrationEnumView_ItemSelected(object sender, OpenNETCF.IoC.GenericEventArgs<EnumItem> e)
         {
             // Stops here unless the answer is Yes, so a closed or cancelled prompt never sends a
             // write.

@@ -41,7 +41,7 @@ namespace Dorvodor.Presenter.Generic.Presenters {
         /// Confirmation comes first, so a "No" leaves the view as it is and sends nothing. The
         /// reply's fields are separated by '§', in this order: command, datapoint id, chosen text.
         /// </summary>
-        private void ICalibrationStringView_ItemSelected(object sender, OpenNETCF.GenericEventArgs<String> e) {
+        private void ICalibrationStringView_ItemSelected(object sender, OpenNETCF.IoC.GenericEventArgs<String> e) {
             if (!this.CheckConfirmation()) {
                 return;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Dorvodor.Presenter.Generic.Entities;
 using OpenNETCF;
+using OpenNETCF.IoC;
 using OpenNETCF.IoC.UI;
 
 namespace Dorvodor.Presenter.Generic.Views

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using OpenNETCF;
+using OpenNETCF.IoC;
 using OpenNETCF.IoC.UI;
 
 namespace Dorvodor.Presenter.Generic.Views

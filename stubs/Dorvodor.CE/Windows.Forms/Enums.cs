@@ -125,7 +125,3 @@ namespace Dorvodor.CE.Windows.Forms.VisualStyles
         CheckedDisabled = 8
     }
 }
-
-namespace Dorvodor.CE.Forms.NotSupported
-{
-}
