@@ -318,6 +318,10 @@ namespace Dorvodor.PocketIQ.Generic
         ChangeStringParameter = 1,
         ChangeEnumeratedParameter = 2,
         ChangeNumericParameter = 3,
-        ChangePassword = 4
+        ChangePassword = 4,
+        TechString = ChangeStringParameter,
+        TechEnum = ChangeEnumeratedParameter,
+        TechNumeric = ChangeNumericParameter,
+        TechPassword = ChangePassword
     }
 }

@@ -12,5 +12,8 @@ namespace Dorvodor.Presenter.Generic.Entities
         Alpha,
         Numeric,
         NoSpaces,
+        OnlyNumbers = Numeric,
+        OnlyLetters = Alpha,
+        LettersAndNumbers = AlphaNumeric,
     }
 }
