@@ -21,8 +21,8 @@ namespace Dorvodor.IQ.Common
             Farsi
         }
 
-        private static readonly CustomResourceManager instance = new CustomResourceManager();
         private static readonly CultureInfo DefaultCulture = new CultureInfo("en-US");
+        private static readonly CustomResourceManager instance = new CustomResourceManager();
 
         private CultureInfo culture = DefaultCulture;
 
