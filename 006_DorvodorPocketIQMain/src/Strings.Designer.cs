@@ -1236,6 +1236,15 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Install the application to complete its registration..
+        /// </summary>
+        internal static string InstallApplicationToCompleteRegistration {
+            get {
+                return ResourceManager.GetString("InstallApplicationToCompleteRegistration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Installed.
         /// </summary>
         internal static string Installed {

@@ -6,6 +6,8 @@ using Dorvodor.IQ.Common;
 using Dorvodor.IQ.Xvds;
 using Dorvodor.PocketIQ.Common;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
+using ApplicationId = Dorvodor.IQ.Platform.ActivationCodeDecoder.ApplicationId;
+using RegistrationStatus = Dorvodor.IQ.Platform.ActivationCodeDecoder.RegistrationStatus;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using OpenNETCF.IoC;
 

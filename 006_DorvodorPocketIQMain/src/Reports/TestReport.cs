@@ -1,6 +1,5 @@
 using Dorvodor.IQ.Reporting;
 using Dorvodor.PocketIQ.Common;
-using Dorvodor.PocketIQ.Common.Properties;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using OpenNETCF.IoC;
 using System;

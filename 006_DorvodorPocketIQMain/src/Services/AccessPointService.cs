@@ -10,12 +10,11 @@ using System.Xml;
 
 using Dorvodor.CE.Net;
 using Dorvodor.CE.Net.CM;
-using Dorvodor.CE.Runtime.InteropServices;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Model;
 
 using NativeWifi;
-using NativeWifi.Wlan;
+using static NativeWifi.Wlan;
 
 using OpenNETCF.Net.NetworkInformation;
 

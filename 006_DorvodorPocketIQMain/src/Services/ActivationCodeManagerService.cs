@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
+using ApplicationId = Dorvodor.IQ.Platform.ActivationCodeDecoder.ApplicationId;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 
 namespace Dorvodor.PocketIQ.Main.Services

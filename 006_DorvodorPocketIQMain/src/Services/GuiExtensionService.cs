@@ -9,6 +9,7 @@ using System.Xml;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.PluginSupport;
 using Dorvodor.IQ.Xvds;
+using Module = Dorvodor.IQ.Xvds.Module;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
 using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Dorvodor.PocketIQ.Infrastructure.Services;

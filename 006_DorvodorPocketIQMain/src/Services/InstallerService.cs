@@ -8,6 +8,7 @@ using System.Threading;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.CabSupport;
 using Dorvodor.IQ.Platform;
+using InstallHelper = Dorvodor.IQ.Platform.InstallHelper;
 
 using Dorvodor.PocketIQ.Common;
 using Dorvodor.PocketIQ.Infrastructure;

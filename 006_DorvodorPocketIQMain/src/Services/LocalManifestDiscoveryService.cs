@@ -6,6 +6,7 @@ using System.Threading;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.CabSupport;
 using Dorvodor.IQ.Platform;
+using InstallHelper = Dorvodor.IQ.Platform.InstallHelper;
 using Dorvodor.PocketIQ.Infrastructure;
 using Dorvodor.PocketIQ.Infrastructure.Entities;
 using Dorvodor.PocketIQ.Infrastructure.Services;

@@ -1,4 +1,5 @@
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
+using ApplicationId = Dorvodor.IQ.Platform.ActivationCodeDecoder.ApplicationId;
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Urs.DeviceService;
 using Dorvodor.PocketIQ.Infrastructure.Entities;

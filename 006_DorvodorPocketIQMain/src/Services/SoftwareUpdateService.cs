@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.Platform;
+using InstallHelper = Dorvodor.IQ.Platform.InstallHelper;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Urs.DeviceService;

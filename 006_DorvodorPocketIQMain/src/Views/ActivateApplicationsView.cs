@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Infrastructure.Presenters;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 using Dorvodor.PocketIQ.Main.Model;
-using Dorvodor.PocketIQ.Resources.Culture;
 using OpenNETCF.IoC;
-using Dorvodor.PocketIQ.Infrastructure.PresenterEvents;
 
 namespace Dorvodor.PocketIQ.Main.Views
 {
-    public interface IActivateApplicationsView : IPocketView
-    {
-        event EventHandler<GenericEventArgs<VehicleApplication>> ActivateItem;
-        void DisplayItems(IEnumerable<SelectableItem> items);
-    }
-
     public partial class ActivateApplicationsView : PocketView, IActivateApplicationsView
     {
         public event EventHandler<GenericEventArgs<VehicleApplication>> ActivateItem;

@@ -203,14 +203,4 @@ namespace Dorvodor.PocketIQ.Main.Views
       this.ResumeLayout(false);
     }
   }
-
-  public interface IActivationCodeView : IPocketView
-  {
-    event EventHandler CodeApplied;
-
-    string ActivationCode { get; }
-    void ClearActivationCode();
-
-    void ShowErrorMessage(string errorMessage);
-  }
 } 

@@ -177,11 +177,11 @@ namespace Dorvodor.PocketIQ.Main.Views
             View.ConnectionResult = null;
             View.NetworkName = null;
             View.Password = null;
-            View.DisplayAuthenticationModes(
+            View.DisplayAuthenticationModes(new[] {
                 Dot11AuthAlgorithm.IEEE80211_Open, 
                 Dot11AuthAlgorithm.IEEE80211_SharedKey,
                 Dot11AuthAlgorithm.WPA_PSK,
-                Dot11AuthAlgorithm.RSNA_PSK);
+                Dot11AuthAlgorithm.RSNA_PSK });
             // RSNA_PSK is the default; it matches the last entry in the list.
             View.AuthenticationMode = Dot11AuthAlgorithm.RSNA_PSK;
         }

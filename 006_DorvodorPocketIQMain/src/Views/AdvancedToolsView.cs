@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Sessions;
 
 
 namespace Dorvodor.PocketIQ.Main.Views

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Dorvodor.IQ.TouchControls;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Controls.Messaging;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 using OpenNETCF.IoC;
 

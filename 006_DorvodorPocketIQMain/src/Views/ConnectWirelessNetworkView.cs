@@ -47,7 +47,7 @@ namespace Dorvodor.PocketIQ.Main.Views
                     this.pocketLabelAuthentication.Text = "WPA-PSK"; break;
                 // Any other algorithm, enterprise ones included, is shown as not supported.
                 default:
-                    this.pocketLabelAuthentication.Text = Resources.Strings.NotSupported; break;
+                    this.pocketLabelAuthentication.Text = Strings.NotSupported; break;
             }
 
             // 802.11 network security settings
@@ -62,31 +62,31 @@ namespace Dorvodor.PocketIQ.Main.Views
                 // Unrecognised ciphers are shown the same as no encryption.
                 case Wlan.Dot11CipherAlgorithm.None:
                 default:
-                    this.pocketLabelSecurity.Text = Resources.Strings.None; break;
+                    this.pocketLabelSecurity.Text = Strings.None; break;
             }
 
             if (this.isPreferred)
             {
-                this.pocketHeader1.Text = Resources.Strings.NetworkProperties;
-                this.pocketButtonConnectOrForget.Text = Resources.Strings.Forget;
+                this.pocketHeader1.Text = Strings.NetworkProperties;
+                this.pocketButtonConnectOrForget.Text = Strings.Forget;
             }
             else
             {
-                this.pocketHeader1.Text = Resources.Strings.ConnectNetwork;
-                this.pocketButtonConnectOrForget.Text = Resources.Strings.Connect;
+                this.pocketHeader1.Text = Strings.ConnectNetwork;
+                this.pocketButtonConnectOrForget.Text = Strings.Connect;
             }
         }
 
         private void ShowPassword()
         {
-            this.linkLabelShowPassword.Text = Resources.Strings.HidePassword;
+            this.linkLabelShowPassword.Text = Strings.HidePassword;
             // A PasswordChar of zero turns masking off and shows the typed text.
             this.textBoxPassword.PasswordChar = (char)0;
         }
 
         private void HidePassword()
         {
-            this.linkLabelShowPassword.Text = Resources.Strings.ShowPassword;
+            this.linkLabelShowPassword.Text = Strings.ShowPassword;
             this.textBoxPassword.PasswordChar = '*';
         }
 
@@ -118,7 +118,7 @@ namespace Dorvodor.PocketIQ.Main.Views
         /// </summary>
         private void linkLabelShowPassword_Click(object sender, EventArgs e)
         {
-            if (this.linkLabelShowPassword.Text == Resources.Strings.ShowPassword)
+            if (this.linkLabelShowPassword.Text == Strings.ShowPassword)
             {
                 this.ShowPassword();
             }

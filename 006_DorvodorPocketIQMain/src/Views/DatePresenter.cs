@@ -1,6 +1,5 @@
 using System;
 
-using Dorvodor.PocketIQ.Infrastructure.AppData;
 using Dorvodor.PocketIQ.Infrastructure.Entities;
 using Dorvodor.PocketIQ.Main.Services;
 using Dorvodor.PocketIQ.Main.Views;

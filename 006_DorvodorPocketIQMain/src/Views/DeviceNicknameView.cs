@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Dorvodor.IQ.Platform;
+using ActivationCodeDecoder = Dorvodor.IQ.Platform.ActivationCodeDecoder;
 using Dorvodor.PocketIQ.Controls;
 
 namespace Dorvodor.PocketIQ.Main.Views

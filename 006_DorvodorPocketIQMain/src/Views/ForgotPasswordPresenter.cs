@@ -3,7 +3,6 @@ using System.Threading;
 using Dorvodor.IQ.Urs;
 using Dorvodor.PocketIQ.Infrastructure;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
-using Dorvodor.PocketIQ.Infrastructure.Interface;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Services;
 using OpenNETCF.IoC;

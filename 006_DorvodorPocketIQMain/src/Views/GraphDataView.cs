@@ -15,7 +15,6 @@ namespace Dorvodor.PocketIQ.Main.Views
     using OpenNETCF.IoC;
     using Dorvodor.IQ.Common;
     using Dorvodor.IQ.TouchControls;
-    using Dorvodor.PocketIQ.Common.Interfaces;
 
     /// <summary>
     /// Screen that lists readings and graphs the ones the technician picks. Graph order is kept in

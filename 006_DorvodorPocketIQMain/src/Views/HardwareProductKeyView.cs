@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Dorvodor.CE.Windows.Forms;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Controls.Messaging;
 
 namespace Dorvodor.PocketIQ.Main.Views
 {

@@ -13,6 +13,7 @@ namespace Dorvodor.PocketIQ.Main.Views
         event EventHandler CodeApplied;
 
         string ActivationCode { get; }
+        void ClearActivationCode();
 
         void ShowErrorMessage(string errorMessage);
     }

@@ -3,6 +3,7 @@ using Dorvodor.PocketIQ.Infrastructure.Interfaces;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 using OpenNETCF.IoC.UI;
 using Dorvodor.IQ.Platform;
+using ActivationCodeDecoder = Dorvodor.IQ.Platform.ActivationCodeDecoder;
 
 namespace Dorvodor.PocketIQ.Main.Views
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Dorvodor.IQ.Platform;
+using ActivationCodeDecoder = Dorvodor.IQ.Platform.ActivationCodeDecoder;
 using Dorvodor.PocketIQ.Main.Model;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 

@@ -2,21 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Infrastructure.Presenters;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 using OpenNETCF.IoC;
 
 namespace Dorvodor.PocketIQ.Main.Views
 {
-    public interface ILanguageView : IPocketView
-    {
-        string CurrentLanguage { get; set; }
-
-        event EventHandler<GenericEventArgs<String>> ItemActivate;
-
-        void DisplayItems(IEnumerable<string> items);
-    }
-
     public partial class LanguageView : PocketView, ILanguageView
     {
         public LanguageView()

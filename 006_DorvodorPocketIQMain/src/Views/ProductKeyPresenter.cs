@@ -8,10 +8,10 @@ using OpenNETCF.IoC;
 using Dorvodor.PocketIQ.Infrastructure;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
 using Dorvodor.PocketIQ.Infrastructure.Constants;
-using Dorvodor.PocketIQ.Infrastructure.JobBackgrounding.Jobs.SoftwareJobProcessor;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Services;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
+using ApplicationId = Dorvodor.IQ.Platform.ActivationCodeDecoder.ApplicationId;
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Urs.DeviceService;
 

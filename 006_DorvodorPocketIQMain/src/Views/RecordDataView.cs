@@ -2,11 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Dorvodor.PocketIQ.Controls;
-using Dorvodor.PocketIQ.Main.Events;
-using Dorvodor.PocketIQ.Main.Events.EventArgs;
 using Dorvodor.PocketIQ.Main.Services;
 using OpenNETCF.IoC;
-using Dorvodor.PocketIQ.Main.Infrastructure.Log;
 using Dorvodor.PocketIQ.Main.Properties;
 using Dorvodor.PocketIQ.Common;
 

@@ -5,6 +5,7 @@ using OpenNETCF.IoC;
 using OpenNETCF.IoC.UI;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
+using ApplicationId = Dorvodor.IQ.Platform.ActivationCodeDecoder.ApplicationId;
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Xvds;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dorvodor.CE;
-using Dorvodor.IQ.Common.BusinessObjects;
 using Dorvodor.PocketIQ.Infrastructure;
 using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Dorvodor.PocketIQ.Infrastructure.Entities;

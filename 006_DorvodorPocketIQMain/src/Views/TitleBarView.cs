@@ -9,6 +9,7 @@ namespace Dorvodor.PocketIQ.Main.Views
     using Infrastructure.Entities;
     using Infrastructure.Views;
     using IQ.Xvds;
+    using PowerState = Dorvodor.IQ.Xvds.PowerState;
     using Properties;
 
     /// <summary>

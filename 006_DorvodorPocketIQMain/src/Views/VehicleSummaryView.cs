@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Dorvodor.IQ.Urs;
 using Dorvodor.IQ.Xvds;
-using Dorvodor.PocketIQ.Main.Controllers;
 using Dorvodor.PocketIQ.Main.Model;
 using Dorvodor.PocketIQ.Controls;
 using Dorvodor.PocketIQ.Main.Properties;

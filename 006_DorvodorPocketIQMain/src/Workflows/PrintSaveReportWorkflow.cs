@@ -6,7 +6,6 @@ using OpenNETCF.IoC;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.Reporting;
 using Dorvodor.IQ.Xvds;
-using Dorvodor.PocketIQ.Main.Compatibility.IO;
 using Dorvodor.PocketIQ.Main.FileSupport;
 using Dorvodor.PocketIQ.Main.Model;
 using Dorvodor.PocketIQ.Main.Reports;
