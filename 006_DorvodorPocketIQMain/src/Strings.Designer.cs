@@ -1308,6 +1308,15 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Language.
+        /// </summary>
+        internal static string Language {
+            get {
+                return ResourceManager.GetString("Language", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Language selected: {0}.
         /// </summary>
         internal static string LanguageSelected {
@@ -2226,6 +2235,15 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Screen brightness.
+        /// </summary>
+        internal static string ScreenBrightness {
+            get {
+                return ResourceManager.GetString("ScreenBrightness", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Screen date invalid.
         /// </summary>
         internal static string ScreenDateInvalid {
@@ -2505,6 +2523,15 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Time zone.
+        /// </summary>
+        internal static string TimeZone {
+            get {
+                return ResourceManager.GetString("TimeZone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Trip.
         /// </summary>
         internal static string Trip {
@@ -2555,6 +2582,15 @@ namespace Dorvodor.PocketIQ.Main {
         internal static string UninstallSucceeded {
             get {
                 return ResourceManager.GetString("UninstallSucceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Units.
+        /// </summary>
+        internal static string Units {
+            get {
+                return ResourceManager.GetString("Units", resourceCulture);
             }
         }
         

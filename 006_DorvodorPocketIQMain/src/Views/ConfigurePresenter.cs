@@ -12,11 +12,6 @@ namespace Dorvodor.PocketIQ.Main.Views
     /// </summary>
     internal class ConfigurePresenter
     {
-        // Menu texts that have no entry in Strings.
-        private const string Language = "Language";
-        private const string Units = "Units";
-        private const string ScreenBrightness = "Screen brightness";
-
         public ConfigurePresenter(IConfigureView view)
         {
             View = view;
@@ -37,7 +32,7 @@ namespace Dorvodor.PocketIQ.Main.Views
         /// </summary>
         private void View_Activated(object sender, EventArgs e)
         {
-            string[] items = { Strings.OwnerInformation, Language, Units, ScreenBrightness, Strings.Ethernet };
+            string[] items = { Strings.OwnerInformation, Strings.Language, Strings.Units, Strings.ScreenBrightness, Strings.Ethernet };
             View.DisplayItems(items);
         }
 
@@ -50,15 +45,15 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 NavigationService.ShowAccountDetailsView();
             }
-            else if (e.Value == Language)
+            else if (e.Value == Strings.Language)
             {
                 NavigationService.ShowLanguageView();
             }
-            else if (e.Value == Units)
+            else if (e.Value == Strings.Units)
             {
                 NavigationService.ShowUnitsView();
             }
-            else if (e.Value == ScreenBrightness)
+            else if (e.Value == Strings.ScreenBrightness)
             {
                 NavigationService.ShowScreenBrightnessView();
             }

@@ -10,9 +10,6 @@ namespace Dorvodor.PocketIQ.Main.Views
     /// </summary>
     internal class DateTimePresenter
     {
-        // Menu text that has no entry in Strings.
-        private const string TimeZone = "Time zone";
-
         public DateTimePresenter(IDateTimeView view)
         {
             View = view;
@@ -33,7 +30,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 new SelectableItem(Strings.Date) { SubText = now.ToLongDateString() },
                 new SelectableItem(Strings.Time) { SubText = now.ToShortTimeString() },
-                new SelectableItem(TimeZone) { SubText = TimeZoneInfo.Local.DisplayName }
+                new SelectableItem(Strings.TimeZone) { SubText = TimeZoneInfo.Local.DisplayName }
             };
 
             View.DisplayItems(items);
@@ -57,7 +54,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 NavigationService.ShowTimeView();
             }
-            else if (e.Value.Text == TimeZone)
+            else if (e.Value.Text == Strings.TimeZone)
             {
                 NavigationService.ShowTimeZoneView();
             }
