@@ -14,6 +14,7 @@ namespace Dorvodor.Presenter.Generic.Entities
         NoSpaces,
         OnlyNumbers = Numeric,
         OnlyLetters = Alpha,
-        LettersAndNumbers = AlphaNumeric,
+        // The password view lets every key through for LettersAndNumbers: the device's AllCharacters.
+        LettersAndNumbers = AllCharacters,
     }
 }
