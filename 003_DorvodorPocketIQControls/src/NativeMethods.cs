@@ -152,6 +152,14 @@ namespace Dorvodor.PocketIQ.Controls
 			if (target == null || (keyState & KeyStateFlags.KeyStateDownFlag) == 0)
 				return true;
 
+			// The keys go to the window that has the focus on its form, as on the device: a composite
+			// control such as the address box hands them to its active field.
+			Control active = target.FindForm() != null ? target.FindForm().ActiveControl : null;
+			while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null)
+				active = ((ContainerControl)active).ActiveControl;
+			if (active != null && target.Contains(active))
+				target = active;
+
 			for (int i = 0; i < characters; i++)
 			{
 				if ((shiftStates[i] & KeyStateFlags.KeyShiftNoCharacterFlag) != 0 || (shiftStates[i] & KeyStateFlags.KeyShiftDeadFlag) != 0)
