@@ -29,6 +29,15 @@ namespace Dorvodor.PocketIQ.Main
         [STAThread]
         public static void Main()
         {
+            Application.Run(Start());
+        }
+
+        /// <summary>
+        /// Loads the settings, registers the services and creates MainForm with the invoker and
+        /// the body workspace registered. Call on the thread that runs MainForm.
+        /// </summary>
+        public static MainForm Start()
+        {
             Settings.Load();
             CustomResourceManager.Instance.Culture = new CultureInfo(Settings.Language);
             RebexHttps.Register();
@@ -38,8 +47,7 @@ namespace Dorvodor.PocketIQ.Main
             MainForm mainForm = new MainForm();
             RootWorkItem.Items.Add(mainForm, "IOCEventInvoker");
             RootWorkItem.Workspaces.Add(Infrastructure.Constants.CommonWorkspaces.Body, "workspace:Body");
-
-            Application.Run(mainForm);
+            return mainForm;
         }
 
         /// <summary>

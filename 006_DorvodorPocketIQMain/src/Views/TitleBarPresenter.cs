@@ -100,36 +100,37 @@ namespace Dorvodor.PocketIQ.Main.Views
         }
 
         // The service events may be raised on a non-UI thread, so the view is updated through
-        // RootWorkItem.Invoke rather than directly.
+        // RootWorkItem.BeginInvoke: posted, so a service thread that the UI thread joins on close
+        // never waits for the UI thread.
 
         private void ConnectionService_ConnectionTypeChanged(object sender, EventArgs e)
         {
-            RootWorkItem.Invoke(new Action(UpdateConnectionType));
+            RootWorkItem.BeginInvoke(new Action(UpdateConnectionType));
         }
 
         private void XvdsClient_PowerNotificationReceived(object sender, PowerNotificationReceivedEventArgs e)
         {
-            RootWorkItem.Invoke(new Action(UpdatePowerState));
+            RootWorkItem.BeginInvoke(new Action(UpdatePowerState));
         }
 
         private void SignalStrengthService_SignalStrengthChanged(object sender, GenericEventArgs<WlanClient.WlanInterface> e)
         {
-            RootWorkItem.Invoke(new Action(UpdateWireless));
+            RootWorkItem.BeginInvoke(new Action(UpdateWireless));
         }
 
         private void NetworkAdapterService_WirelessAdapterChanged(object sender, GenericEventArgs<WlanClient.WlanInterface> e)
         {
-            RootWorkItem.Invoke(new Action(UpdateWireless));
+            RootWorkItem.BeginInvoke(new Action(UpdateWireless));
         }
 
         private void SoftwareUpdateService_UpdatesRefreshed(object sender, EventArgs e)
         {
-            RootWorkItem.Invoke(new Action(UpdateSoftwareUpdate));
+            RootWorkItem.BeginInvoke(new Action(UpdateSoftwareUpdate));
         }
 
         private void DeviceStatusService_DeviceStatusRefreshed(object sender, EventArgs e)
         {
-            RootWorkItem.Invoke(new Action(UpdateHint));
+            RootWorkItem.BeginInvoke(new Action(UpdateHint));
         }
 
         #endregion

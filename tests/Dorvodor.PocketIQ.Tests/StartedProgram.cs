@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Dorvodor.PocketIQ.Main;
+using Xunit;
+
+// Mono's WinForms is not safe to drive from two test threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dorvodor.PocketIQ.Tests
+{
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<StartedProgram>
+    {
+    }
+
+    // The program as its start joins it (Program.Start, then MainForm on its own UI thread), with the
+    // stand-ins pointed at this run's copies of the example data and at the stand-in server.
+    public class StartedProgram : IDisposable
+    {
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "dorvodor-tests-" + Guid.NewGuid().ToString("N"));
+        public MainForm MainForm { get; private set; }
+        private readonly Thread ui;
+
+        public StartedProgram()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            Directory.CreateDirectory(Path.Combine(Data, "printer"));
+            File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform.ActivationCodeDecoder/Licences.xml"), Path.Combine(Data, "Licences.xml"));
+            File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform/DeviceData.ini"), Path.Combine(Data, "DeviceData.ini"));
+            Environment.SetEnvironmentVariable("DORVODOR_URS_ADDRESS", new UrsServerFixture().Address);
+            Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", Path.Combine(Data, "Licences.xml"));
+            Environment.SetEnvironmentVariable("DORVODOR_DEVICE_DATA", Path.Combine(Data, "DeviceData.ini"));
+            Environment.SetEnvironmentVariable("DORVODOR_PRINTER_DIR", Path.Combine(Data, "printer"));
+
+            var shown = new ManualResetEvent(false);
+            ui = new Thread(() =>
+            {
+                MainForm = Program.Start();
+                MainForm.Shown += (s, e) => shown.Set();
+                Application.Run(MainForm);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(shown.WaitOne(30000), "MainForm was not shown");
+        }
+
+        public T Ui<T>(Func<T> function)
+        {
+            return (T)MainForm.Invoke(function);
+        }
+
+        public void Ui(Action action)
+        {
+            MainForm.Invoke(action);
+        }
+
+        // Waits until the condition, read on the UI thread, holds.
+        public bool WaitFor(Func<bool> condition, int milliseconds = 15000)
+        {
+            for (int waited = 0; waited < milliseconds; waited += 50)
+            {
+                if (Ui(condition))
+                {
+                    return true;
+                }
+                Thread.Sleep(50);
+            }
+            return false;
+        }
+
+        public void Dispose()
+        {
+            Ui(() => MainForm.Close());
+            ui.Join(10000);
+            try
+            {
+                Directory.Delete(Data, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
