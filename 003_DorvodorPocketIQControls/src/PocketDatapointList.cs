@@ -42,8 +42,8 @@ namespace Dorvodor.PocketIQ.Controls
       this.ColumnHeight = 70;
       this.TouchScrollVerticalTheshold = 10;
 
-      // The images are loaded only on Windows CE and stay null on any other platform.
-      if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
+      // The images are loaded on the device and stay null in the Windows desktop designer.
+      if (System.Environment.OSVersion.Platform != PlatformID.Win32NT)
       {
         imageStar = PocketImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.favoriteshd.png");
         imageStarGray = PocketImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.favoriteshd_gray.png");

@@ -50,7 +50,7 @@ namespace Dorvodor.PocketIQ.Controls {
 
         protected override void Dispose(Boolean disposing) {
             // The same platform check as in the constructor, since the images exist only there.
-            if (disposing && Environment.OSVersion.Platform == PlatformID.WinCE) {
+            if (disposing && Environment.OSVersion.Platform != PlatformID.Win32NT) {
                 alphaImageBackspace.Dispose();
                 alphaImageEnter.Dispose();
                 alphaImageShift.Dispose();
@@ -89,9 +89,9 @@ namespace Dorvodor.PocketIQ.Controls {
             ForeColor = Color.White;
             Font = new Font("Tahoma", 26f, FontStyle.Regular);
 
-            // Images load only on Windows CE. Elsewhere these fields stay null, and no icons are
-            // drawn or disposed.
-            if (Environment.OSVersion.Platform == PlatformID.WinCE) LoadKeyImages();
+            // Images load on the device, not in the Windows desktop designer, where these fields stay
+            // null and no icons are drawn or disposed.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) LoadKeyImages();
 
             layout = KeyboardLayout.None;
             keyboardViews = new Dictionary<string, KeyboardView>();

@@ -46,9 +46,9 @@ namespace Dorvodor.PocketIQ.Controls
 			this.TouchScrollVerticalTheshold = 10;
 			this.TouchScrollGestureTimeout = 200;
 
-			// The arrow images are only loaded on Windows CE. On other platforms both fields stay
-			// null.
-			if (Environment.OSVersion.Platform == PlatformID.WinCE)
+			// The arrow images are loaded on the device, not in the Windows desktop designer, where
+			// both fields stay null.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
 			{
 				imageRightArrow = AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.Arrow_Right_HD.png");
 				imageRightArrowWhite = AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.Arrow_Right_White_HD.png");

@@ -50,7 +50,7 @@ namespace Dorvodor.PocketIQ.Controls
       this.TouchScrollVerticalTheshold = 10;
 
       // do we need to increase the size of items?
-      if (Environment.OSVersion.Platform == PlatformID.WinCE)
+      if (Environment.OSVersion.Platform != PlatformID.Win32NT)
       {
         this.ItemHeight = 80;
         this.alphaImageRightArrow = AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.Arrow_Right_HD.png");
@@ -115,9 +115,9 @@ namespace Dorvodor.PocketIQ.Controls
 
     protected override void Dispose(bool disposing)
     {
-      // The images are loaded only on Windows CE, so this check has to match the constructor's
+      // The images are loaded only on the device, so this check has to match the constructor's
       // check. Otherwise the fields are null.
-      if(disposing && Environment.OSVersion.Platform == PlatformID.WinCE)
+      if(disposing && Environment.OSVersion.Platform != PlatformID.Win32NT)
       {
         this.alphaImageRightArrow.Dispose();
         this.alphaImageRightArrowWhite.Dispose();

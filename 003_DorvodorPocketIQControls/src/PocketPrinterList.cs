@@ -32,7 +32,7 @@ namespace Dorvodor.PocketIQ.Controls
 			TouchScrollVerticalTheshold = Padding;
 
 			// Dispose checks the same platform, so it only disposes images created here.
-			if (Environment.OSVersion.Platform == PlatformID.WinCE)
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
 			{
 				alphaImageRightArrow = AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.Arrow_Right_HD.png");
 				alphaImageRightArrowWhite = AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Controls.Resources.Arrow_Right_White_HD.png");
@@ -100,7 +100,7 @@ namespace Dorvodor.PocketIQ.Controls
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && Environment.OSVersion.Platform == PlatformID.WinCE)
+			if (disposing && Environment.OSVersion.Platform != PlatformID.Win32NT)
 			{
 				alphaImageCheckmark.Dispose();
 				alphaImageCheckmarkWhite.Dispose();

@@ -48,7 +48,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to About pocket IQ.
+        ///   Looks up a localized string similar to About PocketIQ.
         /// </summary>
         internal static string AboutPocketIQ {
             get {
@@ -120,7 +120,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Admin date time.
+        ///   Looks up a localized string similar to Date and time.
         /// </summary>
         internal static string AdminDateTime {
             get {
@@ -129,7 +129,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Admin manage connections.
+        ///   Looks up a localized string similar to Manage connections.
         /// </summary>
         internal static string AdminManageConnections {
             get {
@@ -372,7 +372,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Configure pocket IQ.
+        ///   Looks up a localized string similar to Configure PocketIQ.
         /// </summary>
         internal static string ConfigurePocketIQ {
             get {

@@ -6,5 +6,9 @@ namespace Dorvodor.PocketIQ.Main.Views
     /// </summary>
     public class AdminView : ManageApplicationsView, IAdminView
     {
+        public AdminView()
+        {
+            Controls["pocketHeader1"].Text = Strings.Admin;
+        }
     }
 }

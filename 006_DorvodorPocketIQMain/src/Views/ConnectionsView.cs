@@ -6,5 +6,9 @@ namespace Dorvodor.PocketIQ.Main.Views
     /// </summary>
     public class ConnectionsView : ConfigureView, IConnectionsView
     {
+        public ConnectionsView()
+        {
+            Controls["pocketHeader1"].Text = Strings.AdminManageConnections;
+        }
     }
 }

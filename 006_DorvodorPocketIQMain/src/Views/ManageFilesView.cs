@@ -54,9 +54,9 @@ namespace Dorvodor.PocketIQ.Main.Views
 
             this.pocketList1.Columns.AddRange(new PocketListColumnHeader[] { nameColumnHeader, dateColumnHeader, viewColumnHeader });
 
-            // Replaces the designer's 12x12 image size. The magnifier image is only loaded here,
-            // on WinCE, and it is image index 0 used by the View column.
-            if (Environment.OSVersion.Platform == PlatformID.WinCE)
+            // Replaces the designer's 12x12 image size. The magnifier image is only loaded here, on
+            // the device, and it is image index 0 used by the View column.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 this.pocketImageList1.ImageSize = new Size(32, 32);
                 this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource("Dorvodor.PocketIQ.Main.Resources.magnifying_glass_HD.png"));
