@@ -1209,7 +1209,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to HTTP.
+        ///   Looks up a localized string similar to http://.
         /// </summary>
         internal static string Http {
             get {

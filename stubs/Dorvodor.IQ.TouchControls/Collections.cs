@@ -104,10 +104,11 @@ namespace Dorvodor.IQ.TouchControls
                 item.TouchList = null;
             }
 
+            int count = this.innerList.Count;
             this.innerList.Clear();
             if (this.owner != null)
             {
-                this.owner.ItemsCleared();
+                this.owner.ItemsCleared(count);
             }
         }
 

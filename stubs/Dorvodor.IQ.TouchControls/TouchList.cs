@@ -570,13 +570,19 @@ namespace Dorvodor.IQ.TouchControls
             }
         }
 
-        internal void ItemsCleared()
+        /// <summary>Every removed item is reported through OnItemRemoved, last first.</summary>
+        internal void ItemsCleared(int count)
         {
             bool hadSelection = this.selectedIndex != -1;
             this.selectedIndex = -1;
             this.focusedIndex = -1;
             this.vScroll.Value = 0;
             this.ItemsChanged();
+            for (int index = count - 1; index >= 0; index--)
+            {
+                this.OnItemRemoved(index);
+            }
+
             if (hadSelection)
             {
                 this.OnSelectedIndexChanged(EventArgs.Empty);

@@ -33,10 +33,10 @@ namespace Dorvodor.PocketIQ.Main.Services
             scanNetworksEvent = new AutoResetEvent(false);
             availableNetworks = new List<WlanAvailableNetwork>();
 
-			// The WLAN client is only created when the OS major version is above 6. On other
-			// systems wlanInterface stays null, so scanning does nothing and AssociatedNetwork
+			// On Windows CE the WLAN client is only created from CE 7 (major version above 6). On
+			// CE 6 wlanInterface stays null, so scanning does nothing and AssociatedNetwork
 			// returns null.
-			if (Environment.OSVersion.Version.Major > 6)
+			if (Environment.OSVersion.Platform != PlatformID.WinCE || Environment.OSVersion.Version.Major > 6)
 			{
 				// A missing native entry point or a Win32 failure leaves the service without a
 				// WLAN client instead of failing the constructor. cmSession then stays null until

@@ -153,10 +153,10 @@ namespace Dorvodor.PocketIQ.Main.Services
         {
             networkLock = new object();
             
-            // A major version above 6 is taken as a platform that has the native Wifi API. On
-            // older versions wlanClient and wlanInterface stay null, and every wireless member
+            // On Windows CE a major version above 6 is taken as a platform that has the native Wifi
+            // API. On older versions wlanClient and wlanInterface stay null, and every wireless member
             // reports false or null.
-            if (Environment.OSVersion.Version.Major > 6) // Requires Windows 7 or higher
+            if (Environment.OSVersion.Platform != PlatformID.WinCE || Environment.OSVersion.Version.Major > 6) // Requires Windows 7 or higher
             {
                 // If the native Wifi entry points are missing or fail, the service runs without
                 // wireless support and does not throw.

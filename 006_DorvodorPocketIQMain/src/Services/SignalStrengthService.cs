@@ -37,9 +37,9 @@ namespace Dorvodor.PocketIQ.Main.Services
             exitThreadEvent = new AutoResetEvent(false);
             networkLock = new object();
 
-            // The native Wi-Fi client is only attempted on OS major version above 6. On other
-            // versions wlanInterface stays null and quality always reads Poor.
-            if (Environment.OSVersion.Version.Major > 6)
+            // On Windows CE the native Wi-Fi client is only attempted on major version above 6. On
+            // older versions wlanInterface stays null and quality always reads Poor.
+            if (Environment.OSVersion.Platform != PlatformID.WinCE || Environment.OSVersion.Version.Major > 6)
             {
                 try
                 {

@@ -51,13 +51,9 @@ namespace Dorvodor.PocketIQ.Main.Views
             }
         }
 
-        [ServiceDependency]
-        private INetworkAdapterService NetworkAdapterService { get; set; }
-
         private void View_Activated(object sender, EventArgs e)
         {
-            string adapterName = (networkAdapter != null) ? networkAdapter.Name : string.Empty;
-            View.IsWireless = NetworkAdapterService.IsWireless(adapterName);
+            View.IsWireless = (networkAdapter != null) && (networkAdapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211);
             View.IsAdapterEnabled = (networkAdapter != null);
             View.IsDhcpEnabled = isDhcpEnabled;
 

@@ -30,7 +30,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 new SelectableItem(Strings.Date) { SubText = now.ToLongDateString() },
                 new SelectableItem(Strings.Time) { SubText = now.ToShortTimeString() },
-                new SelectableItem(Strings.TimeZone) { SubText = TimeZoneInfo.Local.DisplayName }
+                new SelectableItem(Strings.TimeZone) { SubText = Dorvodor.IQ.Common.TimeZoneData.GetTimeZone().DisplayName }
             };
 
             View.DisplayItems(items);

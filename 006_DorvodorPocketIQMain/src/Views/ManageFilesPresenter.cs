@@ -186,9 +186,10 @@ namespace Dorvodor.PocketIQ.Main.Views
 
             try
             {
-                // Files always go to the first attached card. An empty card list throws here,
-                // which is caught below and reported as a failed copy.
-                var path = storageCardService.AttachedStorageCards[0];
+                // Files always go to the first attached card (named without its leading
+                // backslash). An empty card list throws here, which is caught below and reported
+                // as a failed copy.
+                var path = "\\" + storageCardService.AttachedStorageCards[0];
 
                 foreach (var file in workingFiles)
                 {

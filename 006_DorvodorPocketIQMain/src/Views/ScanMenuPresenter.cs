@@ -65,23 +65,23 @@ namespace Dorvodor.PocketIQ.Main.Views
             // same string used to build the list in UpdateView.
             if (e.Value == Dorvodor.PocketIQ.Main.Strings.HeavyDutyScanAuto)
 			{
-				this.ScanVehicleService.BeginScan(AutoIdScanMode.HeavyDutyAutoMode);
 				Dorvodor.PocketIQ.Main.Services.NavigationService.ShowScanView();
+				this.ScanVehicleService.BeginScan(AutoIdScanMode.HeavyDutyAutoMode);
 			}
             else if (e.Value == Dorvodor.PocketIQ.Main.Strings.HeavyDutyScanManual)
             {
-                this.ScanVehicleService.BeginScan(AutoIdScanMode.HeavyDutyManualMode);
                 Dorvodor.PocketIQ.Main.Services.NavigationService.ShowScanView();
+                this.ScanVehicleService.BeginScan(AutoIdScanMode.HeavyDutyManualMode);
             }
             else if (e.Value == Dorvodor.PocketIQ.Main.Strings.OBDIIScan)
 			{
-				this.ScanVehicleService.BeginScan(AutoIdScanMode.Obd2ModeDynamicScan);
 				Dorvodor.PocketIQ.Main.Services.NavigationService.ShowScanView();
+				this.ScanVehicleService.BeginScan(AutoIdScanMode.Obd2ModeDynamicScan);
 			}
             else if (e.Value == Dorvodor.PocketIQ.Main.Strings.DpfRegen)
 			{
-				ScanVehicleService.BeginScan(AutoIdScanMode.HdrManualMode);
 				Dorvodor.PocketIQ.Main.Services.NavigationService.ShowScanView();
+				ScanVehicleService.BeginScan(AutoIdScanMode.HdrManualMode);
 			}
             else if (e.Value == Dorvodor.PocketIQ.Main.Strings.LMT)
 			{
@@ -91,8 +91,8 @@ namespace Dorvodor.PocketIQ.Main.Views
 			}
             else if (e.Value == Dorvodor.PocketIQ.Main.Strings.DemoScan)
 			{
-				ScanVehicleService.BeginScan(AutoIdScanMode.ModuleConfigurationMode);
 				Dorvodor.PocketIQ.Main.Services.NavigationService.ShowScanView();
+				ScanVehicleService.BeginScan(AutoIdScanMode.ModuleConfigurationMode);
 			}
 		}
 		void UpdateView()
@@ -176,8 +176,8 @@ namespace Dorvodor.PocketIQ.Main.Views
 				}
 				else
 				{
-					ScanVehicleService.BeginScan(AutoIdScanMode.Obd2ModeDynamicScan);
 					Services.NavigationService.ShowScanView();
+					ScanVehicleService.BeginScan(AutoIdScanMode.Obd2ModeDynamicScan);
 				}
 			}
 			else if (lmtApplication.IsExpired)

@@ -42,21 +42,18 @@ namespace Dorvodor.PocketIQ.Main.Views
             // The order of these images is part of the contract: the timer uses waitingIndex
             // directly as an image index, so the eight waiting frames must stay at indices 0 to 7,
             // matching WaitingIndexEnd.
-            if (DevicePlatform.Instance.IsWindowsEmbeddedCompact)
-            {
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_1_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_2_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_3_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_4_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_5_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_6_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_7_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_8_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Checked__Green_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Close__Red_HD.png"));
-                this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Empty_48x48.png"));
-                this.pocketImageList1.ImageSize = new System.Drawing.Size(48, 48);
-            }
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_1_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_2_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_3_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_4_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_5_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_6_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_7_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Waiting_8_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Checked__Green_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Close__Red_HD.png"));
+            this.pocketImageList1.Images.Add(AlphaImage.CreateFromResource(@"Dorvodor.PocketIQ.Main.Resources.Empty_48x48.png"));
+            this.pocketImageList1.ImageSize = new System.Drawing.Size(48, 48);
         }
         #endregion
 

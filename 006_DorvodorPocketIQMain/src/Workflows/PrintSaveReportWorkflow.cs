@@ -272,7 +272,7 @@ namespace Dorvodor.PocketIQ.Main.Workflows
 			if (directory == Paths.RootDirectory)
 			{
 				// Special handling for flash drive, needs to use filename that identifies whole report
-				directory = System.IO.Path.Combine(Paths.Reports, moduleService.VehicleId);
+				directory = System.IO.Path.Combine(fileManager.LocalPath, moduleService.VehicleId);
 				// CreateDirectory is called before saving because the PDF controller writes to
 				// this path and the per-vehicle folder may not exist yet.
 				if (!System.IO.Directory.Exists(directory))
@@ -281,8 +281,8 @@ namespace Dorvodor.PocketIQ.Main.Workflows
 				}
 
 				// On the root drive the path ends in the internal filename inside a per-vehicle
-				// folder under Paths.Reports, so reports for the same vehicle collect in one
-				// folder.
+				// folder under the folder saved reports are listed from, so reports for the same
+				// vehicle collect in one folder.
 				directory = System.IO.Path.Combine(directory, internalFilename);
 			}
 			else

@@ -19,7 +19,7 @@ namespace Dorvodor.PocketIQ.Main.Workflows
         /// About 10 MB, in bytes.
         /// </summary>
         const int MinimumRequiredFreeSpace = 10000000;
-        const string RootDrive = "\\";
+        static readonly string RootDrive = Path.DirectorySeparatorChar.ToString();
 
         #endregion
 

@@ -63,11 +63,11 @@ namespace Dorvodor.PocketIQ.Main.Workflows
             string filename = fileManager.GetFilename(vehicleId);
             string externalFilename = fileManager.GetExternalFilename(filename);
 
-            // Internal storage files go under the reports folder in a per-vehicle subfolder; other
-            // drives get the file at their root under the external filename.
+            // Internal storage files go in the recordings' per-vehicle subfolder, where saved files
+            // are listed; other drives get the file at their root under the external filename.
             if (directory == Paths.RootDirectory)
             {
-                directory = Path.Combine(Paths.Reports, vehicleId);
+                directory = Path.GetDirectoryName(filename);
 
                 // The vehicle folder must exist before the snapshot is saved into it.
                 if (!Directory.Exists(directory))

@@ -36,10 +36,17 @@ namespace OpenNETCF.IoC.UI
         /// Shows the part docked to fill the workspace and activates it. The active part's
         /// Deactivating and the new part's Activating may cancel; a handler that shows another
         /// part meanwhile makes this call give way. Showing the active part again only brings
-        /// it to the front; showing null does nothing.
+        /// it to the front; showing null does nothing. A call from another thread is handed to
+        /// the workspace's thread.
         /// </summary>
         public void Show(ISmartPart smartPart)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<ISmartPart>(Show), smartPart);
+                return;
+            }
+
             if (smartPart == null)
             {
                 return;

@@ -1,12 +1,21 @@
 // Stand-in for OpenNETCF.IO.StreamInterfaceDriver (a Windows CE stream device driver handle).
-// There is no such device here: opening and I/O controls succeed and transfer nothing.
+// There is no such device here: opening and I/O controls succeed; a structure written to a device
+// is kept and read back by the next structure read, and the backlight (BKL1:) starts at full
+// brightness (255) on battery and on external power. Byte-buffer controls transfer nothing.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace OpenNETCF.IO
 {
     public abstract class StreamInterfaceDriver : IDisposable
     {
+        private static readonly Dictionary<string, byte[]> deviceData = new Dictionary<string, byte[]>
+        {
+            { "BKL1:", new byte[] { 255, 0, 0, 0, 1, 0, 0, 0, 255, 0, 0, 0, 1, 0, 0, 0 } }
+        };
+
         private readonly string portName;
         private bool isOpen;
 
@@ -51,17 +60,52 @@ namespace OpenNETCF.IO
         }
 
         /// <summary>
-        /// Leaves the data as it is; reports no bytes read.
+        /// Reads the device's data into the structure; a device holding none leaves it as it is.
         /// </summary>
         protected void DeviceIoControl<T>(uint controlCode, ref T data, out int bytesRead) where T : struct
         {
             CheckOpen();
             bytesRead = 0;
+            byte[] bytes;
+            lock (deviceData)
+            {
+                if (!deviceData.TryGetValue(portName, out bytes) || bytes.Length < Marshal.SizeOf(typeof(T)))
+                {
+                    return;
+                }
+            }
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            try
+            {
+                data = (T)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(T));
+                bytesRead = Marshal.SizeOf(typeof(T));
+            }
+            finally
+            {
+                handle.Free();
+            }
         }
 
+        /// <summary>
+        /// Writes the structure to the device, which keeps it.
+        /// </summary>
         protected void DeviceIoControl<T>(uint controlCode, T data) where T : struct
         {
             CheckOpen();
+            byte[] bytes = new byte[Marshal.SizeOf(typeof(T))];
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            try
+            {
+                Marshal.StructureToPtr(data, handle.AddrOfPinnedObject(), false);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            lock (deviceData)
+            {
+                deviceData[portName] = bytes;
+            }
         }
 
         public void Dispose()

@@ -1,0 +1,427 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dorvodor.IQ.Common;
+using Dorvodor.CE.Net.CM;
+using Dorvodor.CE.Net.CM.Enumerations;
+using Dorvodor.IQ.TouchControls;
+using Dorvodor.PocketIQ.Common;
+using Dorvodor.PocketIQ.Controls;
+using Dorvodor.PocketIQ.Infrastructure.Constants;
+using Dorvodor.PocketIQ.Infrastructure.Entities;
+using Dorvodor.PocketIQ.Infrastructure.Services;
+using Dorvodor.PocketIQ.Main;
+using Dorvodor.PocketIQ.Main.Dialogs;
+using Dorvodor.PocketIQ.Main.Views;
+using OpenNETCF.IoC;
+using Xunit;
+
+namespace Dorvodor.PocketIQ.Tests
+{
+    // The device-settings jobs (jobs.md J35-J44), each run from Admin as a user runs it.
+    [Collection("Program")]
+    public class JobsSettingsTests
+    {
+        private readonly StartedProgram program;
+
+        public JobsSettingsTests(StartedProgram program)
+        {
+            this.program = program;
+            // The start's first device-status refresh may put up the one-time account prompt: let it come first.
+            var status = RootWorkItem.Services.Get<IDeviceStatusService>();
+            Assert.True(program.WaitFor(() => status.RefreshState >= RefreshState.Completed, 30000));
+            Thread.Sleep(500);
+            Home();
+        }
+
+        // J35: the date and time screens show that this machine's clock can't be set; a chosen time zone shows on the menu.
+        [Fact]
+        public void DateTimeAndTimeZone()
+        {
+            TimeZoneInformation zone = TimeZoneData.GetTimeZone();
+            try
+            {
+                Open("ShowAdminView", "AdminDateTime");
+                foreach (string[] screen in new[] { new[] { "Date", "ScreenDateNotNow" }, new[] { "Time", "CannotSetTimeNow" } })
+                {
+                    Open(null, screen[0]);
+                    program.Ui(() => Click(Body, "pocketButtonApply"));
+                    Assert.Equal(Text(screen[1]), program.Ui(() => Field<Control>(Body, "pocketLabelMessage").Text));
+                    program.Ui(() => Navigate("ShowPreviousView"));
+                }
+                Open(null, "TimeZone");
+                string chosen = program.Ui(() => ((TimeZoneView)Body).SelectedTimeZone = TimeZoneData.TimeZones.Last(z => z.DisplayName != zone.DisplayName).DisplayName);
+                program.Ui(() => Click(Body, "buttonSave"));
+                Assert.Equal(chosen, TimeZoneData.GetTimeZone().DisplayName);
+                Assert.Equal(chosen, program.Ui(() => Items(Body).OfType<PocketListItem>().Single(i => i.Text == Text("TimeZone")).SubText));
+            }
+            finally
+            {
+                TimeZoneData.SetTimeZone(zone);
+                Home();
+            }
+        }
+
+        // J36: the network screen shows the associated Wi-Fi network; picking an open network in range connects to it.
+        [Fact]
+        public void ConnectToWiFiNetwork()
+        {
+            var accessPoints = RootWorkItem.Services.Get<IAccessPointService>();
+            try
+            {
+                Open("ShowAdminView", "AdminManageConnections", "Network");
+                Assert.True(program.WaitFor(() => Items(Body).OfType<PocketListItem>().Any(i => i.Text == Text("Wireless") && i.SubText == "Workshop")));
+                Open(null, "Wireless", "SelectWirelessNetwork");
+                // The connected network comes first, then those in range.
+                Assert.True(program.WaitFor(() => string.Join("|", Items(Body).Select(i => i.Text)).StartsWith("Workshop|Yard|Office-Guest|")));
+                Open(null, "Office-Guest");
+                program.Ui(() => Click(Body, "pocketButtonConnectOrForget"));
+                Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
+                Assert.Equal(CM_CONNECTION_STATE.CONNECTED, accessPoints.GetConnectionDetails("Office-Guest").State);
+            }
+            finally
+            {
+                accessPoints.ForgetNetwork("Office-Guest");
+                Home();
+            }
+        }
+
+        // J37: a hidden network entered by hand (WPA2-PSK) is added to the device's networks.
+        [Fact]
+        public void AddHiddenWiFiNetwork()
+        {
+            var accessPoints = RootWorkItem.Services.Get<IAccessPointService>();
+            try
+            {
+                Open("ShowAdminView", "AdminManageConnections", "Network", "Wireless", "SelectWirelessNetwork", "AddWirelessNetwork");
+                program.Ui(() =>
+                {
+                    var view = (AddWirelessNetworkView)Body;
+                    view.NetworkName = "Back-Office";
+                    view.Password = "short";
+                    view.Hidden = true;
+                    Click(view, "pocketButtonConnect");
+                });
+                Assert.Equal(Text("PasswordInvalidForEncryptionType"), program.Ui(() => ((AddWirelessNetworkView)Body).ConnectionResult));
+                program.Ui(() => ((AddWirelessNetworkView)Body).Password = "long enough key");
+                program.Ui(() => Click(Body, "pocketButtonConnect"));
+                Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
+                Assert.Contains("Back-Office", accessPoints.PreferredNetworks);
+                using (var session = new ConnectionManagerSession())
+                {
+                    Assert.Contains("<nonBroadcast>true</nonBroadcast>", session.GetConnectionConfiguration("Back-Office").WiFiSpecificInfo.DevConfigXml);
+                }
+            }
+            finally
+            {
+                accessPoints.ForgetNetwork("Back-Office");
+                Home();
+            }
+        }
+
+        // J38: static IP settings entered for the Wi-Fi adapter are kept and shown again.
+        [Fact]
+        public void ConfigureWiFiAdapterIPSettings()
+        {
+            try
+            {
+                Open("ShowAdminView", "AdminManageConnections", "Network", "Wireless", "ConfigureIPSettings");
+                program.Ui(() =>
+                {
+                    var view = (ConfigureAdapterView)Body;
+                    Assert.True(view.IsWireless);
+                    view.IsDhcpEnabled = false;
+                    view.Address = "192.168.10.50";
+                    view.SubnetMask = "255.255.255.0";
+                    view.Gateway = "192.168.10.1";
+                    view.PrimaryDns = "192.168.10.1";
+                    Click(view, "pocketButtonNext");
+                });
+                Assert.True(program.Ui(() => Body is WirelessOptionsView));
+                Open(null, "ConfigureIPSettings");
+                Assert.Equal("192.168.10.50", program.Ui(() => ((ConfigureAdapterView)Body).Address));
+                Assert.False(program.Ui(() => ((ConfigureAdapterView)Body).IsDhcpEnabled));
+            }
+            finally
+            {
+                Home();
+            }
+        }
+
+        // J39: a proxy entered on the proxy screen is saved.
+        [Fact]
+        public void ConfigureWebProxy()
+        {
+            WebProxy before = PocketIQProxy.GetProxy();
+            try
+            {
+                Open("ShowAdminView", "AdminManageConnections", "Network", "Proxy");
+                program.Ui(() =>
+                {
+                    Field<RadioButton>(Body, "radioButtonManual").Checked = true;
+                    Field<Control>(Body, "textBoxExServer").Text = "proxy.example";
+                    Field<Control>(Body, "textBoxExPort").Text = "8080";
+                    Click(Body, "pocketButtonOk");
+                });
+                Assert.True(program.Ui(() => Body is NetworkView));
+                Assert.Equal(new Uri("http://proxy.example:8080/"), PocketIQProxy.Address);
+            }
+            finally
+            {
+                Open("ShowConfigureProxyView");
+                program.Ui(() =>
+                {
+                    ((ConfigureProxyView)Body).DisplayProxy(before);
+                    Click(Body, "pocketButtonOk");
+                });
+                Home();
+            }
+        }
+
+        // J40: a network printer is added and prints its test page, edited, and deleted; a USB printer is added.
+        [Fact]
+        public void ManagePrinters()
+        {
+            var printers = RootWorkItem.Services.Get<IPrinterSettings>();
+            var before = printers.Printers.ToList();
+            try
+            {
+                Open("ShowAdminView", "AdminManageConnections", "Printers", "AddNetworkPrinter");
+                program.Ui(() =>
+                {
+                    Field<Control>(Body, "textBoxExPrinterName").Text = "Bay 3";
+                    Field<Control>(Body, "textBoxExNetworkPath").Text = @"\\workshop\bay3";
+                });
+                Assert.Equal(Text("PrinterInstallSucceeded"), Answer(() => Click(Body, "pocketButtonOk")));
+                Assert.Equal(Text("TestPageSent"), Answer(() => { }));
+                string page = File.ReadAllText(Directory.GetFiles(Path.Combine(program.Data, "printer")).OrderBy(p => p).Last());
+                Assert.Contains("Name: Bay 3", page);
+                Assert.Contains(@"Location: \\workshop\bay3", page);
+                Assert.True(program.WaitFor(() => Body is PrintersView));
+
+                Open(null, "Bay 3");
+                program.Ui(() => Field<Control>(Body, "textBoxExPrinterName").Text = "Bay 4");
+                Assert.Equal(Text("PrinterInstallSucceeded"), Answer(() => Click(Body, "pocketButtonOk"), false));
+                Assert.True(program.WaitFor(() => Body is PrintersView));
+                Open(null, "AddUsbPrinter");
+                program.Ui(() => Field<Control>(Body, "textBoxExPrinterName").Text = "Van");
+                Answer(() => Click(Body, "pocketButtonOk"), false);
+                Assert.True(program.WaitFor(() => Body is PrintersView));
+                Open(null, "Bay 4");
+                program.Ui(() => Click(Body, "pocketButtonDelete"));
+                Assert.Equal(new[] { "Van:18" }, printers.Printers.Except(before).Select(p => p.Name + ":" + p.Port));
+            }
+            finally
+            {
+                printers.Printers.Clear();
+                printers.Printers.AddRange(before);
+                printers.Save();
+                Home();
+            }
+        }
+
+        // J41: picking a printer on the default-printer screen moves the default to it.
+        [Fact]
+        public void SetDefaultPrinter()
+        {
+            var printers = RootWorkItem.Services.Get<IPrinterSettings>();
+            var before = printers.Printers.ToList();
+            try
+            {
+                printers.Printers.Add(new Printer { Name = "Front desk", Port = 10, Location = @"\\office\desk", IsDefault = !before.Any(p => p.IsDefault) });
+                printers.Printers.Add(new Printer { Name = "Van", Port = 18 });
+                Open("ShowAdminView", "AdminManageConnections", "Printers", "SetDefaultPrinter");
+                Open(null, "Van");
+                Assert.True(program.Ui(() => Body is PrintersView));
+                Assert.Equal(new[] { "Van" }, printers.Printers.Where(p => p.IsDefault).Select(p => p.Name));
+            }
+            finally
+            {
+                printers.Printers.Clear();
+                printers.Printers.AddRange(before);
+                printers.Save();
+                Home();
+            }
+        }
+
+        // J42: choosing a language saves it and says so.
+        [Fact]
+        public void SelectLanguage()
+        {
+            string language = Settings.Language;
+            try
+            {
+                Settings.Language = "fr-CA";
+                Open("ShowAdminView", "ConfigurePocketIQ", "Language");
+                Assert.Equal(string.Format(Text("LanguageSelected"), "English"), Answer(() => Tap(Body, "English")));
+                Assert.Equal("en-US", Settings.Language);
+                Assert.True(program.WaitFor(() => Body is ConfigureView));
+            }
+            finally
+            {
+                Settings.Language = language;
+                Settings.Save();
+                CustomResourceManager.Instance.Culture = CustomResourceManager.Instance.GetCulture(language);
+                Home();
+            }
+        }
+
+        // J43: choosing Metric saves the units setting.
+        [Fact]
+        public void SelectUnits()
+        {
+            UnitOfMeasure? units = Settings.Units;
+            try
+            {
+                Open("ShowAdminView", "ConfigurePocketIQ", "Units");
+                program.Ui(() =>
+                {
+                    ((UnitsView)Body).Units = UnitOfMeasure.Metric;
+                    Click(Body, "pocketButtonSave");
+                });
+                Assert.Equal(UnitOfMeasure.Metric, Settings.Units);
+                Assert.True(program.Ui(() => Body is ConfigureView));
+            }
+            finally
+            {
+                Settings.Units = units;
+                Settings.Save();
+                Home();
+            }
+        }
+
+        // J44: brightness levels set on battery and on AC are what the screen reads back when opened again.
+        [Fact]
+        public void SetScreenBrightness()
+        {
+            int[] before = null;
+            try
+            {
+                Open("ShowAdminView", "ConfigurePocketIQ", "ScreenBrightness");
+                before = program.Ui(() => Brightness(Body));
+                program.Ui(() => Brightness(Body, 120, 200));
+                program.Ui(() => Navigate("ShowPreviousView"));
+                Open(null, "ScreenBrightness");
+                Assert.Equal(new[] { 120, 200 }, program.Ui(() => Brightness(Body)));
+            }
+            finally
+            {
+                if (before != null)
+                {
+                    program.Ui(() => Brightness(Body, before[0], before[1]));
+                }
+                Home();
+            }
+        }
+
+        // Sets the battery and AC levels as the sliders do, or reads them when no level is given.
+        private static int[] Brightness(Control body, params int[] levels)
+        {
+            var view = (ScreenBrightnessView)body;
+            if (levels.Length == 2)
+            {
+                view.BatteryBacklightLevel = levels[0];
+                view.ACBacklightLevel = levels[1];
+                Raise(view, "BatteryBacklightLevelChanged");
+                Raise(view, "ACBacklightLevelChanged");
+            }
+            return new[] { view.BatteryBacklightLevel, view.ACBacklightLevel };
+        }
+
+        private static Control Body
+        {
+            get { return (Control)CommonWorkspaces.Body.ActiveSmartPart; }
+        }
+
+        // Shows a screen through NavigationService, then taps the named items in turn.
+        private void Open(string show, params string[] items)
+        {
+            if (show != null)
+            {
+                program.Ui(() => Navigate(show));
+            }
+            foreach (string item in items)
+            {
+                string text = Text(item) ?? item;
+                Assert.True(program.WaitFor(() => Items(Body).Any(i => i.Text == text)), item + " not on " + program.Ui(() => Body.Name));
+                program.Ui(() => Tap(Body, text));
+            }
+        }
+
+        private void Home()
+        {
+            program.Ui(() => Navigate("ShowHomeView"));
+        }
+
+        private static void Navigate(string method)
+        {
+            typeof(MainForm).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService").GetMethod(method, Type.EmptyTypes).Invoke(null, null);
+        }
+
+        private static string Text(string key)
+        {
+            PropertyInfo text = typeof(MainForm).Assembly.GetType("Dorvodor.PocketIQ.Main.Strings").GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic);
+            return text == null ? null : (string)text.GetValue(null);
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        private static TouchList List(Control view)
+        {
+            return view.Controls.Cast<Control>().Select(c => c as TouchList ?? List(c)).FirstOrDefault(l => l != null && l.Visible);
+        }
+
+        private static TouchListItem[] Items(Control view)
+        {
+            return List(view) == null ? new TouchListItem[0] : List(view).BaseItems.ToArray();
+        }
+
+        // Taps the list item with the given text: selects it and raises the list's ItemActivate.
+        private static void Tap(Control view, string text)
+        {
+            TouchList list = List(view);
+            list.SelectedIndex = list.BaseItems.ToList().FindIndex(i => i.Text == text);
+            Assert.True(list.SelectedIndex >= 0, text);
+            typeof(TouchList).GetMethod("OnItemActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+        }
+
+        private static void Raise(object view, string name)
+        {
+            ((EventHandler)Field<Delegate>(view, name)).Invoke(view, EventArgs.Empty);
+        }
+
+        private static void Click(Control view, string button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<Control>(view, button), new object[] { EventArgs.Empty });
+        }
+
+        // Does the action on the UI thread, answers the message box it opens and returns its text.
+        private string Answer(Action action, bool first = true)
+        {
+            program.MainForm.BeginInvoke(action);
+            MessageDialog dialog = null;
+            Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(d => d.Visible)) != null), "no message shown");
+            Func<string> shown = () => (dialog.Message + " " + dialog.StatusMessage).Trim();
+            string text = program.Ui(shown);
+            dialog.BeginInvoke(new Action(() => Click(dialog, first ? "pocketButton1" : "pocketButton2")));
+            // The service reuses one dialog: the next message may show in it at once.
+            Assert.True(program.WaitFor(() => !dialog.Visible || shown() != text));
+            return text;
+        }
+    }
+}

@@ -1,0 +1,399 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dorvodor.IQ.TouchControls;
+using Dorvodor.IQ.Xvds;
+using Dorvodor.PocketIQ.Controls;
+using Dorvodor.PocketIQ.Infrastructure.Constants;
+using Dorvodor.PocketIQ.Infrastructure.Entities;
+using Dorvodor.PocketIQ.Infrastructure.Services;
+using Dorvodor.PocketIQ.Main.Dialogs;
+using Dorvodor.PocketIQ.Main.Model;
+using Dorvodor.PocketIQ.Main.Services;
+using Dorvodor.PocketIQ.Main.Views;
+using OpenNETCF.IoC;
+using OpenNETCF.IoC.UI;
+using Xunit;
+using Module = Dorvodor.IQ.Xvds.Module;
+
+namespace Dorvodor.PocketIQ.Tests
+{
+    // The vehicle jobs (jobs.md J1-J14, J25, J45) from Home on the example vehicle file.
+    [Collection("Program")]
+    public class JobsVehicleTests : IDisposable
+    {
+        private readonly StartedProgram program;
+        private readonly ConnectionService connection;
+
+        public JobsVehicleTests(StartedProgram program)
+        {
+            this.program = program;
+            connection = RootWorkItem.Services.Get<ConnectionService>();
+            // The start's first device-status refresh may bring up the URS migration notice once: let it pass.
+            IDeviceStatusService status = RootWorkItem.Services.Get<IDeviceStatusService>();
+            program.WaitFor(() => status.RefreshState == RefreshState.Completed || status.RefreshState == RefreshState.Failed);
+            Thread.Sleep(500);
+            program.Ui(() => Navigate("ShowHomeView"));
+        }
+
+        // J1: Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules; Home shows the connected layout.
+        [Fact]
+        public void ScanConnectsTheExampleVehicle()
+        {
+            Connect("HeavyDutyScanAuto");
+            Assert.True(program.Ui(() => Body is ScanView));
+            Assert.Equal(new[] { "Engine", "Transmission" }, program.Ui(() => List(Body).Items.Cast<PocketListItem>().Select(i => i.Text).OrderBy(t => t).ToArray()));
+            Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().All(i => i.ImageIndex == 0)));
+            program.Ui(() => Navigate("ShowHomeView"));
+            Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("DisconnectVehicle"))));
+        }
+
+        // J5: Home (connected) > Disconnect vehicle > the scan view, then Home in its disconnected layout.
+        [Fact]
+        public void DisconnectReturnsHome()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("DisconnectVehicle")));
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected && Body is HomeView));
+            Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("ConnectVehicle"))));
+            Assert.Empty(RootWorkItem.Services.Get<XvdsClient>().Modules);
+        }
+
+        // J6: Vehicle summary shows the engine's VIN and model year; tapping the active count opens Faults.
+        [Fact]
+        public void VehicleSummaryShowsTheEngine()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("VehicleSummary")));
+            Assert.True(program.WaitFor(() => Body is VehicleSummaryView && ((VehicleSummaryView)Body).Vin == "1DVXA2CK7KSJD4203"));
+            ModuleItem engine = Engine();
+            program.Ui(() => Raise(Body, "ShowModuleFaults", engine, true));
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+        }
+
+        // J7: Faults lists the engine's active and inactive codes; details, then its freeze frame.
+        [Fact]
+        public void FaultDetailsAndFreezeFrame()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewFaults")));
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+            ModuleItem engine = Engine();
+            program.Ui(() => Raise(Body, "SelectedModuleItemChanged", new GenericEventArgs<ModuleItem>(engine)));
+            Assert.True(program.WaitFor(() => Nodes(Body, "nodeActiveFaults") == 1 && Nodes(Body, "nodeInactiveFaults") == 1));
+            FaultCode fault = engine.Module.FaultCodes.First(f => f.IsActive);
+            program.Ui(() => Raise(Body, "ShowFaultDetails", new GenericEventArgs<FaultCode>(fault)));
+            Assert.True(program.WaitFor(() => Body is FaultDetailsView));
+            program.Ui(() => Raise(Body, "ShowFreezeFrame", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => Body is FreezeFrameView));
+        }
+
+        // J8: Clear faults on the engine empties its fault list.
+        [Fact]
+        public void ClearFaultsEmptiesTheList()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewFaults")));
+            ModuleItem engine = Engine();
+            program.Ui(() => Raise(Body, "SelectedModuleItemChanged", new GenericEventArgs<ModuleItem>(engine)));
+            Assert.True(program.WaitFor(() => Nodes(Body, "nodeActiveFaults") == 1));
+            program.Ui(() => Raise(Body, "ClearFaults", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => !engine.Module.FaultCodes.Any() && Nodes(Body, "nodeActiveFaults") + Nodes(Body, "nodeInactiveFaults") == 0));
+        }
+
+        // J9: Live data: choose the engine's data list, values stream in; a datapoint opens its detail page.
+        [Fact]
+        public void LiveDataStreamsValues()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewLiveData")));
+            Assert.True(program.WaitFor(() => Body is ChangeSessionView));
+            Category data = Engine().Module.GetCategories(CategoryType.DataList)[0];
+            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(data)));
+            Assert.True(program.WaitFor(() => Body is LiveDataView && ((LiveDataView)Body).DisplayedDatapoints.Count() == 5));
+            Assert.True(program.WaitFor(() => ((LiveDataView)Body).DisplayedDatapoints.All(d => !string.IsNullOrEmpty(d.Value))));
+            Datapoint speed = program.Ui(() => ((LiveDataView)Body).DisplayedDatapoints.First());
+            program.Ui(() => Raise(Body, "ShowDatapointDetails", new GenericEventArgs<Datapoint>(speed)));
+            Assert.True(program.WaitFor(() => Body is LiveDataDetailsView));
+        }
+
+        // J10 and J11: Live data > Graph plots the first parameter, a second is added; Save > this device > vehicle id writes a recording.
+        [Fact]
+        public void GraphIsSavedAsRecording()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewLiveData")));
+            Assert.True(program.WaitFor(() => Body is ChangeSessionView || Body is LiveDataView));
+            Module engine = Engine().Module;
+            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.DataList)[0])));
+            Assert.True(program.WaitFor(() => Body is LiveDataView));
+            program.Ui(() => Raise(Body, "ShowGraph", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => Body is GraphDataView && ((GraphDataView)Body).GraphedDatapoints.Count() == 1));
+            Datapoint second = program.Ui(() => ((GraphDataView)Body).DisplayedDatapoints.ElementAt(1));
+            program.Ui(() => Raise(Body, "AddDatapointToGraph", new GenericEventArgs<Datapoint>(second)));
+            Assert.Equal(2, program.Ui(() => ((GraphDataView)Body).GraphedDatapoints.Count()));
+
+            string folder = Path.Combine(Dorvodor.IQ.Common.Paths.Recordings, "JOBS-GRAPH");
+            program.Ui(() => Raise(Body, "SaveGraph", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => Body is SelectDriveView));
+            program.Ui(() => Raise(Body, "ContinueClicked", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => Body is VehicleIdView));
+            program.Ui(() => ((VehicleIdView)Body).VehicleId = "JOBS-GRAPH");
+            program.Ui(() => Raise(Body, "ContinueClicked", EventArgs.Empty));
+            Assert.True(program.WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder, "*.rec").Length == 1));
+            Directory.Delete(folder, true);
+        }
+
+        // J25: Advanced tools > Scan vehicle logging starts XVDS AutoId logging; a second tap stops it.
+        [Fact]
+        public void ScanVehicleLoggingToggles()
+        {
+            program.Ui(() => Tap(Body, Text("AdvancedTools")));
+            Assert.True(program.WaitFor(() => Body is AdvancedToolsView));
+            program.Ui(() => Raise(Body, "ToggleScanVehicleLogging", EventArgs.Empty));
+            Assert.True(XvdsLogger.LoggingStarted && XvdsLogger.Authors.Contains(LogAuthor.AutoIdScan));
+            program.Ui(() => Raise(Body, "ToggleScanVehicleLogging", EventArgs.Empty));
+            Assert.False(XvdsLogger.LoggingStarted);
+        }
+
+        // J12: Specifications and trip data list the engine's vehicle info and trip values.
+        [Fact]
+        public void SpecsAndTripData()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewSpecsTrip")));
+            Assert.True(program.WaitFor(() => Body is SpecsTripView));
+            Assert.True(program.WaitFor(() => Tree(Body).Any(t => t.StartsWith("Engine Hours: 8412.5")) && Tree(Body).Any(t => t.StartsWith("Model Year: 2019"))), string.Join("|", program.Ui(() => Tree(Body))));
+        }
+
+        // J2: Demo scan connects through the same scan view in the module-configuration mode.
+        [Fact]
+        public void DemoScanConnects()
+        {
+            Connect("DemoScan");
+            Assert.Equal(AutoIdScanMode.ModuleConfigurationMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
+        }
+
+        // J3 and J4: without their add-on licences DPF regeneration is greyed out and LMT tells that its trial has expired.
+        [Fact]
+        public void AddOnScansShowTheirGates()
+        {
+            program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+            Assert.True(program.WaitFor(() => Body is ScanMenuView));
+            Assert.False(program.Ui(() => List(Body).Items.Cast<PocketListItem>().First(i => i.Text == Text("DpfRegen")).Enabled));
+            program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
+            Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
+            Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+        }
+
+        // J13: Parameters > engine session > Maximum Vehicle Speed opens the Generic plug-in's numeric editor
+        // (PluginFinder and the plug-in placed where the program looks: its folder and Tests); the new value is programmed.
+        [Fact]
+        public void ParameterEditedThroughThePlugin()
+        {
+            PlacePlugin();
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewChangeParameters")));
+            Assert.True(program.WaitFor(() => Body is ChangeSessionView));
+            Module engine = Engine().Module;
+            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.Parameter)[0])));
+            Assert.True(program.WaitFor(() => Body is CalibrationsView));
+            Datapoint speed = engine.GetDatapoint((Udi)2);
+            program.Ui(() => Raise(Body, "ParameterItemSelected", new GenericEventArgs<ParameterItem>(new ParameterItem(speed, true, false, true, false))));
+            Assert.True(program.WaitFor(() => Body.GetType().Name == "CalibrationNumericView", 30000), program.Ui(() => Body.GetType().Name));
+            program.Ui(() =>
+            {
+                Find<TextBox>(Body, "textBoxNewValue").Text = "80";
+                Find<PocketButton>(Body, "pocketButtonOk").PerformClick();
+            });
+            Assert.True(program.WaitFor(() => Body is CalibrationsView, 30000), program.Ui(() => Body.GetType().Name));
+            program.MainForm.BeginInvoke(new Action(() => Raise(Body, "UpdateAll", EventArgs.Empty)));
+            Assert.Equal(Text("BatchUpdateRequired"), CloseMessage().Message);
+            Assert.Equal(Text("UpdateSuccessful"), CloseMessage().StatusMessage);
+            Assert.StartsWith("80", program.Ui(() => { speed.UpdateAttributes(default(DatapointAttributes)); return speed.Value; }));
+        }
+
+        // J14 and J45: Run tests > engine tests > Cylinder Cutout: the module's prompts are answered, its progress shown and hidden.
+        [Fact]
+        public void TestRunsWithTheModulesPrompts()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("RunTests")));
+            Assert.True(program.WaitFor(() => Body is ChangeSessionView));
+            Module engine = Engine().Module;
+            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.Test)[0])));
+            Assert.True(program.WaitFor(() => Body is TestsView || Body is SafetyMessageView));
+            program.Ui(() => Navigate("ShowTestsView"));
+            Datapoint cutout = engine.CreateDatapoint(300);
+            program.Ui(() => Raise(Body, "ParameterItemSelected", new GenericEventArgs<ParameterItem>(new ParameterItem(cutout, true, true, true, true))));
+            Assert.Equal("Engine running at idle?", CloseMessage().Message);
+            Assert.Equal("Cylinder cutout test complete: all cylinders contribute.", CloseMessage().Message);
+            Assert.True(program.WaitFor(() => !engine.RunningIOCommand));
+        }
+
+        // J45: a vehicle application's text prompt (the parked regeneration's technician id) is answered and written back.
+        [Fact]
+        public void ModuleTextPromptIsAnswered()
+        {
+            Connect("HeavyDutyScanAuto");
+            Module engine = Engine().Module;
+            Datapoint regen = engine.GetDatapoint((Udi)20000);
+            Assert.Equal(XvdsResult.HostSignallingNotSupported, engine.RunVehicleAppCommand(VehicleAppCommand.StartApp, new System.Text.StringBuilder("301")));
+            TextInputDialog dialog = null;
+            Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<TextInputDialog>().FirstOrDefault(f => f.Visible)) != null));
+            Assert.Equal("Enter the technician id", program.Ui(() => dialog.Message));
+            program.MainForm.BeginInvoke(new Action(() =>
+            {
+                dialog.UserInput = "T-17";
+                Find<PocketButton>(dialog, "pocketButtonOk").PerformClick();
+            }));
+            Assert.True(program.WaitFor(() => { regen.UpdateAttributes(default(DatapointAttributes)); return regen.Value == "T-17"; }));
+            Assert.True(program.WaitFor(() => !engine.RunningIOCommand, 20000));
+        }
+
+        public void Dispose()
+        {
+            program.Ui(() => Navigate("ShowHomeView"));
+            if (program.Ui(() => connection.ConnectionType == ConnectionType.Connected))
+            {
+                program.Ui(() => connection.BeginDisconnect());
+            }
+
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected));
+            program.Ui(() => Navigate("ShowHomeView"));
+        }
+
+        private static Control Body
+        {
+            get { return (Control)CommonWorkspaces.Body.ActiveSmartPart; }
+        }
+
+        // Home > Connect vehicle > the scan menu item named by the Strings key; waits for the connection.
+        private void Connect(string scanItem)
+        {
+            program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+            Assert.True(program.WaitFor(() => Body is ScanMenuView));
+            program.Ui(() => Tap(Body, Text(scanItem)));
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected), "not connected");
+        }
+
+        private ModuleItem Engine()
+        {
+            return RootWorkItem.Services.Get<ModuleService>().ModuleItems.First(m => m.Module.Name == "Engine");
+        }
+
+        // Raises a view's event as its control would.
+        private static void Raise(object view, string name, params object[] arguments)
+        {
+            for (Type type = view.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) ?? type.GetField("n" + name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field != null)
+                {
+                    Delegate handler = (Delegate)field.GetValue(view);
+                    handler.DynamicInvoke(arguments.Length == 2 ? arguments : new[] { view, arguments[0] });
+                    return;
+                }
+            }
+
+            throw new MissingMemberException(view.GetType().Name, name);
+        }
+
+        private static int Nodes(object view, string node)
+        {
+            object tree = view.GetType().GetField(node, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+            return ((System.Collections.ICollection)tree.GetType().GetProperty("Nodes").GetValue(tree)).Count;
+        }
+
+        // The texts of a tree view's nodes, all levels.
+        private static string[] Tree(object view)
+        {
+            object tree = view.GetType().GetField("pocketTreeView1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+            return NodeTexts(tree).ToArray();
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> NodeTexts(object parent)
+        {
+            foreach (object node in (System.Collections.IEnumerable)parent.GetType().GetProperty("Nodes").GetValue(parent))
+            {
+                yield return (string)node.GetType().GetProperty("Text").GetValue(node);
+                foreach (string text in NodeTexts(node))
+                {
+                    yield return text;
+                }
+            }
+        }
+
+        // The open message box: its message and status line, then closed as its first button does.
+        private MessageDialog CloseMessage()
+        {
+            MessageDialog dialog = null;
+            Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(f => f.Visible)) != null), "no message shown");
+            program.MainForm.BeginInvoke(new Action(() => dialog.GetType().GetMethod("pocketButton1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty })));
+            Assert.True(program.WaitFor(() => !dialog.Visible));
+            return dialog;
+        }
+
+        // PluginFinder.exe and the Tests folder as the program's build places them beside the program.
+        private static void PlacePlugin()
+        {
+            string app = AppDomain.CurrentDomain.BaseDirectory;
+            string main = app;
+            while (!Directory.Exists(Path.Combine(main, "006_DorvodorPocketIQMain")))
+            {
+                main = Path.GetDirectoryName(main.TrimEnd(Path.DirectorySeparatorChar));
+            }
+
+            main = Path.Combine(main, "006_DorvodorPocketIQMain", "bin", "Release");
+            File.Copy(Path.Combine(main, "PluginFinder.exe"), Path.Combine(app, "PluginFinder.exe"), true);
+            Directory.CreateDirectory(Path.Combine(app, "Tests"));
+            foreach (string dll in Directory.GetFiles(Path.Combine(main, "Tests"), "*.dll"))
+            {
+                File.Copy(dll, Path.Combine(app, "Tests", Path.GetFileName(dll)), true);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).First();
+        }
+
+        // NavigationService is internal to the program: its Show...View methods by name.
+        private static void Navigate(string method, params object[] arguments)
+        {
+            Type navigation = typeof(ConnectionService).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService");
+            navigation.GetMethods().First(m => m.Name == method && m.GetParameters().Length == arguments.Length).Invoke(null, arguments);
+        }
+
+        private static string Text(string key)
+        {
+            Type strings = typeof(ConnectionService).Assembly.GetType("Dorvodor.PocketIQ.Main.Strings");
+            return (string)strings.GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+        }
+
+        private static PocketList List(Control view)
+        {
+            return (PocketList)view.GetType().GetField("pocketList1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        }
+
+        // A tap on the list item with this text.
+        private static void Tap(Control view, string text)
+        {
+            PocketList list = List(view);
+            list.SelectedItem = list.Items.Cast<PocketListItem>().First(i => i.Text == text);
+            typeof(TouchList).GetMethod("OnItemActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+        }
+    }
+}
