@@ -189,7 +189,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Ui(() => list.Items[0].Checked = true);
             Assert.Equal(Text("PromptDeleteFile"), Answer(() => Click(Body, "pocketButtonDelete")));
             Assert.Equal(Text("FileDeleted"), Answer(null));
-            Assert.Equal(0, program.Ui(() => list.Items.Count));
+            Assert.True(program.WaitFor(() => list.Items.Count == 0));
             Assert.False(Directory.Exists(Path.Combine(Reports, id)));
         }
 
