@@ -1,15 +1,30 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Dorvodor.PocketIQ.Main;
 using Xunit;
+using Xunit.Abstractions;
 
 // Mono's WinForms is not safe to drive from two test threads at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Dorvodor.PocketIQ.Tests.ProgramFirst", "Dorvodor.PocketIQ.Tests")]
 
 namespace Dorvodor.PocketIQ.Tests
 {
+    // The program's collection runs first: tests that make controls on the runner's pool threads leave
+    // WinForms' synchronization context on them, where a background worker the program starts later
+    // would post its completion to no message loop.
+    public class ProgramFirst : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.Contains("Program") ? 0 : 1);
+        }
+    }
+
     [CollectionDefinition("Program")]
     public class ProgramCollection : ICollectionFixture<StartedProgram>
     {

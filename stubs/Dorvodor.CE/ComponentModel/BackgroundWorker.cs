@@ -1,6 +1,5 @@
-// Stand-in for the maker's Dorvodor.CE.ComponentModel.BackgroundWorker.
+// Stand-in for the maker's Dorvodor.CE.ComponentModel.BackgroundWorker: adapter over System.ComponentModel.BackgroundWorker.
 using System;
-using System.Threading;
 
 namespace Dorvodor.CE.ComponentModel
 {
@@ -36,65 +35,61 @@ namespace Dorvodor.CE.ComponentModel
 
     public delegate void RunWorkerCompletedEventHandler(object sender, RunWorkerCompletedEventArgs e);
 
-    /// <summary>
-    /// Runs DoWork on a pool thread and raises RunWorkerCompleted on that thread when it ends: the
-    /// handlers of the program marshal to the UI thread themselves (RootWorkItem.Invoke).
-    /// </summary>
     public class BackgroundWorker : IDisposable
     {
-        private bool busy;
+        private readonly System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
 
         public event DoWorkEventHandler DoWork;
 
         public event RunWorkerCompletedEventHandler RunWorkerCompleted;
 
+        public BackgroundWorker()
+        {
+            this.worker.DoWork += this.Worker_DoWork;
+            this.worker.RunWorkerCompleted += this.Worker_RunWorkerCompleted;
+        }
+
         public bool IsBusy
         {
-            get { return this.busy; }
+            get { return this.worker.IsBusy; }
         }
 
         public void RunWorkerAsync()
         {
-            this.RunWorkerAsync(null);
+            this.worker.RunWorkerAsync();
         }
 
         public void RunWorkerAsync(object argument)
         {
-            if (this.busy)
-            {
-                throw new InvalidOperationException("The worker is busy.");
-            }
-
-            this.busy = true;
-            ThreadPool.QueueUserWorkItem(delegate
-            {
-                DoWorkEventArgs args = new DoWorkEventArgs(argument);
-                Exception error = null;
-                try
-                {
-                    DoWorkEventHandler handler = this.DoWork;
-                    if (handler != null)
-                    {
-                        handler(this, args);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-
-                RunWorkerCompletedEventArgs done = new RunWorkerCompletedEventArgs(error == null && !args.Cancel ? args.Result : null, error, args.Cancel);
-                this.busy = false;
-                RunWorkerCompletedEventHandler completed = this.RunWorkerCompleted;
-                if (completed != null)
-                {
-                    completed(this, done);
-                }
-            });
+            this.worker.RunWorkerAsync(argument);
         }
 
         public void Dispose()
         {
+            this.worker.Dispose();
+        }
+
+        private void Worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            DoWorkEventArgs args = new DoWorkEventArgs(e.Argument);
+            DoWorkEventHandler handler = this.DoWork;
+            if (handler != null)
+            {
+                handler(this, args);
+            }
+            e.Result = args.Result;
+            e.Cancel = args.Cancel;
+        }
+
+        private void Worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            RunWorkerCompletedEventHandler handler = this.RunWorkerCompleted;
+            if (handler != null)
+            {
+                // e.Result throws when Error is set; pass null then, as callers check Error first.
+                object result = (e.Error == null && !e.Cancelled) ? e.Result : null;
+                handler(this, new RunWorkerCompletedEventArgs(result, e.Error, e.Cancelled));
+            }
         }
     }
 }
