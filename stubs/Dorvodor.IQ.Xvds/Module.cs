@@ -405,6 +405,8 @@ namespace Dorvodor.IQ.Xvds
                     }
                 }
 
+                // The host tells the module to quit its test (e.g. a plug-in it can't run).
+                test.Quit |= fields.Length == 1 && fields[0] == TestRun.TestCommandCode("QuitGxTest").ToString(CultureInfo.InvariantCulture);
                 replies.Enqueue(message);
                 Monitor.PulseAll(syncRoot);
             }
@@ -603,6 +605,13 @@ namespace Dorvodor.IQ.Xvds
             {
                 foreach (XElement step in run.Script.Elements())
                 {
+                    if (run.Quit)
+                    {
+                        // Told to quit: the module ends the test as its scripts do.
+                        RaiseDataInput(run.Expand("{cmd:PerformGxTest_2}"));
+                        break;
+                    }
+
                     string text = run.Expand(step.Value);
                     switch (step.Name.LocalName)
                     {
@@ -709,6 +718,7 @@ namespace Dorvodor.IQ.Xvds
             public Datapoint Datapoint { get; private set; }
             public XElement Script { get; private set; }
             public List<int> SetValueCodes { get; private set; }
+            public bool Quit { get; set; }
 
             /// <summary>Fills in {id}, {value}, {min}, {max}, {units}, {description}, {maxLength}, {enums} and {cmd:Name}.</summary>
             public string Expand(string text)
@@ -745,7 +755,7 @@ namespace Dorvodor.IQ.Xvds
             /// Number of a test command by name, from the plug-in contract's TestCommand enum
             /// (Dorvodor.IQ.PluginSupport, which refers to this library and so is looked up at run time).
             /// </summary>
-            private static int TestCommandCode(string name)
+            internal static int TestCommandCode(string name)
             {
                 Type type = Type.GetType("Dorvodor.IQ.PluginSupport.TestCommand, Dorvodor.IQ.PluginSupport", true);
                 return Convert.ToInt32(Enum.Parse(type, name), CultureInfo.InvariantCulture);

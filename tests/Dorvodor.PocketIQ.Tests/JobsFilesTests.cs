@@ -100,7 +100,8 @@ namespace Dorvodor.PocketIQ.Tests
             reader.Load(Directory.GetFiles(Path.Combine(Paths.Recordings, id), "*.rec").Single());
             Assert.Equal("Engine - Engine Data", reader.Header.SessionName);
             Assert.Equal(5, reader.ParameterDetails.Count);
-            Assert.Equal(10, reader.Parameters.Count);
+            // How many values each parameter has depends on how long the recording ran.
+            Assert.All(reader.ParameterDetails, detail => Assert.NotEmpty(detail.Parameters));
             Assert.Single(reader.Bookmarks);
         }
 

@@ -82,6 +82,8 @@ namespace Dorvodor.PocketIQ.Tests
                 program.Ui(() => Click(Body, "pocketButtonConnectOrForget"));
                 Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
                 Assert.Equal(CM_CONNECTION_STATE.CONNECTED, accessPoints.GetConnectionDetails("Office-Guest").State);
+                // The added network's notice and the connect both return to the list: let the later one land first.
+                Thread.Sleep(1000);
             }
             finally
             {

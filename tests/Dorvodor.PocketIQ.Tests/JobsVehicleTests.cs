@@ -201,16 +201,7 @@ namespace Dorvodor.PocketIQ.Tests
         [Fact]
         public void ParameterEditedThroughThePlugin()
         {
-            PlacePlugin();
-            Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
-            program.Ui(() => Tap(Body, Text("ViewChangeParameters")));
-            Assert.True(program.WaitFor(() => Body is ChangeSessionView));
-            Module engine = Engine().Module;
-            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.Parameter)[0])));
-            Assert.True(program.WaitFor(() => Body is CalibrationsView));
-            Datapoint speed = engine.GetDatapoint((Udi)2);
-            program.Ui(() => Raise(Body, "ParameterItemSelected", new GenericEventArgs<ParameterItem>(new ParameterItem(speed, true, false, true, false))));
+            Datapoint speed = EditEngineParameter(2);
             Assert.True(program.WaitFor(() => Body.GetType().Name == "CalibrationNumericView", 30000), program.Ui(() => Body.GetType().Name));
             program.Ui(() =>
             {
@@ -222,6 +213,48 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(Text("BatchUpdateRequired"), CloseMessage().Message);
             Assert.Equal(Text("UpdateSuccessful"), CloseMessage().StatusMessage);
             Assert.StartsWith("80", program.Ui(() => { speed.UpdateAttributes(default(DatapointAttributes)); return speed.Value; }));
+        }
+
+        // Issue 9: a device whose service pack is older than the plug-in's minimum bundle refuses the plug-in.
+        [Fact]
+        public void PluginNeedsItsBundle()
+        {
+            string data = Environment.GetEnvironmentVariable("DORVODOR_DEVICE_DATA");
+            string device = File.ReadAllText(data);
+            try
+            {
+                File.WriteAllText(data, device.Replace("ServicePack=4", "ServicePack=3"));
+                EditEngineParameter(2);
+                Assert.Equal(Text("NewerBundleRequired"), CloseMessage().Message);
+                // The module ends the test it was told to quit: Home works again.
+                Assert.True(program.WaitFor(() => RootWorkItem.Services.Get<IKeypadService>().HomeEnabled, 30000));
+            }
+            finally
+            {
+                File.WriteAllText(data, device);
+            }
+        }
+
+        // Issue 9: modules that share an evaluation's usage id count one use per connect.
+        [Fact]
+        public void EvaluationUseIsCountedOncePerConnect()
+        {
+            string file = Environment.GetEnvironmentVariable("DORVODOR_VEHICLE_FILE");
+            string vehicle = File.ReadAllText(file);
+            string store = File.ReadAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"));
+            try
+            {
+                File.WriteAllText(file, vehicle.Replace("UsageCountModuleId=\"12001\"", "UsageCountModuleId=\"12000\"").Replace("UsageCountModuleId=\"12002\"", "UsageCountModuleId=\"12000\""));
+                // The simulated vehicle follows its file every half second.
+                Thread.Sleep(1500);
+                Connect("HeavyDutyScanAuto");
+                Assert.Equal(3, Dorvodor.IQ.Platform.ActivationCodeDecoder.ActivationCodeManager.GetInstalledApplications().First(a => a.ApplicationId == 12000).UsageCount);
+            }
+            finally
+            {
+                File.WriteAllText(file, vehicle);
+                File.WriteAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"), store);
+            }
         }
 
         // J14 and J45: Run tests > engine tests > Cylinder Cutout: the module's prompts are answered, its progress shown and hidden.
@@ -344,6 +377,23 @@ namespace Dorvodor.PocketIQ.Tests
             program.MainForm.BeginInvoke(new Action(() => dialog.GetType().GetMethod("pocketButton1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty })));
             Assert.True(program.WaitFor(() => !dialog.Visible));
             return dialog;
+        }
+
+        // Home > Parameters > the engine's first session > the parameter with this UDI, once the session is entered.
+        private Datapoint EditEngineParameter(int udi)
+        {
+            PlacePlugin();
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Navigate("ShowHomeView"));
+            program.Ui(() => Tap(Body, Text("ViewChangeParameters")));
+            Assert.True(program.WaitFor(() => Body is ChangeSessionView));
+            Module engine = Engine().Module;
+            program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.Parameter)[0])));
+            // The parameters can be tapped once the busy form of entering them is gone.
+            Assert.True(program.WaitFor(() => Body is CalibrationsView && !Application.OpenForms.OfType<FormBusy>().Any(f => f.Visible)));
+            Datapoint datapoint = engine.GetDatapoint((Udi)udi);
+            program.Ui(() => Raise(Body, "ParameterItemSelected", new GenericEventArgs<ParameterItem>(new ParameterItem(datapoint, true, false, true, false))));
+            return datapoint;
         }
 
         // PluginFinder.exe and the Tests folder as the program's build places them beside the program.

@@ -48,9 +48,11 @@ namespace Dorvodor.PocketIQ.Tests
             Directory.CreateDirectory(Path.Combine(Data, "printer"));
             File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform.ActivationCodeDecoder/Licences.xml"), Path.Combine(Data, "Licences.xml"));
             File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform/DeviceData.ini"), Path.Combine(Data, "DeviceData.ini"));
+            File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Xvds/ExampleVehicle.xml"), Path.Combine(Data, "ExampleVehicle.xml"));
             Environment.SetEnvironmentVariable("DORVODOR_URS_ADDRESS", new UrsServerFixture().Address);
             Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", Path.Combine(Data, "Licences.xml"));
             Environment.SetEnvironmentVariable("DORVODOR_DEVICE_DATA", Path.Combine(Data, "DeviceData.ini"));
+            Environment.SetEnvironmentVariable("DORVODOR_VEHICLE_FILE", Path.Combine(Data, "ExampleVehicle.xml"));
             Environment.SetEnvironmentVariable("DORVODOR_PRINTER_DIR", Path.Combine(Data, "printer"));
 
             var shown = new ManualResetEvent(false);
