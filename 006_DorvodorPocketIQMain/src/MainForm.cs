@@ -344,6 +344,7 @@ namespace Dorvodor.PocketIQ.Main
         void OnStartupDone()
         {
             connectionService.VehiclePendingDisconnect += connectionService_VehiclePendingDisconnect;
+            connectionService.VehiclePendingConnect += connectionService_VehiclePendingConnect;
             deviceStatusService.DeviceStatusRefreshed += deviceStatusService_DeviceStatusRefreshed;
 
             NavigationService.ShowHomeView();
@@ -353,6 +354,24 @@ namespace Dorvodor.PocketIQ.Main
         {
             // Polling blocks, so it runs on a pool thread and must not run on the UI thread.
             ThreadPool.QueueUserWorkItem(PollSafeToDisconnect);
+        }
+
+        /// <summary>
+        /// The ignition came on with no vehicle connected (raised off the UI thread). Unless the
+        /// scan presenter holds the connection back (bus diagnostics, an install), the scan view
+        /// scans in the normal mode.
+        /// </summary>
+        void connectionService_VehiclePendingConnect(object sender, EventArgs e)
+        {
+            ScanPresenter scanPresenter = (ScanPresenter)Invoke(new Func<ScanPresenter>(NavigationService.GetScanPresenter));
+            if (scanPresenter.CheckForConnectionPending())
+            {
+                Invoke(new Action(() =>
+                {
+                    NavigationService.ShowScanView();
+                    RootWorkItem.Services.Get<IScanVehicleService>().BeginScan(AutoIdScanMode.Normal);
+                }));
+            }
         }
 
         void deviceStatusService_DeviceStatusRefreshed(object sender, EventArgs e)

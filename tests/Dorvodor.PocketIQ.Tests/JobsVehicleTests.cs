@@ -51,6 +51,29 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("DisconnectVehicle"))));
         }
 
+        // Issue 14: the ignition coming on with no vehicle connected brings up the scan view, which connects the vehicle;
+        // not while bus diagnostics is shown.
+        [Fact]
+        public void IgnitionOnConnects()
+        {
+            string file = Environment.GetEnvironmentVariable("DORVODOR_VEHICLE_FILE");
+            string vehicle = File.ReadAllText(file);
+            try
+            {
+                program.Ui(() => Navigate("ShowBusDiagnosticsView"));
+                CycleIgnition(file, vehicle);
+                Assert.True(program.Ui(() => Body is BusDiagnosticsView && connection.ConnectionType == ConnectionType.Disconnected));
+                program.Ui(() => Navigate("ShowHomeView"));
+                CycleIgnition(file, vehicle);
+                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected, 30000), "not connected");
+                Assert.True(program.Ui(() => Body is ScanView));
+            }
+            finally
+            {
+                File.WriteAllText(file, vehicle);
+            }
+        }
+
         // J5: Home (connected) > Disconnect vehicle > the scan view, then Home in its disconnected layout.
         [Fact]
         public void DisconnectReturnsHome()
@@ -377,6 +400,15 @@ namespace Dorvodor.PocketIQ.Tests
             program.MainForm.BeginInvoke(new Action(() => dialog.GetType().GetMethod("pocketButton1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty })));
             Assert.True(program.WaitFor(() => !dialog.Visible));
             return dialog;
+        }
+
+        // Ignition off, then on again; the simulated vehicle follows its file every half second.
+        private static void CycleIgnition(string file, string vehicle)
+        {
+            File.WriteAllText(file, vehicle.Replace("<Vehicle Ignition=\"on\"", "<Vehicle Ignition=\"off\""));
+            Thread.Sleep(1500);
+            File.WriteAllText(file, vehicle);
+            Thread.Sleep(1500);
         }
 
         // Home > Parameters > the engine's first session > the parameter with this UDI, once the session is entered.

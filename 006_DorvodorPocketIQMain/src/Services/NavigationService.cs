@@ -969,6 +969,15 @@ namespace Dorvodor.PocketIQ.Main.Services
 
         public static void ShowScanView()
         {
+            ScanPresenter presenter = GetScanPresenter();
+
+            // Display the page
+            presenter.View.PreviousView = CommonWorkspaces.Body.ActiveSmartPart;
+            CommonWorkspaces.Body.Show(presenter.View);
+        }
+
+        internal static ScanPresenter GetScanPresenter()
+        {
             // Like ChangeSession, the view is created only together with a new presenter.
             ScanPresenter presenter = RootWorkItem.Items.Get<ScanPresenter>(Constants.Presenters.Scan);
             if (presenter == null)
@@ -978,9 +987,7 @@ namespace Dorvodor.PocketIQ.Main.Services
                 RootWorkItem.Items.Add(presenter, Constants.Presenters.Scan);
             }
 
-            // Display the page
-            presenter.View.PreviousView = CommonWorkspaces.Body.ActiveSmartPart;
-            CommonWorkspaces.Body.Show(presenter.View);
+            return presenter;
         }
 
         public static void ShowScreenBrightnessView()
