@@ -363,15 +363,14 @@ namespace Dorvodor.PocketIQ.Main
         /// </summary>
         void connectionService_VehiclePendingConnect(object sender, EventArgs e)
         {
-            ScanPresenter scanPresenter = (ScanPresenter)Invoke(new Func<ScanPresenter>(NavigationService.GetScanPresenter));
-            if (scanPresenter.CheckForConnectionPending())
+            Invoke(new Action(() =>
             {
-                Invoke(new Action(() =>
+                if (NavigationService.GetScanPresenter().CheckForConnectionPending())
                 {
                     NavigationService.ShowScanView();
                     RootWorkItem.Services.Get<IScanVehicleService>().BeginScan(AutoIdScanMode.Normal);
-                }));
-            }
+                }
+            }));
         }
 
         void deviceStatusService_DeviceStatusRefreshed(object sender, EventArgs e)

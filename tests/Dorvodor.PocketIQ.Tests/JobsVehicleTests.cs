@@ -70,7 +70,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
             finally
             {
-                File.WriteAllText(file, vehicle);
+                WriteVehicle(file, vehicle);
             }
         }
 
@@ -267,15 +267,13 @@ namespace Dorvodor.PocketIQ.Tests
             string store = File.ReadAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"));
             try
             {
-                File.WriteAllText(file, vehicle.Replace("UsageCountModuleId=\"12001\"", "UsageCountModuleId=\"12000\"").Replace("UsageCountModuleId=\"12002\"", "UsageCountModuleId=\"12000\""));
-                // The simulated vehicle follows its file every half second.
-                Thread.Sleep(1500);
+                WriteVehicle(file, vehicle.Replace("UsageCountModuleId=\"12001\"", "UsageCountModuleId=\"12000\"").Replace("UsageCountModuleId=\"12002\"", "UsageCountModuleId=\"12000\""));
                 Connect("HeavyDutyScanAuto");
                 Assert.Equal(3, Dorvodor.IQ.Platform.ActivationCodeDecoder.ActivationCodeManager.GetInstalledApplications().First(a => a.ApplicationId == 12000).UsageCount);
             }
             finally
             {
-                File.WriteAllText(file, vehicle);
+                WriteVehicle(file, vehicle);
                 File.WriteAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"), store);
             }
         }
@@ -402,11 +400,16 @@ namespace Dorvodor.PocketIQ.Tests
             return dialog;
         }
 
-        // Ignition off, then on again; the simulated vehicle follows its file every half second.
+        // Ignition off, then on again.
         private static void CycleIgnition(string file, string vehicle)
         {
-            File.WriteAllText(file, vehicle.Replace("<Vehicle Ignition=\"on\"", "<Vehicle Ignition=\"off\""));
-            Thread.Sleep(1500);
+            WriteVehicle(file, vehicle.Replace("<Vehicle Ignition=\"on\"", "<Vehicle Ignition=\"off\""));
+            WriteVehicle(file, vehicle);
+        }
+
+        // Writes the vehicle file and waits until the simulated vehicle, which follows it every half second, has read it.
+        private static void WriteVehicle(string file, string vehicle)
+        {
             File.WriteAllText(file, vehicle);
             Thread.Sleep(1500);
         }
