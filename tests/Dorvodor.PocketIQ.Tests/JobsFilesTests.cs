@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Dorvodor.CE.IO;
 using Dorvodor.IQ.Common;
 using Dorvodor.IQ.Reporting;
 using Dorvodor.IQ.Snapshot;
@@ -210,15 +211,41 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !view.Connected));
         }
 
-        // J24: Advanced tools > Remote access > Enable without the NetSupport client says it is not installed.
+        // J24: Advanced tools > Remote access > Enable with a proxy set writes it into client32.ini (cksini then adds the
+        // device's name) and starts the NetSupport client; Disable stops it.
         [Fact]
-        public void RemoteAccessNeedsTheNetSupportClient()
+        public void RemoteAccessStartsTheClientWithTheProxy()
         {
-            program.Ui(() => Tap(Body, Text("AdvancedTools")));
-            program.Ui(() => Tap(Body, Text("RemoteAccess")));
-            Assert.True(program.WaitFor(() => Body is RemoteAccessView));
-            Assert.Equal(Text("RemoteAccessNotInstalled"), Answer(() => Click(Body, "pocketButton1")));
-            Assert.True(program.WaitFor(() => Body is AdvancedToolsView));
+            string ini = Path.Combine(Paths.RootDirectory, @"NetSupportManager\client32.ini");
+            string running = Path.Combine(Paths.RootDirectory, @"NetSupportManager\client32.run");
+            string before = File.ReadAllText(ini);
+            Uri proxy = PocketIQProxy.Address;
+            PocketIQProxy.Address = new Uri("http://proxy.example:8080/");
+            try
+            {
+                program.Ui(() => Tap(Body, Text("AdvancedTools")));
+                program.Ui(() => Tap(Body, Text("RemoteAccess")));
+                Assert.True(program.WaitFor(() => Body is RemoteAccessView));
+                var view = program.Ui(() => (RemoteAccessView)Body);
+                var status = program.Ui(() => Field<Control>(view, "pocketLabelAccessStatus"));
+                program.Ui(() => Click(view, "pocketButton1"));
+                Assert.True(program.WaitFor(() => File.Exists(running)), "the client did not start");
+                Assert.Equal(Text("RemoteAccessEnabled"), program.Ui(() => status.Text));
+                IniFile written = IniFile.FromFile(ini);
+                Assert.Equal("1", written["HTTP"]["UseWebProxy"]);
+                Assert.Equal("http://proxy.example:8080/", written["HTTP"]["WebProxy"]);
+                Assert.Equal(PocketIQRegistry.DeviceName, written["Client"]["Name"]);
+
+                program.Ui(() => Click(view, "pocketButton1"));
+                Assert.True(program.WaitFor(() => status.Text == Text("RemoteAccessDisabled")));
+                Assert.False(File.Exists(running));
+            }
+            finally
+            {
+                PocketIQProxy.Address = proxy;
+                File.WriteAllText(ini, before);
+                File.Delete(running);
+            }
         }
 
         public void Dispose()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using Dorvodor.IQ.Common;
 using Dorvodor.PocketIQ.Main;
 using Xunit;
 using Xunit.Abstractions;
@@ -49,6 +50,17 @@ namespace Dorvodor.PocketIQ.Tests
             File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform.ActivationCodeDecoder/Licences.xml"), Path.Combine(Data, "Licences.xml"));
             File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Platform/DeviceData.ini"), Path.Combine(Data, "DeviceData.ini"));
             File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Xvds/ExampleVehicle.xml"), Path.Combine(Data, "ExampleVehicle.xml"));
+            // The NetSupport client stand-ins, placed where remote access looks for them when missing, as ./start does.
+            string client = Path.Combine(Paths.RootDirectory, "NetSupportManager");
+            string configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name;
+            Directory.CreateDirectory(client);
+            foreach (string file in new[] { "client32.ini", "client32/bin/" + configuration + "/client32.exe", "cksini/bin/" + configuration + "/cksini.exe", "clunload/bin/" + configuration + "/clunload.exe" })
+            {
+                if (!File.Exists(Path.Combine(client, Path.GetFileName(file))))
+                {
+                    File.Copy(Path.Combine(root, "stubs/NetSupportManager", file), Path.Combine(client, Path.GetFileName(file)));
+                }
+            }
             Environment.SetEnvironmentVariable("DORVODOR_URS_ADDRESS", new UrsServerFixture().Address);
             Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", Path.Combine(Data, "Licences.xml"));
             Environment.SetEnvironmentVariable("DORVODOR_DEVICE_DATA", Path.Combine(Data, "DeviceData.ini"));

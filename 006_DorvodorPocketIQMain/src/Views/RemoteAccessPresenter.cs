@@ -100,6 +100,8 @@ namespace Dorvodor.PocketIQ.Main.Views
                 remoteAccessIniFile["HTTP"]["WebProxy"] = string.Empty;
             }
 
+            remoteAccessIniFile.Save(NetSupportClientIni);
+
             // Run cksini.exe (this NetSupport util. writes/updates the ini file with device specific data)
 
             var iniCheckerProcess = new Process();
