@@ -36,6 +36,7 @@ namespace Dorvodor.IQ.Xvds
     public enum AutoIdScanMode
     {
         None = 0,
+        AutoIdSelection = None,
         Normal,
         NormalMode,
         SingleECU,
@@ -51,7 +52,6 @@ namespace Dorvodor.IQ.Xvds
         Obd2ModeDynamicScan,
         HdrManualMode,
         ModuleConfigurationMode,
-        AutoIdSelection,
         AutoIdEcuByEcuMode,
         AID_SCAN_ALL
     }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using Licence = Dorvodor.IQ.Platform.ActivationCodeDecoder;
 
 namespace Dorvodor.IQ.Xvds
 {
@@ -136,8 +137,9 @@ namespace Dorvodor.IQ.Xvds
 
         /// <summary>
         /// Registers the vehicle application. It fails for an item the vehicle file does not have
-        /// (result 2), with the ignition off (3, except the manual entry tool) or when the file's
-        /// module gives a RegistrationResult.
+        /// (result 2), with the ignition off (3, except the manual entry tool), when the licence
+        /// store does not have the application (4) or its evaluation is used up or expired (5), or
+        /// when the file's module gives a RegistrationResult.
         /// </summary>
         public bool Register()
         {
@@ -152,7 +154,11 @@ namespace Dorvodor.IQ.Xvds
             }
             else
             {
-                result = VehicleFile.Int(definition, "RegistrationResult", 0);
+                result = LicenceResult();
+                if (result == 0)
+                {
+                    result = VehicleFile.Int(definition, "RegistrationResult", 0);
+                }
             }
 
             RegistrationResult = result;
@@ -160,6 +166,24 @@ namespace Dorvodor.IQ.Xvds
             RegistrationStatus = Registered ? RegistrationStatus.Success : RegistrationStatus.Failed;
             ConnectionStatus = Registered ? ConnectionStatus.Connected : ConnectionStatus.Disconnected;
             return Registered;
+        }
+
+        /// <summary>
+        /// The licence store's answer for the module's application, found as its usage is counted
+        /// (by application id, else by module id, the UsageCountModuleId): 4 when it is not
+        /// installed, 5 when its evaluation is used up or it has expired, else 0.
+        /// </summary>
+        private int LicenceResult()
+        {
+            IList<Licence.VehicleApplication> applications = Licence.ActivationCodeManager.GetInstalledApplications();
+            Licence.VehicleApplication application = applications.FirstOrDefault(a => a.ApplicationId == UsageCountModuleId)
+                ?? applications.FirstOrDefault(a => a.ModuleId == UsageCountModuleId);
+            if (application == null)
+            {
+                return 4;
+            }
+
+            return application.IsExpired ? 5 : 0;
         }
 
         /// <summary>Ends the module's session; it leaves XvdsClient.Modules.</summary>

@@ -244,7 +244,8 @@ namespace Dorvodor.IQ.Xvds
                 power(this, new PowerNotificationReceivedEventArgs(newSource));
             }
 
-            foreach (Module module in Modules.Where(m => m.Registered))
+            // Key off takes the link from every module, registered or not; key on restores the registered ones.
+            foreach (Module module in Modules.Where(m => m.Registered || newSource != PowerSource.Ignition))
             {
                 module.ConnectionStatus = newSource == PowerSource.Ignition ? ConnectionStatus.Connected : ConnectionStatus.Lost;
                 EventHandler<ConnectionStatusReceivedEventArgs> status = ConnectionStatusReceived;

@@ -36,19 +36,19 @@ namespace Dorvodor.PocketIQ.Tests
             IDeviceStatusService status = RootWorkItem.Services.Get<IDeviceStatusService>();
             program.WaitFor(() => status.RefreshState == RefreshState.Completed || status.RefreshState == RefreshState.Failed);
             Thread.Sleep(500);
-            program.Ui(() => Navigate("ShowHomeView"));
+            Home();
         }
 
-        // J1: Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules; Home shows the connected layout.
+        // J1: Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules, then goes on by itself to
+        // Home in its connected layout, which offers the connected jobs.
         [Fact]
         public void ScanConnectsTheExampleVehicle()
         {
-            Connect("HeavyDutyScanAuto");
-            Assert.True(program.Ui(() => Body is ScanView));
-            Assert.Equal(new[] { "Engine", "Transmission" }, program.Ui(() => List(Body).Items.Cast<PocketListItem>().Select(i => i.Text).OrderBy(t => t).ToArray()));
-            Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().All(i => i.ImageIndex == 0)));
-            program.Ui(() => Navigate("ShowHomeView"));
-            Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("DisconnectVehicle"))));
+            ScanView scan = Connect("HeavyDutyScanAuto");
+            Assert.Equal(new[] { "Engine", "Transmission" }, program.Ui(() => List(scan).Items.Cast<PocketListItem>().Select(i => i.Text).OrderBy(t => t).ToArray()));
+            Assert.True(program.Ui(() => List(scan).Items.Cast<PocketListItem>().All(i => i.ImageIndex == 0)));
+            string[] home = program.Ui(() => List(Body).Items.Cast<PocketListItem>().Select(i => i.Text).ToArray());
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(home), new System.Collections.Generic.HashSet<string>(new[] { "VehicleSummary", "ViewFaults", "ViewLiveData", "DisconnectVehicle" }.Select(Text)));
         }
 
         // Issue 14: the ignition coming on with no vehicle connected brings up the scan view, which connects the vehicle;
@@ -60,13 +60,15 @@ namespace Dorvodor.PocketIQ.Tests
             string vehicle = File.ReadAllText(file);
             try
             {
-                program.Ui(() => Navigate("ShowBusDiagnosticsView"));
+                program.Ui(() => Tap(Body, Text("AdvancedTools")));
+                Assert.True(program.WaitFor(() => Body is AdvancedToolsView));
+                program.Ui(() => Tap(Body, Text("BusDiagnostics")));
+                Assert.True(program.WaitFor(() => Body is BusDiagnosticsView));
                 CycleIgnition(file, vehicle);
                 Assert.True(program.Ui(() => Body is BusDiagnosticsView && connection.ConnectionType == ConnectionType.Disconnected));
-                program.Ui(() => Navigate("ShowHomeView"));
+                Home();
                 CycleIgnition(file, vehicle);
-                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected, 30000), "not connected");
-                Assert.True(program.Ui(() => Body is ScanView));
+                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected");
             }
             finally
             {
@@ -79,11 +81,35 @@ namespace Dorvodor.PocketIQ.Tests
         public void DisconnectReturnsHome()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("DisconnectVehicle")));
             Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected && Body is HomeView));
             Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("ConnectVehicle"))));
             Assert.Empty(RootWorkItem.Services.Get<XvdsClient>().Modules);
+        }
+
+        // Issue 17: key off with a module that failed to register (the connect went on without it) disconnects the vehicle and
+        // returns to Home in its disconnected layout.
+        [Fact]
+        public void KeyOffWithAFailedModuleDisconnects()
+        {
+            string file = Environment.GetEnvironmentVariable("DORVODOR_VEHICLE_FILE");
+            string vehicle = File.ReadAllText(file);
+            try
+            {
+                WriteVehicle(file, vehicle.Replace("UsageCountModuleId=\"12002\"", "UsageCountModuleId=\"12002\" RegistrationResult=\"7\""));
+                Connect("HeavyDutyScanAuto");
+                Assert.Contains(RootWorkItem.Services.Get<XvdsClient>().Modules, m => m.Name == "Transmission" && !m.Registered);
+                WriteVehicle(file, vehicle.Replace("<Vehicle Ignition=\"on\"", "<Vehicle Ignition=\"off\""));
+                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected && Body is HomeView, 30000), "not disconnected");
+                Assert.True(program.Ui(() => List(Body).Items.Cast<PocketListItem>().Any(i => i.Text == Text("ConnectVehicle"))));
+            }
+            finally
+            {
+                WriteVehicle(file, vehicle);
+            }
+
+            // The ignition back on connects the vehicle again (IgnitionOnConnects); Dispose disconnects it.
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected again");
         }
 
         // J6: Vehicle summary shows the engine's VIN and model year; tapping the active count opens Faults.
@@ -91,7 +117,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void VehicleSummaryShowsTheEngine()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("VehicleSummary")));
             Assert.True(program.WaitFor(() => Body is VehicleSummaryView && ((VehicleSummaryView)Body).Vin == "1DVXA2CK7KSJD4203"));
             ModuleItem engine = Engine();
@@ -104,7 +129,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void FaultDetailsAndFreezeFrame()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewFaults")));
             Assert.True(program.WaitFor(() => Body is FaultsView));
             ModuleItem engine = Engine();
@@ -122,7 +146,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void ClearFaultsEmptiesTheList()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewFaults")));
             ModuleItem engine = Engine();
             program.Ui(() => Raise(Body, "SelectedModuleItemChanged", new GenericEventArgs<ModuleItem>(engine)));
@@ -136,7 +159,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void LiveDataStreamsValues()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewLiveData")));
             Assert.True(program.WaitFor(() => Body is ChangeSessionView));
             Category data = Engine().Module.GetCategories(CategoryType.DataList)[0];
@@ -153,7 +175,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void GraphIsSavedAsRecording()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewLiveData")));
             Assert.True(program.WaitFor(() => Body is ChangeSessionView || Body is LiveDataView));
             Module engine = Engine().Module;
@@ -193,7 +214,6 @@ namespace Dorvodor.PocketIQ.Tests
         public void SpecsAndTripData()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewSpecsTrip")));
             Assert.True(program.WaitFor(() => Body is SpecsTripView));
             Assert.True(program.WaitFor(() => Tree(Body).Any(t => t.StartsWith("Engine Hours: 8412.5")) && Tree(Body).Any(t => t.StartsWith("Model Year: 2019"))), string.Join("|", program.Ui(() => Tree(Body))));
@@ -217,6 +237,68 @@ namespace Dorvodor.PocketIQ.Tests
             program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
             Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
             Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+        }
+
+        // J4: LMT with its evaluation running (the LMT application's vehicle list installed): application, year, then the
+        // transmission alone > OK connects that module, ECU by ECU, and goes on to Home.
+        [Fact]
+        public void LmtConnectsTheChosenModule()
+        {
+            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
+            string store = File.ReadAllText(storeFile);
+            string xvds = Dorvodor.IQ.Common.Paths.XvdsDirectory;
+            string[] folders = { xvds + @"\OEM", xvds + @"\OEM\cc000006", xvds + @"\INI" };
+            string[] made = folders.Where(f => !Directory.Exists(f)).ToArray();
+            string config = xvds + @"\OEM\cc000006\LMTCFG.xml";
+            try
+            {
+                foreach (string folder in folders)
+                {
+                    Directory.CreateDirectory(folder);
+                }
+
+                File.WriteAllText(config,
+                    "<Configuration xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" ChildNodeName=\"Application\">" +
+                    "<Item xsi:type=\"Category\" Description=\"Light Medium Truck\" ChildNodeName=\"Year\">" +
+                    "<Item xsi:type=\"Category\" Description=\"2019\" ChildNodeName=\"Module\">" +
+                    "<Item xsi:type=\"Module\" Description=\"Engine\" ModuleId=\"5\" Protocol=\"J1939\" EcuId=\"0x00\" CanChannel=\"1\" />" +
+                    "<Item xsi:type=\"Module\" Description=\"Transmission\" ModuleId=\"12\" Protocol=\"SAEJ1708\" EcuId=\"0x03\" CanChannel=\"0\" />" +
+                    "</Item></Item></Configuration>");
+                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"10\"", "MaxUsageCount=\"10\" UsageCount=\"3\""));
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+                program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+                Assert.True(program.WaitFor(() => Body is ScanMenuView));
+                program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
+                LmtSelectionDialog dialog = null;
+                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<LmtSelectionDialog>().FirstOrDefault(f => f.Visible)) != null), "no LMT selection");
+                foreach (string choice in new[] { "Light Medium Truck", "2019", "Transmission" })
+                {
+                    program.Ui(() =>
+                    {
+                        PocketComboBox list = dialog.Controls.OfType<PocketComboBox>().Last();
+                        list.SelectedIndex = list.Items.Cast<PocketListItem>().ToList().FindIndex(i => i.Text == choice);
+                    });
+                }
+
+                program.MainForm.BeginInvoke(new Action(() => Find<PocketButton>(dialog, "buttonOK").PerformClick()));
+                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected and Home");
+                Assert.Equal(new[] { "Transmission" }, RootWorkItem.Services.Get<XvdsClient>().Modules.Select(m => m.Name).ToArray());
+                Assert.Equal(AutoIdScanMode.AutoIdEcuByEcuMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
+            }
+            finally
+            {
+                File.WriteAllText(storeFile, store);
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+                foreach (string written in new[] { config, xvds + @"\OEM\cc000006\LMT_LAST.xml", xvds + @"\INI\AppConfig.ini" })
+                {
+                    File.Delete(written);
+                }
+
+                foreach (string folder in made.Where(Directory.Exists))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
         }
 
         // J13: Parameters > engine session > Maximum Vehicle Speed opens the Generic plug-in's numeric editor
@@ -278,18 +360,48 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
+        // Issue 17: the vehicle interface refuses the modules of an evaluation that is used up; the connect fails, no use is
+        // counted, and the scan returns to Home disconnected.
+        [Fact]
+        public void UsedUpEvaluationIsRefused()
+        {
+            string file = Environment.GetEnvironmentVariable("DORVODOR_VEHICLE_FILE");
+            string vehicle = File.ReadAllText(file);
+            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
+            string store = File.ReadAllText(storeFile);
+            try
+            {
+                WriteVehicle(file, vehicle.Replace("UsageCountModuleId=\"12001\"", "UsageCountModuleId=\"12000\"").Replace("UsageCountModuleId=\"12002\"", "UsageCountModuleId=\"12000\""));
+                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"5\" UsageCount=\"2\"", "MaxUsageCount=\"5\" UsageCount=\"5\""));
+                Scan("HeavyDutyScanAuto");
+                Assert.True(program.WaitFor(() => Body is HomeView, 30000), "not Home");
+                Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+                Assert.Equal(5, Dorvodor.IQ.Platform.ActivationCodeDecoder.ActivationCodeManager.GetInstalledApplications().First(a => a.ApplicationId == 12000).UsageCount);
+            }
+            finally
+            {
+                WriteVehicle(file, vehicle);
+                File.WriteAllText(storeFile, store);
+            }
+        }
+
         // J14 and J45: Run tests > engine tests > Cylinder Cutout: the module's prompts are answered, its progress shown and hidden.
         [Fact]
         public void TestRunsWithTheModulesPrompts()
         {
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("RunTests")));
             Assert.True(program.WaitFor(() => Body is ChangeSessionView));
             Module engine = Engine().Module;
             program.Ui(() => Raise(Body, "CategorySelected", new GenericEventArgs<Category>(engine.GetCategories(CategoryType.Test)[0])));
             Assert.True(program.WaitFor(() => Body is TestsView || Body is SafetyMessageView));
-            program.Ui(() => Navigate("ShowTestsView"));
+            // The safety notice comes once: OK leads on to the tests.
+            if (program.Ui(() => Body is SafetyMessageView))
+            {
+                program.Ui(() => Find<PocketButton>(Body, "pocketButtonOK").PerformClick());
+            }
+
+            Assert.True(program.WaitFor(() => Body is TestsView));
             Datapoint cutout = engine.CreateDatapoint(300);
             program.Ui(() => Raise(Body, "ParameterItemSelected", new GenericEventArgs<ParameterItem>(new ParameterItem(cutout, true, true, true, true))));
             Assert.Equal("Engine running at idle?", CloseMessage().Message);
@@ -319,14 +431,13 @@ namespace Dorvodor.PocketIQ.Tests
 
         public void Dispose()
         {
-            program.Ui(() => Navigate("ShowHomeView"));
+            Home();
             if (program.Ui(() => connection.ConnectionType == ConnectionType.Connected))
             {
-                program.Ui(() => connection.BeginDisconnect());
+                program.Ui(() => Tap(Body, Text("DisconnectVehicle")));
             }
 
-            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected));
-            program.Ui(() => Navigate("ShowHomeView"));
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected && Body is HomeView));
         }
 
         private static Control Body
@@ -334,13 +445,40 @@ namespace Dorvodor.PocketIQ.Tests
             get { return (Control)CommonWorkspaces.Body.ActiveSmartPart; }
         }
 
-        // Home > Connect vehicle > the scan menu item named by the Strings key; waits for the connection.
-        private void Connect(string scanItem)
+        // Home > Connect vehicle > the scan menu item named by the Strings key; the scan view connects the vehicle and goes
+        // on to Home by itself. Returns the scan view.
+        private ScanView Connect(string scanItem)
+        {
+            ScanView scan = Scan(scanItem);
+            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView), "not connected and Home: " + program.Ui(() => Body.GetType().Name + " " + connection.ConnectionType));
+            return scan;
+        }
+
+        // Home > Connect vehicle > the scan menu item; the scan view it brings up.
+        private ScanView Scan(string scanItem)
         {
             program.Ui(() => Tap(Body, Text("ConnectVehicle")));
             Assert.True(program.WaitFor(() => Body is ScanMenuView));
-            program.Ui(() => Tap(Body, Text(scanItem)));
-            Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected), "not connected");
+            return program.Ui(() =>
+            {
+                Tap(Body, Text(scanItem));
+                return (ScanView)Body;
+            });
+        }
+
+        // A tap on the navigation bar's Home button (the bar's left half), then Home is up.
+        private void Home()
+        {
+            program.Ui(() =>
+            {
+                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
+                var e = new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 4, bar.Height / 2, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { e });
+                }
+            });
+            Assert.True(program.WaitFor(() => Body is HomeView), "not Home: " + program.Ui(() => Body.GetType().Name));
         }
 
         private ModuleItem Engine()
@@ -419,7 +557,6 @@ namespace Dorvodor.PocketIQ.Tests
         {
             PlacePlugin();
             Connect("HeavyDutyScanAuto");
-            program.Ui(() => Navigate("ShowHomeView"));
             program.Ui(() => Tap(Body, Text("ViewChangeParameters")));
             Assert.True(program.WaitFor(() => Body is ChangeSessionView));
             Module engine = Engine().Module;
@@ -453,13 +590,6 @@ namespace Dorvodor.PocketIQ.Tests
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).First();
-        }
-
-        // NavigationService is internal to the program: its Show...View methods by name.
-        private static void Navigate(string method, params object[] arguments)
-        {
-            Type navigation = typeof(ConnectionService).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService");
-            navigation.GetMethods().First(m => m.Name == method && m.GetParameters().Length == arguments.Length).Invoke(null, arguments);
         }
 
         private static string Text(string key)

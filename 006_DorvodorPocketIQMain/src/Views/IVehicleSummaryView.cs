@@ -27,6 +27,11 @@ namespace Dorvodor.PocketIQ.Main.Views
         /// </summary>
         event Action<ModuleItem, Boolean> ShowModuleFaults;
 
+        /// <summary>
+        /// Raised by the Save button.
+        /// </summary>
+        event EventHandler SaveVehicleReport;
+
         VehicleSummaryEngineDisplayMode VehicleSummaryEngineDisplayMode { get; set; }
         String Vin { get; set; }
         String Make { get; set; }

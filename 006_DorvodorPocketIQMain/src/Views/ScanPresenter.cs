@@ -198,12 +198,12 @@ namespace Dorvodor.PocketIQ.Main.Views
             (
                 (Action)(() =>
                 {
-                    // The status is refreshed before the None and Closed checks, so it updates
-                    // even when navigation follows.
+                    // The status is refreshed before the Connected and Disconnected checks, so it
+                    // updates even when navigation follows.
                     View.UpdateConnectionStatus(ConnectionService.ConnectionType);
 
-                    // Go to home view if connection is closed
-                    if (ConnectionService.ConnectionType == ConnectionType.None)
+                    // Go to home view once the connection is made
+                    if (ConnectionService.ConnectionType == ConnectionType.Connected)
                     {
                         // DPF scanning uses scan view for output and does not allow
                         // return to the home view after completion
@@ -244,14 +244,14 @@ namespace Dorvodor.PocketIQ.Main.Views
                         }
                         else
                         {
-                            // Outside DPF auto scan, a connection type of None returns the user to
-                            // the home view.
+                            // Outside DPF auto scan, a made connection takes the user on to the
+                            // home view.
                             NavigationService.ShowHomeView();
                         }
                     }
                     
                     // Go to initial view if connection is closed
-                    else if (ConnectionService.ConnectionType == ConnectionType.Closed)
+                    else if (ConnectionService.ConnectionType == ConnectionType.Disconnected)
                     {
                         // Because the initial view is known, we are interested in the
                         // closed connection state

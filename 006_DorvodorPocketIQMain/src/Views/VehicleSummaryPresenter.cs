@@ -1,8 +1,14 @@
+using System.Collections.Generic;
+
+using Dorvodor.IQ.Reporting;
 using Dorvodor.IQ.Xvds;
+
+using Dorvodor.PocketIQ.Common;
 
 using Dorvodor.PocketIQ.Infrastructure.Entities;
 
 using Dorvodor.PocketIQ.Main.Model;
+using Dorvodor.PocketIQ.Main.Reports;
 using Dorvodor.PocketIQ.Main.Services;
 
 using OpenNETCF.IoC;
@@ -20,6 +26,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 			((OpenNETCF.IoC.UI.ISmartPart)this.View).Activated += this.View_Activated;
 			((OpenNETCF.IoC.UI.ISmartPart)this.View).Deactivated += this.View_Deactivated;
 			this.View.ShowModuleFaults += this.View_ShowModuleFaults;
+			this.View.SaveVehicleReport += this.View_SaveVehicleReport;
 		}
 
 		#region View Events
@@ -143,6 +150,23 @@ namespace Dorvodor.PocketIQ.Main.Views
 			this.ShowFaultsView(moduleItem, active);
 		}
 
+		/// <summary>
+		/// Starts the print or save workflow for the sections this screen shows.
+		/// </summary>
+		void View_SaveVehicleReport(object sender, System.EventArgs e)
+		{
+			var selections = new ReportSelections
+			{
+				Faults = true,
+				LiveData = false,
+				Parameters = false,
+				Specifications = true,
+				TripData = false
+			};
+
+			NavigationService.StartPrintSaveReportWorkflow(selections, this.GetReport);
+		}
+
 		#endregion View Events
 
 		#region XVDS Events
@@ -175,6 +199,27 @@ namespace Dorvodor.PocketIQ.Main.Views
 			}
 		}
 
+		/// <summary>
+		/// The faults of every module and the specifications, as the summary lists them.
+		/// </summary>
+		private IReport GetReport(IPrintController controller)
+		{
+			var faultCodes = new List<FaultCode>();
+			foreach (Module module in this.XvdsClient.Modules)
+			{
+				faultCodes.AddRange(module.FaultCodes);
+			}
+
+			return new DefaultReport(controller)
+			{
+				Faults = faultCodes,
+				Specifications = this.ModuleService.GetSpecifications(),
+				Owner = this.OwnerSettings.Owner,
+				VehicleId = this.ModuleService.VehicleId,
+				Vin = this.ModuleService.Vin,
+			};
+		}
+
 		#endregion Methods
 
 		#region Properties
@@ -197,6 +242,9 @@ namespace Dorvodor.PocketIQ.Main.Views
 
 		[ServiceDependency]
 		private XvdsClient XvdsClient { get; set; }
+
+		[ServiceDependency]
+		private IOwnerSettings OwnerSettings { get; set; }
 
 		#endregion Service Dependencies
 	}
