@@ -32,6 +32,7 @@ namespace Dorvodor.PocketIQ.Tests
         private readonly ITaskDialogService oldTasks = RootWorkItem.Services.Get<ITaskDialogService>();
         private readonly IWorkspace oldBody = RootWorkItem.Workspaces.Get("workspace:Body");
         private readonly string file = Path.GetTempFileName();
+        private readonly string store = Path.GetTempFileName();
         private readonly XvdsClient client;
         private readonly Module module;
         private readonly Generic.Generic generic;
@@ -49,8 +50,13 @@ namespace Dorvodor.PocketIQ.Tests
             Environment.SetEnvironmentVariable("DORVODOR_VEHICLE_FILE", file);
             client = new XvdsClient();
             Environment.SetEnvironmentVariable("DORVODOR_VEHICLE_FILE", oldFile);
-            module = client.CreateModule(new AutoIdItem { EcuLongName = "Engine", Protocol = Protocol.J1939, EcuId = 0, ModuleId = 5 });
+            module = client.CreateModule(new AutoIdItem { EcuLongName = "Engine", Protocol = Protocol.J1939, EcuId = 0, ModuleId = 5, UsageCountModuleId = 12001 });
+            // The vehicle interface registers the module for its application in the licence store: an evaluation with uses left.
+            File.WriteAllText(store, "<Licences><Application Id=\"12001\" ModuleId=\"5\" Status=\"NotRegistered\" MaxUsageCount=\"5\" /></Licences>");
+            string oldStore = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
+            Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", store);
             Assert.True(module.Register());
+            Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", oldStore);
             Assert.Equal(XvdsResult.HostSignallingNotSupported, module.RunVehicleAppCommand(VehicleAppCommand.StartApp, new StringBuilder("10")));
             generic = new Generic.Generic { Module = module };
         }
@@ -61,6 +67,7 @@ namespace Dorvodor.PocketIQ.Tests
             client.Dispose();
             body.Dispose();
             File.Delete(file);
+            File.Delete(store);
             Restore(oldMessages);
             Restore(oldTasks);
             RootWorkItem.Workspaces.Add(oldBody, "workspace:Body");
