@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Net;
 using System.Windows.Forms;
 
 using Dorvodor.IQ.Common;
@@ -41,6 +42,7 @@ namespace Dorvodor.PocketIQ.Main
             Settings.Load();
             CustomResourceManager.Instance.Culture = new CultureInfo(Settings.Language);
             RebexHttps.Register();
+            RebexHttps.SetProxy(PocketIQProxy.GetProxy() ?? new WebProxy());
 
             RegisterServices();
 

@@ -1,5 +1,6 @@
 // Stand-in for Dorvodor.IQ.Common.TimeZoneData (the maker's wrapper of the device's time-zone API).
-// The zones are the system's; setting one changes the program's zone, not the machine's.
+// The zones are the system's; setting one changes the program's zone, not the machine's. Each zone
+// is named by its offset from UTC and its system id, so no two zones share a name.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,11 @@ namespace Dorvodor.IQ.Common
 
         public string DisplayName
         {
-            get { return Zone.DisplayName; }
+            get
+            {
+                TimeSpan offset = Zone.BaseUtcOffset;
+                return string.Format("(UTC{0}{1:hh\\:mm}) {2}", offset < TimeSpan.Zero ? "-" : "+", offset, Zone.Id);
+            }
         }
 
         internal TimeZoneInfo Zone { get; private set; }

@@ -1,6 +1,9 @@
 // Stand-in for the NativeWifi managed wrapper (WlanClient): one simulated Wi-Fi interface whose
 // visible networks come from a text file (see wlan-networks.txt). The file is read again on
-// every Scan, so editing it changes what the program sees.
+// every Scan, so editing it changes what the program sees. The radio's stored networks and the
+// one it is connected to are the Connection Manager's (Dorvodor.CE.Net.CM), which the file's
+// "profile" and "connected" flags fill when the interface is first made: a network has a profile
+// while the Connection Manager has a config of its name, and is connected while that config is.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,6 +11,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Dorvodor.CE.Net.CM;
 using OpenNETCF.Net.NetworkInformation;
 
 namespace NativeWifi
@@ -65,7 +69,9 @@ namespace NativeWifi
             private readonly string path;
             private readonly object listLock = new object();
             private readonly SimulatedAdapter adapter;
+            private readonly ConnectionManagerSession connectionManager = new ConnectionManagerSession();
             private List<Wlan.WlanAvailableNetwork> networks = new List<Wlan.WlanAvailableNetwork>();
+            private string reportedSsid;
 
             public delegate void WlanNotificationEventHandler(Wlan.WlanNotificationData notifyData);
 
@@ -79,6 +85,33 @@ namespace NativeWifi
                 this.path = path;
                 adapter = new SimulatedAdapter(this);
                 Load();
+
+                // The file's flags give the radio's stored networks and connection at the start.
+                foreach (Wlan.WlanAvailableNetwork network in networks)
+                {
+                    string ssid = Ssid(network);
+                    if ((network.flags & (Wlan.WlanAvailableNetworkFlags.HasProfile | Wlan.WlanAvailableNetworkFlags.Connected)) != 0 &&
+                        connectionManager.GetConnectionDetails(ssid) == null)
+                    {
+                        CM_CONNECTION_CONFIG config = new CM_CONNECTION_CONFIG(new byte[0]);
+                        config.Version = 1;
+                        config.szDescription = ssid;
+                        config.Type = CM.CM_CSP_WIFI_TYPE;
+                        config.fEnabled = true;
+                        config.WiFiSpecificInfo.Version = 1;
+                        config.WiFiSpecificInfo.InterfaceSpecific = true;
+                        config.WiFiSpecificInfo.InterfaceGuid = InterfaceGuid;
+                        connectionManager.AddConnectionConfiguration(ssid, config);
+                    }
+                }
+                foreach (Wlan.WlanAvailableNetwork network in networks)
+                {
+                    if ((network.flags & Wlan.WlanAvailableNetworkFlags.Connected) != 0)
+                    {
+                        connectionManager.AcquireConnection(Ssid(network));
+                    }
+                }
+                reportedSsid = ConnectedSsid();
             }
 
             public Guid InterfaceGuid { get; private set; }
@@ -120,15 +153,15 @@ namespace NativeWifi
 
             /// <summary>
             /// Reads the networks file again on a pool thread, then raises ScanComplete, and
-            /// Connected or Disconnected when the connected network changed.
+            /// Connected or Disconnected when the connected network changed since the last scan.
             /// </summary>
             public void Scan()
             {
                 ThreadPool.QueueUserWorkItem(delegate
                 {
-                    string before = ConnectedSsid();
                     Load();
                     string after = ConnectedSsid();
+                    string before = Interlocked.Exchange(ref reportedSsid, after);
 
                     Notify(Wlan.WlanNotificationSource.ACM, (int)Wlan.WlanNotificationCodeAcm.ScanComplete);
                     if (before != after)
@@ -146,12 +179,31 @@ namespace NativeWifi
                 });
             }
 
+            /// <summary>
+            /// The networks in range, flagged as the Connection Manager has them.
+            /// </summary>
             public Wlan.WlanAvailableNetwork[] GetAvailableNetworkList(Wlan.WlanGetAvailableNetworkFlags flags)
             {
+                List<Wlan.WlanAvailableNetwork> list = new List<Wlan.WlanAvailableNetwork>();
                 lock (listLock)
                 {
-                    return networks.ToArray();
+                    foreach (Wlan.WlanAvailableNetwork inRange in networks)
+                    {
+                        Wlan.WlanAvailableNetwork network = inRange;
+                        CM_CONNECTION_DETAILS details = connectionManager.GetConnectionDetails(Ssid(network));
+                        network.flags = Wlan.WlanAvailableNetworkFlags.None;
+                        if (details != null)
+                        {
+                            network.flags |= Wlan.WlanAvailableNetworkFlags.HasProfile;
+                            if (details.State == Dorvodor.CE.Net.CM.Enumerations.CM_CONNECTION_STATE.CONNECTED)
+                            {
+                                network.flags |= Wlan.WlanAvailableNetworkFlags.Connected;
+                            }
+                        }
+                        list.Add(network);
+                    }
                 }
+                return list.ToArray();
             }
 
             private void Notify(Wlan.WlanNotificationSource source, int code)
@@ -169,14 +221,11 @@ namespace NativeWifi
 
             private Wlan.WlanAvailableNetwork? ConnectedNetwork()
             {
-                lock (listLock)
+                foreach (Wlan.WlanAvailableNetwork network in GetAvailableNetworkList(Wlan.WlanGetAvailableNetworkFlags.None))
                 {
-                    foreach (Wlan.WlanAvailableNetwork network in networks)
+                    if ((network.flags & Wlan.WlanAvailableNetworkFlags.Connected) != 0)
                     {
-                        if ((network.flags & Wlan.WlanAvailableNetworkFlags.Connected) != 0)
-                        {
-                            return network;
-                        }
+                        return network;
                     }
                 }
                 return null;
@@ -185,7 +234,12 @@ namespace NativeWifi
             private string ConnectedSsid()
             {
                 Wlan.WlanAvailableNetwork? network = ConnectedNetwork();
-                return network == null ? null : Encoding.ASCII.GetString(network.Value.dot11Ssid.SSID, 0, (int)network.Value.dot11Ssid.SSIDLength);
+                return network == null ? null : Ssid(network.Value);
+            }
+
+            private static string Ssid(Wlan.WlanAvailableNetwork network)
+            {
+                return Encoding.ASCII.GetString(network.dot11Ssid.SSID, 0, (int)network.dot11Ssid.SSIDLength);
             }
 
             /// <summary>
@@ -279,13 +333,14 @@ namespace NativeWifi
 
         /// <summary>
         /// The adapter seen through OpenNETCF.Net.NetworkInformation: up, with the file's
-        /// address, while a network is connected.
+        /// address on DHCP, while a network is connected.
         /// </summary>
-        private class SimulatedAdapter : INetworkInterface
+        private class SimulatedAdapter : NetworkInterface
         {
             private readonly WlanInterface owner;
 
             public SimulatedAdapter(WlanInterface owner)
+                : base(null)
             {
                 this.owner = owner;
             }
@@ -295,39 +350,54 @@ namespace NativeWifi
                 get { return owner.InterfaceState == Wlan.WlanInterfaceState.Connected; }
             }
 
-            public string Id
+            public override string Id
             {
                 get { return owner.InterfaceGuid.ToString("B").ToUpperInvariant(); }
             }
 
-            public string Name
+            public override string Name
             {
                 get { return owner.Name; }
             }
 
-            public string Description
+            public override string Description
             {
                 get { return "Simulated Wi-Fi adapter"; }
             }
 
-            public NetworkInterfaceType NetworkInterfaceType
+            public override NetworkInterfaceType NetworkInterfaceType
             {
                 get { return NetworkInterfaceType.Wireless80211; }
             }
 
-            public InterfaceOperationalStatus InterfaceOperationalStatus
+            public override InterfaceOperationalStatus InterfaceOperationalStatus
             {
                 get { return Connected ? InterfaceOperationalStatus.Operational : InterfaceOperationalStatus.Disconnected; }
             }
 
-            public OperationalStatus OperationalStatus
+            public override OperationalStatus OperationalStatus
             {
                 get { return Connected ? OperationalStatus.Up : OperationalStatus.Down; }
             }
 
-            public IPAddress CurrentIpAddress
+            protected override IPAddress DhcpAddress
             {
                 get { return Connected ? owner.Address : IPAddress.Any; }
+            }
+
+            protected override IPAddress DhcpSubnetMask
+            {
+                get { return null; }
+            }
+
+            protected override IPAddress DhcpGateway
+            {
+                get { return null; }
+            }
+
+            protected override IPAddress DhcpDnsServer
+            {
+                get { return null; }
             }
 
             public override string ToString()

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -38,23 +40,47 @@ namespace Dorvodor.PocketIQ.Tests
             Home();
         }
 
-        // J35: the date and time screens show that this machine's clock can't be set; a chosen time zone shows on the menu.
+        // J35: the date and time screens set the device clock and go back; an invalid date gets the program's message.
         [Fact]
-        public void DateTimeAndTimeZone()
+        public void SetDateAndTime()
+        {
+            try
+            {
+                Open("ShowAdminView", "AdminDateTime", "Date");
+                int[] today = program.Ui(() => new[] { ((DateView)Body).Month, ((DateView)Body).Day });
+                program.Ui(() =>
+                {
+                    ((DateView)Body).Month = 4;
+                    ((DateView)Body).Day = 31;
+                    Click(Body, "pocketButtonApply");
+                });
+                Assert.Equal(Text("ScreenDateInvalid"), program.Ui(() => Field<Control>(Body, "pocketLabelMessage").Text));
+                program.Ui(() =>
+                {
+                    ((DateView)Body).Month = today[0];
+                    ((DateView)Body).Day = today[1];
+                    Click(Body, "pocketButtonApply");
+                });
+                Assert.True(program.Ui(() => Body is DateTimeView));
+                Open(null, "Time");
+                program.Ui(() => Click(Body, "pocketButtonApply"));
+                Assert.True(program.Ui(() => Body is DateTimeView));
+            }
+            finally
+            {
+                Home();
+            }
+        }
+
+        // J35: a zone whose system name other zones share ("+03") is saved and shows on the menu.
+        [Fact]
+        public void SetTimeZone()
         {
             TimeZoneInformation zone = TimeZoneData.GetTimeZone();
             try
             {
-                Open("ShowAdminView", "AdminDateTime");
-                foreach (string[] screen in new[] { new[] { "Date", "ScreenDateNotNow" }, new[] { "Time", "CannotSetTimeNow" } })
-                {
-                    Open(null, screen[0]);
-                    program.Ui(() => Click(Body, "pocketButtonApply"));
-                    Assert.Equal(Text(screen[1]), program.Ui(() => Field<Control>(Body, "pocketLabelMessage").Text));
-                    program.Ui(() => Navigate("ShowPreviousView"));
-                }
-                Open(null, "TimeZone");
-                string chosen = program.Ui(() => ((TimeZoneView)Body).SelectedTimeZone = TimeZoneData.TimeZones.Last(z => z.DisplayName != zone.DisplayName).DisplayName);
+                Open("ShowAdminView", "AdminDateTime", "TimeZone");
+                string chosen = program.Ui(() => ((TimeZoneView)Body).SelectedTimeZone = TimeZoneData.TimeZones.Single(z => z.DisplayName.EndsWith(" Asia/Riyadh")).DisplayName);
                 program.Ui(() => Click(Body, "buttonSave"));
                 Assert.Equal(chosen, TimeZoneData.GetTimeZone().DisplayName);
                 Assert.Equal(chosen, program.Ui(() => Items(Body).OfType<PocketListItem>().Single(i => i.Text == Text("TimeZone")).SubText));
@@ -84,10 +110,20 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.Equal(CM_CONNECTION_STATE.CONNECTED, accessPoints.GetConnectionDetails("Office-Guest").State);
                 // The added network's notice and the connect both return to the list: let the later one land first.
                 Thread.Sleep(1000);
+                // The chosen network is the one connected: listed first, and the associated one.
+                Assert.True(program.WaitFor(() => string.Join("|", Items(Body).Select(i => i.Text)).StartsWith("Office-Guest|Yard|Workshop|")));
+                Assert.Equal("Office-Guest", accessPoints.AssociatedNetwork);
+                // A network the device had stored before the start can be forgotten.
+                Open(null, "Workshop");
+                program.Ui(() => Click(Body, "pocketButtonConnectOrForget"));
+                Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
+                Assert.DoesNotContain("Workshop", accessPoints.PreferredNetworks);
             }
             finally
             {
                 accessPoints.ForgetNetwork("Office-Guest");
+                accessPoints.AddNetwork("Workshop", NativeWifi.Wlan.Dot11AuthAlgorithm.RSNA_PSK, NativeWifi.Wlan.Dot11CipherAlgorithm.CCMP, "workshop key", 0, false);
+                accessPoints.AcquireNetwork("Workshop");
                 Home();
             }
         }
@@ -125,10 +161,11 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J38: static IP settings entered for the Wi-Fi adapter are kept and shown again.
+        // J38: static IP settings entered for the Wi-Fi adapter are applied to it and shown again; DHCP clears them.
         [Fact]
         public void ConfigureWiFiAdapterIPSettings()
         {
+            var adapter = RootWorkItem.Services.Get<INetworkAdapterService>().WirelessAdapter;
             try
             {
                 Open("ShowAdminView", "AdminManageConnections", "Network", "Wireless", "ConfigureIPSettings");
@@ -144,36 +181,51 @@ namespace Dorvodor.PocketIQ.Tests
                     Click(view, "pocketButtonNext");
                 });
                 Assert.True(program.Ui(() => Body is WirelessOptionsView));
+                Assert.Equal("192.168.10.50 255.255.255.0 192.168.10.1 192.168.10.1", string.Join(" ", adapter.CurrentIpAddress, adapter.CurrentSubnetMask, adapter.DefaultGateway, adapter.DnsServer));
                 Open(null, "ConfigureIPSettings");
                 Assert.Equal("192.168.10.50", program.Ui(() => ((ConfigureAdapterView)Body).Address));
                 Assert.False(program.Ui(() => ((ConfigureAdapterView)Body).IsDhcpEnabled));
+                program.Ui(() =>
+                {
+                    ((ConfigureAdapterView)Body).IsDhcpEnabled = true;
+                    Click(Body, "pocketButtonNext");
+                });
+                Assert.True(adapter.DhcpEnabled);
+                Assert.Null(adapter.CurrentSubnetMask);
             }
             finally
             {
+                adapter.DhcpEnabled = true;
                 Home();
             }
         }
 
-        // J39: a proxy entered on the proxy screen is saved.
+        // J39: a proxy entered on the proxy screen is saved, and the network screen's internet check goes through it.
         [Fact]
         public void ConfigureWebProxy()
         {
             WebProxy before = PocketIQProxy.GetProxy();
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            int port = ((IPEndPoint)proxy.LocalEndpoint).Port;
             try
             {
                 Open("ShowAdminView", "AdminManageConnections", "Network", "Proxy");
                 program.Ui(() =>
                 {
                     Field<RadioButton>(Body, "radioButtonManual").Checked = true;
-                    Field<Control>(Body, "textBoxExServer").Text = "proxy.example";
-                    Field<Control>(Body, "textBoxExPort").Text = "8080";
+                    Field<Control>(Body, "textBoxExServer").Text = "127.0.0.1";
+                    Field<Control>(Body, "textBoxExPort").Text = port.ToString();
                     Click(Body, "pocketButtonOk");
                 });
                 Assert.True(program.Ui(() => Body is NetworkView));
-                Assert.Equal(new Uri("http://proxy.example:8080/"), PocketIQProxy.Address);
+                Assert.Equal(new Uri("http://127.0.0.1:" + port + "/"), PocketIQProxy.Address);
+                Assert.Contains(Requests(proxy, 15000), line => line.StartsWith("GET http://www.google.com/ "));
+                Assert.True(program.WaitFor(() => Field<Control>(Body, "pocketLabelInternetConnectionStatus").Text == Text("Connected")));
             }
             finally
             {
+                proxy.Stop();
                 Open("ShowConfigureProxyView");
                 program.Ui(() =>
                 {
@@ -206,6 +258,7 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.True(program.WaitFor(() => Body is PrintersView));
 
                 Open(null, "Bay 3");
+                Assert.True(program.Ui(() => Field<Control>(Body, "pocketButtonOk").Visible));
                 program.Ui(() => Field<Control>(Body, "textBoxExPrinterName").Text = "Bay 4");
                 Assert.Equal(Text("PrinterInstallSucceeded"), Answer(() => Click(Body, "pocketButtonOk"), false));
                 Assert.True(program.WaitFor(() => Body is PrintersView));
@@ -318,6 +371,34 @@ namespace Dorvodor.PocketIQ.Tests
                 }
                 Home();
             }
+        }
+
+        // Answers, as a proxy that reaches everything, the requests sent to it until one is for the internet or the time is up;
+        // returns their request lines.
+        private static List<string> Requests(TcpListener proxy, int milliseconds)
+        {
+            var lines = new List<string>();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!lines.Any(l => l.Contains("www.google.com")))
+            {
+                var accept = proxy.AcceptTcpClientAsync();
+                if (!accept.Wait(Math.Max(0, milliseconds - (int)watch.ElapsedMilliseconds)))
+                {
+                    break;
+                }
+                using (TcpClient client = accept.Result)
+                using (var stream = client.GetStream())
+                {
+                    var reader = new StreamReader(stream);
+                    lines.Add(reader.ReadLine());
+                    while (!string.IsNullOrEmpty(reader.ReadLine()))
+                    {
+                    }
+                    byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+            return lines;
         }
 
         // Sets the battery and AC levels as the sliders do, or reads them when no level is given.

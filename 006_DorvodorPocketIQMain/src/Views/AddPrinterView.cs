@@ -287,7 +287,6 @@ namespace Dorvodor.PocketIQ.Main.Views
             this.textBoxExUserdomain.Visible = authenticationRequired;
             this.pocketButtonDelete.Visible = (this.printer != null);
             this.pocketButtonPrintTestPage.Visible = (this.printer != null);
-            this.pocketButtonOk.Visible = (this.printer == null);
         }
 
         private Printer CreatePrinterParameters()

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Services;
@@ -8,17 +9,12 @@ using OpenNETCF.Net.NetworkInformation;
 namespace Dorvodor.PocketIQ.Main.Views
 {
     /// <summary>
-    /// Shows and keeps the TCP/IP settings entered for one network adapter. Ethernet and wireless
-    /// each have their own instance (see NavigationService), so each keeps its own settings.
+    /// Shows and applies the TCP/IP settings of one network adapter. Ethernet and wireless each
+    /// have their own instance (see NavigationService); the adapter itself keeps its settings.
     /// </summary>
     internal class ConfigureAdapterPresenter
     {
         private INetworkInterface networkAdapter;
-        private bool isDhcpEnabled = true;
-        private string address;
-        private string subnetMask;
-        private string gateway;
-        private string primaryDns;
 
         public ConfigureAdapterPresenter(IConfigureAdapterView view)
         {
@@ -29,52 +25,50 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         public IConfigureAdapterView View { get; private set; }
 
+        [ServiceDependency]
+        private INetworkAdapterService NetworkAdapterService { get; set; }
+
         /// <summary>
-        /// Adapter being configured; a different adapter starts again from automatic (DHCP)
-        /// settings.
+        /// Adapter being configured.
         /// </summary>
         public INetworkInterface NetworkAdapter
         {
             get { return networkAdapter; }
-            set
-            {
-                if ((networkAdapter == null) || (value == null) || (networkAdapter.Name != value.Name))
-                {
-                    isDhcpEnabled = true;
-                    address = null;
-                    subnetMask = null;
-                    gateway = null;
-                    primaryDns = null;
-                }
-
-                networkAdapter = value;
-            }
+            set { networkAdapter = value; }
         }
 
         private void View_Activated(object sender, EventArgs e)
         {
             View.IsWireless = (networkAdapter != null) && (networkAdapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211);
             View.IsAdapterEnabled = (networkAdapter != null);
-            View.IsDhcpEnabled = isDhcpEnabled;
+            View.IsDhcpEnabled = (networkAdapter == null) || networkAdapter.DhcpEnabled;
 
-            // With DHCP the address fields stay empty; manual settings show what was entered last.
-            if (!isDhcpEnabled)
+            // With DHCP the address fields stay empty; manual settings show what the adapter has.
+            if (!View.IsDhcpEnabled)
             {
-                View.Address = address;
-                View.SubnetMask = subnetMask;
-                View.Gateway = gateway;
-                View.PrimaryDns = primaryDns;
+                View.Address = Text(networkAdapter.CurrentIpAddress);
+                View.SubnetMask = Text(networkAdapter.CurrentSubnetMask);
+                View.Gateway = Text(networkAdapter.DefaultGateway);
+                View.PrimaryDns = Text(networkAdapter.DnsServer);
             }
         }
 
         private void View_NextRequested(object sender, EventArgs e)
         {
-            // The view has checked the address formats before raising NextRequested.
-            isDhcpEnabled = View.IsDhcpEnabled;
-            address = View.Address;
-            subnetMask = View.SubnetMask;
-            gateway = View.Gateway;
-            primaryDns = View.PrimaryDns;
+            // The view has checked the address formats before raising NextRequested. As on the
+            // device, the adapter's TCP/IP settings take effect when it is bound again.
+            if (networkAdapter != null)
+            {
+                networkAdapter.DhcpEnabled = View.IsDhcpEnabled;
+                if (!View.IsDhcpEnabled)
+                {
+                    networkAdapter.CurrentIpAddress = Address(View.Address);
+                    networkAdapter.CurrentSubnetMask = Address(View.SubnetMask);
+                    networkAdapter.DefaultGateway = Address(View.Gateway);
+                    networkAdapter.DnsServer = Address(View.PrimaryDns);
+                }
+                NetworkAdapterService.RebindInterface(networkAdapter.Name);
+            }
 
             // Wireless ends here (Done); a wired adapter continues with the proxy settings, which
             // return to the screen before this one.
@@ -84,6 +78,19 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 NavigationService.ShowConfigureProxyView();
             }
+        }
+
+        /// <summary>
+        /// Null for an empty (optional) field.
+        /// </summary>
+        private static IPAddress Address(string text)
+        {
+            return string.IsNullOrEmpty(text) ? null : IPAddress.Parse(text);
+        }
+
+        private static string Text(IPAddress address)
+        {
+            return address == null ? null : address.ToString();
         }
     }
 }

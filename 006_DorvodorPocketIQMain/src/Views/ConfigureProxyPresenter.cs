@@ -58,9 +58,10 @@ namespace Dorvodor.PocketIQ.Main.Views
                 }
             }
 
-            // Every path ends in Save, so the stored settings always match the last confirmed
-            // view.
+            // Every path ends in Save and in the program's web requests taking the proxy, so the
+            // stored settings always match the last confirmed view.
             PocketIQProxy.Save();
+            RebexHttps.SetProxy(PocketIQProxy.GetProxy() ?? new WebProxy());
         }
 
         private void View_Activated(object sender, GenericEventArgs<ISmartPart> e)

@@ -21,7 +21,7 @@ namespace Dorvodor.PocketIQ.Infrastructure.Entities
             public ushort Milliseconds;
         }
 
-        [DllImport("kernel32.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true)]
         private static extern bool SetLocalTime(ref SYSTEMTIME time);
 
         /// <summary>
@@ -72,13 +72,6 @@ namespace Dorvodor.PocketIQ.Infrastructure.Entities
 
         private static bool SetLocal(DateTime value)
         {
-            // Only Windows lets a program set the clock through SetLocalTime; elsewhere the clock
-            // belongs to the system and the call reports failure.
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-            {
-                return false;
-            }
-
             SYSTEMTIME time = new SYSTEMTIME();
             time.Year = (ushort)value.Year;
             time.Month = (ushort)value.Month;

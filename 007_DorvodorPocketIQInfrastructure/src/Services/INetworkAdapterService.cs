@@ -17,5 +17,10 @@ namespace Dorvodor.PocketIQ.Infrastructure.Services
         bool IsWireless(string adapterName);
 
         bool IsAdapterConnectedToInternet(INetworkInterface ni);
+
+        /// <summary>
+        /// Binds the adapter again, so that it takes its TCP/IP settings afresh.
+        /// </summary>
+        void RebindInterface(string adapterName);
     }
 }

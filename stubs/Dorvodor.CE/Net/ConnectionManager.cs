@@ -1,6 +1,7 @@
 // Stand-in for the maker's Dorvodor.CE.Net.CM (managed wrapper of the Windows Embedded Compact 7 Connection Manager).
 // No Connection Manager exists off the device: ConnectionManagerSession keeps the connection configs in memory
-// (shared by all sessions of the process); a config that is acquired counts as connected.
+// (shared by all sessions of the process); a config that is acquired counts as connected. The NativeWifi stand-in's
+// radio is the same one: it fills these configs from its networks file and shows the acquired one as connected.
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,9 +1,13 @@
 // Stand-in for OpenNETCF.Net.NetworkInformation: the adapters of this machine, read through
-// System.Net.NetworkInformation, plus any simulated adapter that another stand-in adds.
+// System.Net.NetworkInformation, plus any simulated adapter that another stand-in adds. An
+// adapter's TCP/IP settings are kept where the device keeps them, in the registry key
+// HKLM\Comm\<adapter>\Parms\TcpIp (kept across a restart); an adapter set to a static address
+// reports what was set for it, one on DHCP what it has. This machine's own network is left alone.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using Microsoft.Win32;
 using Sys = System.Net.NetworkInformation;
 
 namespace OpenNETCF.Net.NetworkInformation
@@ -50,17 +54,34 @@ namespace OpenNETCF.Net.NetworkInformation
         OperationalStatus OperationalStatus { get; }
 
         /// <summary>
-        /// The adapter's first IPv4 address, or IPAddress.Any when it has none.
+        /// The adapter's first IPv4 address, or IPAddress.Any when it has none; on a static
+        /// address, the one set.
         /// </summary>
-        IPAddress CurrentIpAddress { get; }
+        IPAddress CurrentIpAddress { get; set; }
+
+        /// <summary>
+        /// True while the adapter takes its address from DHCP; setting it clears the static
+        /// address, mask, gateway and DNS server.
+        /// </summary>
+        bool DhcpEnabled { get; set; }
+
+        /// <summary>
+        /// Null when there is none; likewise DefaultGateway and DnsServer.
+        /// </summary>
+        IPAddress CurrentSubnetMask { get; set; }
+
+        IPAddress DefaultGateway { get; set; }
+
+        IPAddress DnsServer { get; set; }
     }
 
     /// <summary>
-    /// A network adapter of this machine.
+    /// A network adapter of this machine; the base of a simulated one.
     /// </summary>
     public class NetworkInterface : INetworkInterface
     {
         private static readonly List<INetworkInterface> simulated = new List<INetworkInterface>();
+        private static readonly string[] StaticValues = { "IpAddress", "SubnetMask", "DefaultGateway", "DNS" };
 
         private readonly Sys.NetworkInterface adapter;
 
@@ -108,22 +129,22 @@ namespace OpenNETCF.Net.NetworkInformation
             }
         }
 
-        public string Id
+        public virtual string Id
         {
             get { return adapter.Id; }
         }
 
-        public string Name
+        public virtual string Name
         {
             get { return adapter.Name; }
         }
 
-        public string Description
+        public virtual string Description
         {
             get { return adapter.Description; }
         }
 
-        public NetworkInterfaceType NetworkInterfaceType
+        public virtual NetworkInterfaceType NetworkInterfaceType
         {
             get
             {
@@ -145,7 +166,7 @@ namespace OpenNETCF.Net.NetworkInformation
             }
         }
 
-        public InterfaceOperationalStatus InterfaceOperationalStatus
+        public virtual InterfaceOperationalStatus InterfaceOperationalStatus
         {
             get
             {
@@ -155,23 +176,142 @@ namespace OpenNETCF.Net.NetworkInformation
             }
         }
 
-        public OperationalStatus OperationalStatus
+        public virtual OperationalStatus OperationalStatus
         {
             get { return (OperationalStatus)(int)adapter.OperationalStatus; }
         }
 
         public IPAddress CurrentIpAddress
         {
+            get { return DhcpEnabled ? DhcpAddress : (Read("IpAddress") ?? IPAddress.Any); }
+            set { Write("IpAddress", value); }
+        }
+
+        public bool DhcpEnabled
+        {
             get
             {
-                foreach (Sys.UnicastIPAddressInformation address in adapter.GetIPProperties().UnicastAddresses)
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(TcpIpKey))
                 {
-                    if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+                    return key == null || Convert.ToInt32(key.GetValue("EnableDHCP", 1)) != 0;
+                }
+            }
+            set
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(TcpIpKey))
+                {
+                    key.SetValue("EnableDHCP", value ? 1 : 0, RegistryValueKind.DWord);
+                    if (value)
                     {
-                        return address.Address;
+                        foreach (string name in StaticValues)
+                        {
+                            key.DeleteValue(name, false);
+                        }
                     }
                 }
-                return IPAddress.Any;
+            }
+        }
+
+        public IPAddress CurrentSubnetMask
+        {
+            get { return DhcpEnabled ? DhcpSubnetMask : Read("SubnetMask"); }
+            set { Write("SubnetMask", value); }
+        }
+
+        public IPAddress DefaultGateway
+        {
+            get { return DhcpEnabled ? DhcpGateway : Read("DefaultGateway"); }
+            set { Write("DefaultGateway", value); }
+        }
+
+        public IPAddress DnsServer
+        {
+            get { return DhcpEnabled ? DhcpDnsServer : Read("DNS"); }
+            set { Write("DNS", value); }
+        }
+
+        /// <summary>
+        /// The first IPv4 address this machine gives the adapter, or IPAddress.Any.
+        /// </summary>
+        protected virtual IPAddress DhcpAddress
+        {
+            get
+            {
+                Sys.UnicastIPAddressInformation address = FirstIPv4Address();
+                return address == null ? IPAddress.Any : address.Address;
+            }
+        }
+
+        protected virtual IPAddress DhcpSubnetMask
+        {
+            get
+            {
+                Sys.UnicastIPAddressInformation address = FirstIPv4Address();
+                return address == null ? null : address.IPv4Mask;
+            }
+        }
+
+        protected virtual IPAddress DhcpGateway
+        {
+            get
+            {
+                foreach (Sys.GatewayIPAddressInformation gateway in adapter.GetIPProperties().GatewayAddresses)
+                {
+                    if (gateway.Address.AddressFamily == AddressFamily.InterNetwork)
+                    {
+                        return gateway.Address;
+                    }
+                }
+                return null;
+            }
+        }
+
+        protected virtual IPAddress DhcpDnsServer
+        {
+            get
+            {
+                foreach (IPAddress address in adapter.GetIPProperties().DnsAddresses)
+                {
+                    if (address.AddressFamily == AddressFamily.InterNetwork)
+                    {
+                        return address;
+                    }
+                }
+                return null;
+            }
+        }
+
+        private string TcpIpKey
+        {
+            get { return @"Comm\" + Name + @"\Parms\TcpIp"; }
+        }
+
+        private Sys.UnicastIPAddressInformation FirstIPv4Address()
+        {
+            foreach (Sys.UnicastIPAddressInformation address in adapter.GetIPProperties().UnicastAddresses)
+            {
+                if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    return address;
+                }
+            }
+            return null;
+        }
+
+        private IPAddress Read(string name)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(TcpIpKey))
+            {
+                string[] value = key == null ? null : key.GetValue(name) as string[];
+                return value == null || value.Length == 0 ? null : IPAddress.Parse(value[0]);
+            }
+        }
+
+        private void Write(string name, IPAddress value)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(TcpIpKey))
+            {
+                key.SetValue(name, value == null ? new string[0] : new[] { value.ToString() }, RegistryValueKind.MultiString);
             }
         }
 
