@@ -1,8 +1,11 @@
 // Stand-in for Dorvodor.IQ.Common.TimeZoneData (the maker's wrapper of the device's time-zone API).
 // The zones are the system's; setting one changes the program's zone, not the machine's. Each zone
-// is named by its offset from UTC and its system id, so no two zones share a name.
+// is named by its offset from UTC and its system id, so no two zones share a name. The zone set and
+// the daylight-saving flag are kept, as the device keeps them, in the registry key HKLM\Time, so
+// they are still there after a restart.
 using System;
 using System.Collections.Generic;
+using Microsoft.Win32;
 
 namespace Dorvodor.IQ.Common
 {
@@ -27,9 +30,7 @@ namespace Dorvodor.IQ.Common
 
     public static class TimeZoneData
     {
-        private static readonly object SyncRoot = new object();
-        private static TimeZoneInfo current;
-        private static bool autoDst = true;
+        private const string TimeKey = "Time";
 
         public static List<TimeZoneInformation> TimeZones
         {
@@ -47,15 +48,31 @@ namespace Dorvodor.IQ.Common
 
         public static bool AutoDst
         {
-            get { lock (SyncRoot) { return autoDst; } }
-            set { lock (SyncRoot) { autoDst = value; } }
+            get
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(TimeKey))
+                {
+                    return key == null || Convert.ToInt32(key.GetValue("AutoDST", 1)) != 0;
+                }
+            }
+            set
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(TimeKey))
+                {
+                    key.SetValue("AutoDST", value ? 1 : 0, RegistryValueKind.DWord);
+                }
+            }
         }
 
+        /// <summary>
+        /// The zone set last, or this machine's zone while none has been set.
+        /// </summary>
         public static TimeZoneInformation GetTimeZone()
         {
-            lock (SyncRoot)
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(TimeKey))
             {
-                return new TimeZoneInformation(current ?? TimeZoneInfo.Local);
+                string id = key == null ? null : key.GetValue("TimeZone") as string;
+                return new TimeZoneInformation(id == null || id == TimeZoneInfo.Local.Id ? TimeZoneInfo.Local : TimeZoneInfo.FindSystemTimeZoneById(id));
             }
         }
 
@@ -66,9 +83,9 @@ namespace Dorvodor.IQ.Common
                 return false;
             }
 
-            lock (SyncRoot)
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(TimeKey))
             {
-                current = timeZone.Zone;
+                key.SetValue("TimeZone", timeZone.Zone.Id);
             }
 
             return true;
