@@ -348,9 +348,9 @@ namespace Dorvodor.PocketIQ.Controls
 
       if (!string.IsNullOrEmpty(item.Id))
       {
-        // The id column is always five zeros wide, whatever the id's length, so values line up
+        // The id column is always six zeros wide, whatever the id's length, so values line up
         // across rows.
-        SizeF size2 = e.Graphics.MeasureString("00000", item.Font);
+        SizeF size2 = e.Graphics.MeasureString("000000", item.Font);
         Rectangle idBounds = bottomTextBounds;
         idBounds.Width = (int)size2.Width;
 

@@ -139,6 +139,7 @@ namespace Dorvodor.PocketIQ.Generic
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.Controls.Add(this.pocketButtonOk);
+            this.HeaderText = "Parameter Details";
             this.Name = "CalibrationPasswordView";
             this.Controls.SetChildIndex(this.pocketHeader1, 0);
             this.Controls.SetChildIndex(this.pocketPanel1, 0);

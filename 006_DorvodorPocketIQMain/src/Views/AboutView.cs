@@ -19,7 +19,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             InitializeComponent();
 
             pocketList1.Font = PocketIq2Style.DefaultListItemFont;
-            pocketList1.ItemHeight = 80;
+            pocketList1.ItemHeight = 100;
         }
 
         #region IAboutView Members
