@@ -93,7 +93,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add usb printer.
+        ///   Looks up a localized string similar to Add USB printer.
         /// </summary>
         internal static string AddUsbPrinter {
             get {
@@ -156,7 +156,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Application already registered: {0}.
+        ///   Looks up a localized string similar to {0} is already registered.
         /// </summary>
         internal static string ApplicationAlreadyRegistered {
             get {
@@ -183,7 +183,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Applications were registered: {0}.
+        ///   Looks up a localized string similar to These applications were registered: {0}.
         /// </summary>
         internal static string ApplicationsWereRegistered {
             get {
@@ -201,7 +201,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Auto id selection instructions: {0}.
+        ///   Looks up a localized string similar to Select up to {0} modules to connect.
         /// </summary>
         internal static string AutoIdSelection_Instructions {
             get {
@@ -210,7 +210,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Auto id selection max selection: {0}.
+        ///   Looks up a localized string similar to No more than {0} modules can be selected.
         /// </summary>
         internal static string AutoIdSelection_MaxSelection {
             get {
@@ -219,7 +219,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Auto id selection select module.
+        ///   Looks up a localized string similar to Select module.
         /// </summary>
         internal static string AutoIdSelection_SelectModule {
             get {
@@ -228,7 +228,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Batch update required.
+        ///   Looks up a localized string similar to These parameters are programmed together. Update all of them now, or change more parameters first.
         /// </summary>
         internal static string BatchUpdateRequired {
             get {
@@ -255,7 +255,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cab file not found.
+        ///   Looks up a localized string similar to The installation file was not found.
         /// </summary>
         internal static string CabFileNotFound {
             get {
@@ -264,7 +264,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cab file not valid.
+        ///   Looks up a localized string similar to The installation file is not valid.
         /// </summary>
         internal static string CabFileNotValid {
             get {
@@ -282,7 +282,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot set time now.
+        ///   Looks up a localized string similar to The time could not be set.
         /// </summary>
         internal static string CannotSetTimeNow {
             get {
@@ -336,7 +336,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cmcs connecting: {0}.
+        ///   Looks up a localized string similar to Connecting to {0}.
         /// </summary>
         internal static string CmcsConnecting {
             get {
@@ -453,7 +453,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Copy destination usb drive.
+        ///   Looks up a localized string similar to The files could not be copied. Insert a USB drive to copy them to.
         /// </summary>
         internal static string CopyDestinationUsbDrive {
             get {
@@ -480,7 +480,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Copy success.
+        ///   Looks up a localized string similar to The files were copied.
         /// </summary>
         internal static string CopySuccess {
             get {
@@ -498,7 +498,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find plugin: {0}.
+        ///   Looks up a localized string similar to The plug-in for module {0} was not found.
         /// </summary>
         internal static string CouldNotFindPlugin {
             get {
@@ -525,7 +525,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report event codes.
+        ///   Looks up a localized string similar to Event codes.
         /// </summary>
         internal static string DefaultReportEventCodes {
             get {
@@ -534,7 +534,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report fault codes.
+        ///   Looks up a localized string similar to Fault codes.
         /// </summary>
         internal static string DefaultReportFaultCodes {
             get {
@@ -543,7 +543,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report live data.
+        ///   Looks up a localized string similar to Live data.
         /// </summary>
         internal static string DefaultReportLiveData {
             get {
@@ -552,7 +552,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report parameters.
+        ///   Looks up a localized string similar to Parameters.
         /// </summary>
         internal static string DefaultReportParameters {
             get {
@@ -561,7 +561,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report trip data.
+        ///   Looks up a localized string similar to Trip data.
         /// </summary>
         internal static string DefaultReportTripData {
             get {
@@ -570,7 +570,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default report vehicle specifications.
+        ///   Looks up a localized string similar to Vehicle specifications.
         /// </summary>
         internal static string DefaultReportVehicleSpecifications {
             get {
@@ -606,7 +606,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Device must be registered.
+        ///   Looks up a localized string similar to This device must be registered first.
         /// </summary>
         internal static string DeviceMustBeRegistered {
             get {
@@ -633,7 +633,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Device registered to user: {0}.
+        ///   Looks up a localized string similar to This device is now registered to user {0}.
         /// </summary>
         internal static string DeviceRegisteredToUser {
             get {
@@ -651,7 +651,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Device up to date.
+        ///   Looks up a localized string similar to The device is up to date.
         /// </summary>
         internal static string DeviceUpToDate {
             get {
@@ -732,7 +732,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Dpf app failed to register.
+        ///   Looks up a localized string similar to The DPF regeneration application could not be registered.
         /// </summary>
         internal static string DpfAppFailedToRegister {
             get {
@@ -741,7 +741,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Dpf regen.
+        ///   Looks up a localized string similar to DPF regeneration.
         /// </summary>
         internal static string DpfRegen {
             get {
@@ -750,7 +750,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Dpf regen not supported.
+        ///   Looks up a localized string similar to This vehicle does not support DPF regeneration.
         /// </summary>
         internal static string DpfRegenNotSupported {
             get {
@@ -795,7 +795,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Engine not found.
+        ///   Looks up a localized string similar to No engine module was found.
         /// </summary>
         internal static string EngineNotFound {
             get {
@@ -822,7 +822,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error adding network.
+        ///   Looks up a localized string similar to The network could not be added.
         /// </summary>
         internal static string ErrorAddingNetwork {
             get {
@@ -831,7 +831,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error connecting network.
+        ///   Looks up a localized string similar to Could not connect to the network.
         /// </summary>
         internal static string ErrorConnectingNetwork {
             get {
@@ -840,7 +840,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error forgetting network.
+        ///   Looks up a localized string similar to The network could not be forgotten.
         /// </summary>
         internal static string ErrorForgettingNetwork {
             get {
@@ -885,7 +885,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to register application.
+        ///   Looks up a localized string similar to The application could not be registered.
         /// </summary>
         internal static string FailedToRegisterApplication {
             get {
@@ -894,7 +894,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fault flash code: {0}.
+        ///   Looks up a localized string similar to Flash code: {0}.
         /// </summary>
         internal static string FaultFlashCode {
             get {
@@ -903,7 +903,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fault fmi: {0}.
+        ///   Looks up a localized string similar to FMI: {0}.
         /// </summary>
         internal static string FaultFmi {
             get {
@@ -912,7 +912,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fault occurrences: {0}.
+        ///   Looks up a localized string similar to Occurrences: {0}.
         /// </summary>
         internal static string FaultOccurrences {
             get {
@@ -930,7 +930,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faults cleared individually.
+        ///   Looks up a localized string similar to This module's faults can only be cleared one at a time.
         /// </summary>
         internal static string FaultsClearedIndividually {
             get {
@@ -939,7 +939,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faults presenter clear module faults.
+        ///   Looks up a localized string similar to Clear module faults.
         /// </summary>
         internal static string FaultsPresenterClearModuleFaults {
             get {
@@ -948,7 +948,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faults view active: {0}.
+        ///   Looks up a localized string similar to Active faults ({0}).
         /// </summary>
         internal static string FaultsViewActive {
             get {
@@ -957,7 +957,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faults view inactive: {0}.
+        ///   Looks up a localized string similar to Inactive faults ({0}).
         /// </summary>
         internal static string FaultsViewInactive {
             get {
@@ -966,7 +966,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faults view more.
+        ///   Looks up a localized string similar to More.
         /// </summary>
         internal static string FaultsViewMore {
             get {
@@ -975,7 +975,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Feature not available while connected.
+        ///   Looks up a localized string similar to This is not available while a vehicle is connected.
         /// </summary>
         internal static string FeatureNotAvailableWhileConnected {
             get {
@@ -1029,7 +1029,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format copying: {0}.
+        ///   Looks up a localized string similar to Copying: {0}.
         /// </summary>
         internal static string FormatCopying {
             get {
@@ -1038,7 +1038,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format copying single line: {0}.
+        ///   Looks up a localized string similar to Copying {0}.
         /// </summary>
         internal static string FormatCopyingSingleLine {
             get {
@@ -1047,7 +1047,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format downloading: {0}.
+        ///   Looks up a localized string similar to Downloading: {0}.
         /// </summary>
         internal static string FormatDownloading {
             get {
@@ -1056,7 +1056,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format downloading single line: {0}.
+        ///   Looks up a localized string similar to Downloading {0}.
         /// </summary>
         internal static string FormatDownloadingSingleLine {
             get {
@@ -1065,7 +1065,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format error: {0}.
+        ///   Looks up a localized string similar to Error: {0}.
         /// </summary>
         internal static string FormatError {
             get {
@@ -1074,7 +1074,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format install failed: {0}.
+        ///   Looks up a localized string similar to The installation failed. {0}.
         /// </summary>
         internal static string FormatInstallFailed {
             get {
@@ -1083,7 +1083,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format installing: {0}.
+        ///   Looks up a localized string similar to Installing {0}.
         /// </summary>
         internal static string FormatInstalling {
             get {
@@ -1092,7 +1092,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format install succeeded: {0}.
+        ///   Looks up a localized string similar to {0} was installed.
         /// </summary>
         internal static string FormatInstallSucceeded {
             get {
@@ -1110,7 +1110,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format uninstall failed: {0}.
+        ///   Looks up a localized string similar to The uninstall failed. {0}.
         /// </summary>
         internal static string FormatUninstallFailed {
             get {
@@ -1119,7 +1119,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format uninstalling application: {0}.
+        ///   Looks up a localized string similar to Uninstalling {0}.
         /// </summary>
         internal static string FormatUninstallingApplication {
             get {
@@ -1128,7 +1128,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Format wce load error: {0}.
+        ///   Looks up a localized string similar to The installer stopped with error {0}.
         /// </summary>
         internal static string FormatWceLoadError {
             get {
@@ -1137,7 +1137,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Freeze frame heading.
+        ///   Looks up a localized string similar to Freeze frame.
         /// </summary>
         internal static string FreezeFrameHeading {
             get {
@@ -1164,7 +1164,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Graph limit reached: {0}.
+        ///   Looks up a localized string similar to No more than {0} parameters can be graphed at a time.
         /// </summary>
         internal static string GraphLimitReached {
             get {
@@ -1218,7 +1218,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Insert usb drive.
+        ///   Looks up a localized string similar to Insert a USB drive.
         /// </summary>
         internal static string InsertUsbDrive {
             get {
@@ -1263,7 +1263,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Insufficient space to record.
+        ///   Looks up a localized string similar to There is not enough free space to record.
         /// </summary>
         internal static string InsufficientSpaceToRecord {
             get {
@@ -1281,7 +1281,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid character.
+        ///   Looks up a localized string similar to That character is not allowed.
         /// </summary>
         internal static string InvalidCharacter {
             get {
@@ -1290,7 +1290,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid data input message.
+        ///   Looks up a localized string similar to The data input message from the vehicle is not valid.
         /// </summary>
         internal static string InvalidDataInputMessage {
             get {
@@ -1299,7 +1299,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to IP address field not valid.
+        ///   Looks up a localized string similar to  is not a valid value for an IP address field.
         /// </summary>
         internal static string IPAddressFieldNotValid {
             get {
@@ -1317,7 +1317,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Language selected: {0}.
+        ///   Looks up a localized string similar to The language is now {0}.
         /// </summary>
         internal static string LanguageSelected {
             get {
@@ -1344,7 +1344,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to LMT expired.
+        ///   Looks up a localized string similar to The Light/medium truck application has expired.
         /// </summary>
         internal static string LMTExpired {
             get {
@@ -1353,7 +1353,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Loading dpf regen.
+        ///   Looks up a localized string similar to Loading DPF regeneration.
         /// </summary>
         internal static string LoadingDpfRegen {
             get {
@@ -1380,7 +1380,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Manual load fail.
+        ///   Looks up a localized string similar to These modules could not be loaded:.
         /// </summary>
         internal static string ManualLoadFail {
             get {
@@ -1389,7 +1389,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Manual load fail description.
+        ///   Looks up a localized string similar to Module {0}: registration result {1}.
         /// </summary>
         internal static string ManualLoadFailDescription {
             get {
@@ -1398,7 +1398,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Must register before activating apps.
+        ///   Looks up a localized string similar to Register this device before activating applications.
         /// </summary>
         internal static string MustRegisterBeforeActivatingApps {
             get {
@@ -1425,7 +1425,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Network name exceeds32 chars.
+        ///   Looks up a localized string similar to The network name can be at most 32 characters long.
         /// </summary>
         internal static string NetworkNameExceeds32Chars {
             get {
@@ -1434,7 +1434,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Network name must not be empty.
+        ///   Looks up a localized string similar to Enter a network name.
         /// </summary>
         internal static string NetworkNameMustNotBeEmpty {
             get {
@@ -1461,7 +1461,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Newer bundle required.
+        ///   Looks up a localized string similar to A newer system bundle is required.
         /// </summary>
         internal static string NewerBundleRequired {
             get {
@@ -1479,7 +1479,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nickname hint: {0}.
+        ///   Looks up a localized string similar to For example: {0}.
         /// </summary>
         internal static string NicknameHint {
             get {
@@ -1506,7 +1506,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No installable apps found.
+        ///   Looks up a localized string similar to No applications to install were found.
         /// </summary>
         internal static string NoInstallableAppsFound {
             get {
@@ -1515,7 +1515,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No installed apps.
+        ///   Looks up a localized string similar to No applications are installed.
         /// </summary>
         internal static string NoInstalledApps {
             get {
@@ -1524,7 +1524,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No lmt and OBDII installed.
+        ///   Looks up a localized string similar to Neither the Light/medium truck nor the OBD II application is installed.
         /// </summary>
         internal static string NoLmtAndOBDIIInstalled {
             get {
@@ -1533,7 +1533,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No lmt installed OBD2 expired.
+        ///   Looks up a localized string similar to The Light/medium truck application is not installed, and OBD II has expired.
         /// </summary>
         internal static string NoLmtInstalledOBD2Expired {
             get {
@@ -1551,7 +1551,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No printers installed.
+        ///   Looks up a localized string similar to No printers are installed.
         /// </summary>
         internal static string NoPrintersInstalled {
             get {
@@ -1560,7 +1560,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No sessions for selected module.
+        ///   Looks up a localized string similar to The selected module has no sessions.
         /// </summary>
         internal static string NoSessionsForSelectedModule {
             get {
@@ -1605,7 +1605,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No unregistered apps.
+        ///   Looks up a localized string similar to Every installed application is already registered.
         /// </summary>
         internal static string NoUnregisteredApps {
             get {
@@ -1623,7 +1623,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Oem apps failed to register.
+        ///   Looks up a localized string similar to The vehicle's applications could not be registered.
         /// </summary>
         internal static string OemAppsFailedToRegister {
             get {
@@ -1668,7 +1668,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Os version: {0}.
+        ///   Looks up a localized string similar to OS version: {0}.
         /// </summary>
         internal static string OsVersion {
             get {
@@ -1686,7 +1686,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Parameter moved to top of list.
+        ///   Looks up a localized string similar to The parameter was moved to the top of the list.
         /// </summary>
         internal static string ParameterMovedToTopOfList {
             get {
@@ -1704,7 +1704,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Parameter session will be removed: {0}.
+        ///   Looks up a localized string similar to The parameter session {0} has no parameters left and will be removed.
         /// </summary>
         internal static string ParameterSessionWillBeRemoved {
             get {
@@ -1713,7 +1713,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Password invalid for encryption type.
+        ///   Looks up a localized string similar to The password is not valid for this type of security.
         /// </summary>
         internal static string PasswordInvalidForEncryptionType {
             get {
@@ -1731,7 +1731,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Password requirements description.
+        ///   Looks up a localized string similar to A password must be at least 8 characters long.
         /// </summary>
         internal static string PasswordRequirementsDescription {
             get {
@@ -1740,7 +1740,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Passwords do not match.
+        ///   Looks up a localized string similar to The passwords do not match.
         /// </summary>
         internal static string PasswordsDoNotMatch {
             get {
@@ -1749,7 +1749,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Password too short.
+        ///   Looks up a localized string similar to The password is too short: it must be at least 8 characters long.
         /// </summary>
         internal static string PasswordTooShort {
             get {
@@ -1758,7 +1758,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Phone number missing.
+        ///   Looks up a localized string similar to Enter a phone number.
         /// </summary>
         internal static string PhoneNumberMissing {
             get {
@@ -1767,7 +1767,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Phone number not required length: {0}.
+        ///   Looks up a localized string similar to The phone number must have {0} digits.
         /// </summary>
         internal static string PhoneNumberNotRequiredLength {
             get {
@@ -1803,7 +1803,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview not supported.
+        ///   Looks up a localized string similar to This file cannot be previewed.
         /// </summary>
         internal static string PreviewNotSupported {
             get {
@@ -1821,7 +1821,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Print getting parameters.
+        ///   Looks up a localized string similar to Reading the parameters for the report.
         /// </summary>
         internal static string Print_GettingParameters {
             get {
@@ -1830,7 +1830,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Print getting trip data.
+        ///   Looks up a localized string similar to Reading the trip data for the report.
         /// </summary>
         internal static string Print_GettingTripData {
             get {
@@ -1848,7 +1848,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Printer install succeeded.
+        ///   Looks up a localized string similar to The printer was installed.
         /// </summary>
         internal static string PrinterInstallSucceeded {
             get {
@@ -1857,7 +1857,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Printer name exists: {0}.
+        ///   Looks up a localized string similar to A printer named {0} already exists.
         /// </summary>
         internal static string PrinterNameExists {
             get {
@@ -1875,7 +1875,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Print heading.
+        ///   Looks up a localized string similar to Print.
         /// </summary>
         internal static string PrintHeading {
             get {
@@ -1893,7 +1893,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Print not supported.
+        ///   Looks up a localized string similar to This file cannot be printed.
         /// </summary>
         internal static string PrintNotSupported {
             get {
@@ -1911,7 +1911,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Product key contains invalid characters.
+        ///   Looks up a localized string similar to The product key contains characters that are not allowed.
         /// </summary>
         internal static string ProductKeyContainsInvalidCharacters {
             get {
@@ -1929,7 +1929,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt copy file.
+        ///   Looks up a localized string similar to Copy the selected file?.
         /// </summary>
         internal static string PromptCopyFile {
             get {
@@ -1938,7 +1938,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt copy files.
+        ///   Looks up a localized string similar to Copy the {0} selected files?.
         /// </summary>
         internal static string PromptCopyFiles {
             get {
@@ -1947,7 +1947,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt delete file.
+        ///   Looks up a localized string similar to Delete the selected file?.
         /// </summary>
         internal static string PromptDeleteFile {
             get {
@@ -1956,7 +1956,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt delete files.
+        ///   Looks up a localized string similar to Delete the {0} selected files?.
         /// </summary>
         internal static string PromptDeleteFiles {
             get {
@@ -1965,7 +1965,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt unregistered modules: {0}.
+        ///   Looks up a localized string similar to These modules are not registered: {0}.
         /// </summary>
         internal static string PromptUnregisteredModules {
             get {
@@ -2010,7 +2010,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Register device to user: {0}.
+        ///   Looks up a localized string similar to Register this device to user {0}?.
         /// </summary>
         internal static string RegisterDeviceToUser {
             get {
@@ -2073,7 +2073,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remote access not installed.
+        ///   Looks up a localized string similar to Remote access is not installed.
         /// </summary>
         internal static string RemoteAccessNotInstalled {
             get {
@@ -2100,7 +2100,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reset password for username: {0}.
+        ///   Looks up a localized string similar to Reset the password of user {0}?.
         /// </summary>
         internal static string ResetPasswordForUsername {
             get {
@@ -2127,7 +2127,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Restart device required.
+        ///   Looks up a localized string similar to Restart the device to finish.
         /// </summary>
         internal static string RestartDeviceRequired {
             get {
@@ -2154,7 +2154,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Saved files heading.
+        ///   Looks up a localized string similar to Saved files.
         /// </summary>
         internal static string SavedFilesHeading {
             get {
@@ -2190,7 +2190,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Save successful: {0}.
+        ///   Looks up a localized string similar to The file was saved to {0}.
         /// </summary>
         internal static string SaveSuccessful {
             get {
@@ -2244,7 +2244,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen date invalid.
+        ///   Looks up a localized string similar to That date does not exist.
         /// </summary>
         internal static string ScreenDateInvalid {
             get {
@@ -2253,7 +2253,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen date not now.
+        ///   Looks up a localized string similar to The date could not be set.
         /// </summary>
         internal static string ScreenDateNotNow {
             get {
@@ -2262,7 +2262,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen date select day.
+        ///   Looks up a localized string similar to Select a day.
         /// </summary>
         internal static string ScreenDateSelectDay {
             get {
@@ -2271,7 +2271,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen date select month.
+        ///   Looks up a localized string similar to Select a month.
         /// </summary>
         internal static string ScreenDateSelectMonth {
             get {
@@ -2280,7 +2280,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen date select year.
+        ///   Looks up a localized string similar to Select a year.
         /// </summary>
         internal static string ScreenDateSelectYear {
             get {
@@ -2316,7 +2316,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select a mor PM.
+        ///   Looks up a localized string similar to Select AM or PM.
         /// </summary>
         internal static string SelectAMorPM {
             get {
@@ -2325,7 +2325,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select hour.
+        ///   Looks up a localized string similar to Select an hour.
         /// </summary>
         internal static string SelectHour {
             get {
@@ -2334,7 +2334,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select minute.
+        ///   Looks up a localized string similar to Select a minute.
         /// </summary>
         internal static string SelectMinute {
             get {
@@ -2379,7 +2379,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Setup error1007.
+        ///   Looks up a localized string similar to The installation stopped with setup error 1007.
         /// </summary>
         internal static string SetupError1007 {
             get {
@@ -2415,7 +2415,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Specs trip view specifications.
+        ///   Looks up a localized string similar to Specifications.
         /// </summary>
         internal static string SpecsTripViewSpecifications {
             get {
@@ -2424,7 +2424,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Specs trip view trip data.
+        ///   Looks up a localized string similar to Trip data.
         /// </summary>
         internal static string SpecsTripViewTripData {
             get {
@@ -2460,7 +2460,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Temporary password sent.
+        ///   Looks up a localized string similar to A temporary password has been sent.
         /// </summary>
         internal static string TemporaryPasswordSent {
             get {
@@ -2469,7 +2469,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Test already running.
+        ///   Looks up a localized string similar to A test is already running.
         /// </summary>
         internal static string TestAlreadyRunning {
             get {
@@ -2478,7 +2478,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Test not compatible.
+        ///   Looks up a localized string similar to This test does not work with this vehicle.
         /// </summary>
         internal static string TestNotCompatible {
             get {
@@ -2505,7 +2505,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Test session will be removed: {0}.
+        ///   Looks up a localized string similar to The test session {0} has no tests left and will be removed.
         /// </summary>
         internal static string TestSessionWillBeRemoved {
             get {
@@ -2541,7 +2541,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Truck id.
+        ///   Looks up a localized string similar to Truck ID.
         /// </summary>
         internal static string TruckId {
             get {
@@ -2577,7 +2577,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Uninstall succeeded.
+        ///   Looks up a localized string similar to The application was uninstalled.
         /// </summary>
         internal static string UninstallSucceeded {
             get {
@@ -2604,7 +2604,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unregistered multiple evaluations remaining.
+        ///   Looks up a localized string similar to Not registered: {0} evaluations left.
         /// </summary>
         internal static string UnregisteredMultipleEvaluationsRemaining {
             get {
@@ -2613,7 +2613,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unregistered single evaluation remaining.
+        ///   Looks up a localized string similar to Not registered: 1 evaluation left.
         /// </summary>
         internal static string UnregisteredSingleEvaluationRemaining {
             get {
@@ -2622,7 +2622,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Update all: {0}.
+        ///   Looks up a localized string similar to Update all ({0}).
         /// </summary>
         internal static string UpdateAll {
             get {
@@ -2667,7 +2667,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Usb drive.
+        ///   Looks up a localized string similar to USB drive.
         /// </summary>
         internal static string UsbDrive {
             get {
@@ -2676,7 +2676,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User account created successfully: {0}.
+        ///   Looks up a localized string similar to The account was created. Organisation reference: {0}.
         /// </summary>
         internal static string UserAccountCreatedSuccessfully {
             get {
@@ -2703,7 +2703,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view ESN: {0}.
+        ///   Looks up a localized string similar to ESN: {0}.
         /// </summary>
         internal static string VehicleSummaryView_ESN {
             get {
@@ -2712,7 +2712,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view make: {0}.
+        ///   Looks up a localized string similar to Make: {0}.
         /// </summary>
         internal static string VehicleSummaryView_Make {
             get {
@@ -2721,7 +2721,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view max cruise speed: {0}.
+        ///   Looks up a localized string similar to Maximum cruise speed: {0}.
         /// </summary>
         internal static string VehicleSummaryView_MaxCruiseSpeed {
             get {
@@ -2730,7 +2730,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view max vehicle speed: {0}.
+        ///   Looks up a localized string similar to Maximum vehicle speed: {0}.
         /// </summary>
         internal static string VehicleSummaryView_MaxVehicleSpeed {
             get {
@@ -2739,7 +2739,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view model: {0}.
+        ///   Looks up a localized string similar to Model: {0}.
         /// </summary>
         internal static string VehicleSummaryView_Model {
             get {
@@ -2748,7 +2748,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Vehicle summary view vin: {0}.
+        ///   Looks up a localized string similar to VIN: {0}.
         /// </summary>
         internal static string VehicleSummaryView_Vin {
             get {
@@ -2757,7 +2757,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Version format.
+        ///   Looks up a localized string similar to Version {0}.
         /// </summary>
         internal static string VersionFormat {
             get {
@@ -2820,7 +2820,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Warning html.
+        ///   Looks up a localized string similar to &lt;p&gt;Tests can start the engine, fans and other moving parts.&lt;/p&gt;&lt;p&gt;Set the parking brake, chock the wheels and keep clear of moving parts before you go on.&lt;/p&gt;.
         /// </summary>
         internal static string WarningHtml {
             get {
@@ -2838,7 +2838,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wireless adapter not detected.
+        ///   Looks up a localized string similar to No wireless adapter was found.
         /// </summary>
         internal static string WirelessAdapterNotDetected {
             get {
@@ -2847,7 +2847,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Write parameter not allowed.
+        ///   Looks up a localized string similar to This parameter cannot be changed.
         /// </summary>
         internal static string WriteParameterNotAllowed {
             get {
