@@ -2775,7 +2775,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to View change parameters.
+        ///   Looks up a localized string similar to View and change parameters.
         /// </summary>
         internal static string ViewChangeParameters {
             get {
@@ -2802,7 +2802,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to View specs trip.
+        ///   Looks up a localized string similar to Specifications and trip data.
         /// </summary>
         internal static string ViewSpecsTrip {
             get {
