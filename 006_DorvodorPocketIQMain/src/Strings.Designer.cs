@@ -2289,7 +2289,7 @@ namespace Dorvodor.PocketIQ.Main {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Searching for ACF.
+        ///   Looks up a localized string similar to Searching for activation files.
         /// </summary>
         internal static string SearchingForACF {
             get {
