@@ -46,7 +46,7 @@ namespace Dorvodor.PocketIQ.Tests
         {
             try
             {
-                Open("ShowAdminView", "AdminDateTime", "Date");
+                Open(true, "Admin", "AdminDateTime", "Date");
                 int[] today = program.Ui(() => new[] { ((DateView)Body).Month, ((DateView)Body).Day });
                 program.Ui(() =>
                 {
@@ -62,7 +62,7 @@ namespace Dorvodor.PocketIQ.Tests
                     Click(Body, "pocketButtonApply");
                 });
                 Assert.True(program.Ui(() => Body is DateTimeView));
-                Open(null, "Time");
+                Open(false, "Time");
                 program.Ui(() => Click(Body, "pocketButtonApply"));
                 Assert.True(program.Ui(() => Body is DateTimeView));
             }
@@ -79,7 +79,7 @@ namespace Dorvodor.PocketIQ.Tests
             TimeZoneInformation zone = TimeZoneData.GetTimeZone();
             try
             {
-                Open("ShowAdminView", "AdminDateTime", "TimeZone");
+                Open(true, "Admin", "AdminDateTime", "TimeZone");
                 string chosen = program.Ui(() => ((TimeZoneView)Body).SelectedTimeZone = TimeZoneData.TimeZones.Single(z => z.DisplayName.EndsWith(" Asia/Riyadh")).DisplayName);
                 program.Ui(() => Click(Body, "buttonSave"));
                 Assert.Equal(chosen, TimeZoneData.GetTimeZone().DisplayName);
@@ -99,12 +99,12 @@ namespace Dorvodor.PocketIQ.Tests
             var accessPoints = RootWorkItem.Services.Get<IAccessPointService>();
             try
             {
-                Open("ShowAdminView", "AdminManageConnections", "Network");
+                Open(true, "Admin", "AdminManageConnections", "Network");
                 Assert.True(program.WaitFor(() => Items(Body).OfType<PocketListItem>().Any(i => i.Text == Text("Wireless") && i.SubText == "Workshop")));
-                Open(null, "Wireless", "SelectWirelessNetwork");
+                Open(false, "Wireless", "SelectWirelessNetwork");
                 // The connected network comes first, then those in range.
                 Assert.True(program.WaitFor(() => string.Join("|", Items(Body).Select(i => i.Text)).StartsWith("Workshop|Yard|Office-Guest|")));
-                Open(null, "Office-Guest");
+                Open(false, "Office-Guest");
                 program.Ui(() => Click(Body, "pocketButtonConnectOrForget"));
                 Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
                 Assert.Equal(CM_CONNECTION_STATE.CONNECTED, accessPoints.GetConnectionDetails("Office-Guest").State);
@@ -114,7 +114,7 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.True(program.WaitFor(() => string.Join("|", Items(Body).Select(i => i.Text)).StartsWith("Office-Guest|Yard|Workshop|")));
                 Assert.Equal("Office-Guest", accessPoints.AssociatedNetwork);
                 // A network the device had stored before the start can be forgotten.
-                Open(null, "Workshop");
+                Open(false, "Workshop");
                 program.Ui(() => Click(Body, "pocketButtonConnectOrForget"));
                 Assert.True(program.WaitFor(() => Body is WirelessNetworksView));
                 Assert.DoesNotContain("Workshop", accessPoints.PreferredNetworks);
@@ -135,7 +135,7 @@ namespace Dorvodor.PocketIQ.Tests
             var accessPoints = RootWorkItem.Services.Get<IAccessPointService>();
             try
             {
-                Open("ShowAdminView", "AdminManageConnections", "Network", "Wireless", "SelectWirelessNetwork", "AddWirelessNetwork");
+                Open(true, "Admin", "AdminManageConnections", "Network", "Wireless", "SelectWirelessNetwork", "AddWirelessNetwork");
                 program.Ui(() =>
                 {
                     var view = (AddWirelessNetworkView)Body;
@@ -168,7 +168,7 @@ namespace Dorvodor.PocketIQ.Tests
             var adapter = RootWorkItem.Services.Get<INetworkAdapterService>().WirelessAdapter;
             try
             {
-                Open("ShowAdminView", "AdminManageConnections", "Network", "Wireless", "ConfigureIPSettings");
+                Open(true, "Admin", "AdminManageConnections", "Network", "Wireless", "ConfigureIPSettings");
                 program.Ui(() =>
                 {
                     var view = (ConfigureAdapterView)Body;
@@ -182,7 +182,7 @@ namespace Dorvodor.PocketIQ.Tests
                 });
                 Assert.True(program.Ui(() => Body is WirelessOptionsView));
                 Assert.Equal("192.168.10.50 255.255.255.0 192.168.10.1 192.168.10.1", string.Join(" ", adapter.CurrentIpAddress, adapter.CurrentSubnetMask, adapter.DefaultGateway, adapter.DnsServer));
-                Open(null, "ConfigureIPSettings");
+                Open(false, "ConfigureIPSettings");
                 Assert.Equal("192.168.10.50", program.Ui(() => ((ConfigureAdapterView)Body).Address));
                 Assert.False(program.Ui(() => ((ConfigureAdapterView)Body).IsDhcpEnabled));
                 program.Ui(() =>
@@ -210,7 +210,7 @@ namespace Dorvodor.PocketIQ.Tests
             int port = ((IPEndPoint)proxy.LocalEndpoint).Port;
             try
             {
-                Open("ShowAdminView", "AdminManageConnections", "Network", "Proxy");
+                Open(true, "Admin", "AdminManageConnections", "Network", "Proxy");
                 program.Ui(() =>
                 {
                     Field<RadioButton>(Body, "radioButtonManual").Checked = true;
@@ -226,7 +226,7 @@ namespace Dorvodor.PocketIQ.Tests
             finally
             {
                 proxy.Stop();
-                Open("ShowConfigureProxyView");
+                Open(false, "Proxy");
                 program.Ui(() =>
                 {
                     ((ConfigureProxyView)Body).DisplayProxy(before);
@@ -244,7 +244,7 @@ namespace Dorvodor.PocketIQ.Tests
             var before = printers.Printers.ToList();
             try
             {
-                Open("ShowAdminView", "AdminManageConnections", "Printers", "AddNetworkPrinter");
+                Open(true, "Admin", "AdminManageConnections", "Printers", "AddNetworkPrinter");
                 program.Ui(() =>
                 {
                     Field<Control>(Body, "textBoxExPrinterName").Text = "Bay 3";
@@ -257,16 +257,16 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.Contains(@"Location: \\workshop\bay3", page);
                 Assert.True(program.WaitFor(() => Body is PrintersView));
 
-                Open(null, "Bay 3");
+                Open(false, "Bay 3");
                 Assert.True(program.Ui(() => Field<Control>(Body, "pocketButtonOk").Visible));
                 program.Ui(() => Field<Control>(Body, "textBoxExPrinterName").Text = "Bay 4");
                 Assert.Equal(Text("PrinterInstallSucceeded"), Answer(() => Click(Body, "pocketButtonOk"), false));
                 Assert.True(program.WaitFor(() => Body is PrintersView));
-                Open(null, "AddUsbPrinter");
+                Open(false, "AddUsbPrinter");
                 program.Ui(() => Field<Control>(Body, "textBoxExPrinterName").Text = "Van");
                 Answer(() => Click(Body, "pocketButtonOk"), false);
                 Assert.True(program.WaitFor(() => Body is PrintersView));
-                Open(null, "Bay 4");
+                Open(false, "Bay 4");
                 program.Ui(() => Click(Body, "pocketButtonDelete"));
                 Assert.Equal(new[] { "Van:18" }, printers.Printers.Except(before).Select(p => p.Name + ":" + p.Port));
             }
@@ -289,8 +289,8 @@ namespace Dorvodor.PocketIQ.Tests
             {
                 printers.Printers.Add(new Printer { Name = "Front desk", Port = 10, Location = @"\\office\desk", IsDefault = !before.Any(p => p.IsDefault) });
                 printers.Printers.Add(new Printer { Name = "Van", Port = 18 });
-                Open("ShowAdminView", "AdminManageConnections", "Printers", "SetDefaultPrinter");
-                Open(null, "Van");
+                Open(true, "Admin", "AdminManageConnections", "Printers", "SetDefaultPrinter");
+                Open(false, "Van");
                 Assert.True(program.Ui(() => Body is PrintersView));
                 Assert.Equal(new[] { "Van" }, printers.Printers.Where(p => p.IsDefault).Select(p => p.Name));
             }
@@ -311,7 +311,7 @@ namespace Dorvodor.PocketIQ.Tests
             try
             {
                 Settings.Language = "fr-CA";
-                Open("ShowAdminView", "ConfigurePocketIQ", "Language");
+                Open(true, "Admin", "ConfigurePocketIQ", "Language");
                 Assert.Equal(string.Format(Text("LanguageSelected"), "English"), Answer(() => Tap(Body, "English")));
                 Assert.Equal("en-US", Settings.Language);
                 Assert.True(program.WaitFor(() => Body is ConfigureView));
@@ -332,7 +332,7 @@ namespace Dorvodor.PocketIQ.Tests
             UnitOfMeasure? units = Settings.Units;
             try
             {
-                Open("ShowAdminView", "ConfigurePocketIQ", "Units");
+                Open(true, "Admin", "ConfigurePocketIQ", "Units");
                 program.Ui(() =>
                 {
                     ((UnitsView)Body).Units = UnitOfMeasure.Metric;
@@ -356,11 +356,11 @@ namespace Dorvodor.PocketIQ.Tests
             int[] before = null;
             try
             {
-                Open("ShowAdminView", "ConfigurePocketIQ", "ScreenBrightness");
+                Open(true, "Admin", "ConfigurePocketIQ", "ScreenBrightness");
                 before = program.Ui(() => Brightness(Body));
                 program.Ui(() => Brightness(Body, 120, 200));
-                program.Ui(() => Navigate("ShowPreviousView"));
-                Open(null, "ScreenBrightness");
+                program.TapNavigationBar(false);
+                Open(false, "ScreenBrightness");
                 Assert.Equal(new[] { 120, 200 }, program.Ui(() => Brightness(Body)));
             }
             finally
@@ -420,12 +420,12 @@ namespace Dorvodor.PocketIQ.Tests
             get { return (Control)CommonWorkspaces.Body.ActiveSmartPart; }
         }
 
-        // Shows a screen through NavigationService, then taps the named items in turn.
-        private void Open(string show, params string[] items)
+        // From Home when asked, taps the named items in turn.
+        private void Open(bool fromHome, params string[] items)
         {
-            if (show != null)
+            if (fromHome)
             {
-                program.Ui(() => Navigate(show));
+                Home();
             }
             foreach (string item in items)
             {
@@ -437,12 +437,7 @@ namespace Dorvodor.PocketIQ.Tests
 
         private void Home()
         {
-            program.Ui(() => Navigate("ShowHomeView"));
-        }
-
-        private static void Navigate(string method)
-        {
-            typeof(MainForm).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService").GetMethod(method, Type.EmptyTypes).Invoke(null, null);
+            program.Home();
         }
 
         private static string Text(string key)

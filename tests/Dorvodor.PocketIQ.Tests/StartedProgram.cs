@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Dorvodor.IQ.Common;
 using Dorvodor.PocketIQ.Main;
+using Dorvodor.PocketIQ.Main.Views;
+using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -88,6 +91,27 @@ namespace Dorvodor.PocketIQ.Tests
         public void Ui(Action action)
         {
             MainForm.Invoke(action);
+        }
+
+        // A tap on the navigation bar, as a finger gives it: its left half is Home, its right half Back.
+        public void TapNavigationBar(bool home)
+        {
+            Ui(() =>
+            {
+                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
+                var e = new MouseEventArgs(MouseButtons.Left, 1, home ? bar.Width / 4 : bar.Width * 3 / 4, bar.Height / 2, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { e });
+                }
+            });
+        }
+
+        // Home tapped, then Home is up.
+        public void Home()
+        {
+            TapNavigationBar(true);
+            Assert.True(WaitFor(() => CommonWorkspaces.Body.ActiveSmartPart is HomeView), "not Home: " + Ui(() => CommonWorkspaces.Body.ActiveSmartPart.GetType().Name));
         }
 
         // Waits until the condition, read on the UI thread, holds.
