@@ -142,14 +142,13 @@ namespace Dorvodor.PocketIQ.Controls
 		}
 
 		/// <summary>
-		/// Delivers the characters of a key-down message to the keyboard's target control, through
-		/// its KeyPress handlers, as typing would. Key-up messages and keys without a character
-		/// carry nothing to deliver.
+		/// Delivers a key to the keyboard's target control as typing would: a key-down message raises
+		/// KeyDown, then KeyPress for each of its characters; a key-up message raises KeyUp.
 		/// </summary>
 		public static bool PostKeybdMessage(IntPtr hwnd, int virtualKey, KeyStateFlags keyState, int characters, KeyStateFlags[] shiftStates, int[] chars)
 		{
 			Control target = PocketKeyboardForm.Instance.Control;
-			if (target == null || (keyState & KeyStateFlags.KeyStateDownFlag) == 0)
+			if (target == null)
 				return true;
 
 			// The keys go to the window that has the focus on its form, as on the device: a composite
@@ -159,6 +158,18 @@ namespace Dorvodor.PocketIQ.Controls
 				active = ((ContainerControl)active).ActiveControl;
 			if (active != null && target.Contains(active))
 				target = active;
+
+			Keys key = (Keys)virtualKey;
+			if ((keyState & KeyStateFlags.KeyShiftAnyShiftFlag) != 0)
+				key |= Keys.Shift;
+			if ((keyState & KeyStateFlags.KeyShiftAnyCtrlFlag) != 0)
+				key |= Keys.Control;
+			if ((keyState & KeyStateFlags.KeyShiftRightAltFlag) != 0)
+				key |= Keys.Alt;
+			bool down = (keyState & KeyStateFlags.KeyStateDownFlag) != 0;
+			typeof(Control).GetMethod(down ? "OnKeyDown" : "OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { new KeyEventArgs(key) });
+			if (!down)
+				return true;
 
 			for (int i = 0; i < characters; i++)
 			{

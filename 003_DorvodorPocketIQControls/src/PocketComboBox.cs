@@ -583,7 +583,7 @@ namespace Dorvodor.PocketIQ.Controls
 					// Items are cloned so that the pop-up colours do not change the control's own
 					// items.
 					PocketListItem pocketListItem2 = (PocketListItem)pocketListItem.Clone();
-					pocketListItem2.BackColor = Color.FromArgb(0x505050);
+					pocketListItem2.BackColor = Color.FromArgb(0x50, 0x50, 0x50);
 					pocketListItem2.ForeColor = Color.White;
 					pocketListItem2.SubColor = Color.White;
 					this.pocketList.Items.Add(pocketListItem2);

@@ -27,7 +27,6 @@ namespace Dorvodor.PocketIQ.Controls
 		/// </summary>
 		public PocketListItem()
 		{
-			// Only this constructor sets SubColor. The text constructor leaves it at Color.Empty.
 			this.ItemHeight = 80;
 			this.SubColor = DefaultSubColor;
 			this.SubFont = PocketIq2Style.DefaultListItemSubFont;
@@ -39,6 +38,7 @@ namespace Dorvodor.PocketIQ.Controls
 		public PocketListItem(string text) : base(text)
 		{
 			this.ItemHeight = 80;
+			this.SubColor = DefaultSubColor;
 			this.SubFont = PocketIq2Style.DefaultListItemSubFont;
 		}
 
@@ -247,7 +247,7 @@ namespace Dorvodor.PocketIQ.Controls
 		#region Serialization
 
 		/// <summary>
-		/// Read only by the parameterless constructor.
+		/// Read by the constructors.
 		/// </summary>
 		private static Color DefaultSubColor = Color.Black;
 

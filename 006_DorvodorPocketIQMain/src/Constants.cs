@@ -47,6 +47,7 @@ namespace Dorvodor.PocketIQ.Main
             public const string Login = "presenter:Login";
             public const string ManageApplications = "presenter:ManageApplications";
             public const string ManageFiles = "presenter:ManageFiles";
+            public const string Message = "presenter:Message";
             public const string MigrateToUrs = "presenter:MigrateToUrs";
             public const string Network = "presenter:Network";
             public const string PlayData = "presenter:PlayData";
@@ -120,6 +121,7 @@ namespace Dorvodor.PocketIQ.Main
             public const string Login = "view:Login";
             public const string ManageApplications = "view:ManageApplications";
             public const string ManageFiles = "view:ManageFiles";
+            public const string Message = "view:Message";
             public const string MigrateToUrs = "view:MigrateToUrs";
             public const string Network = "view:Network";
             public const string PlayData = "view:PlayData";

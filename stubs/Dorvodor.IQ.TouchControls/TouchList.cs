@@ -792,7 +792,8 @@ namespace Dorvodor.IQ.TouchControls
                 this.scrollEngine.MouseDown(e.Y);
                 this.mouseDownInHeader = e.Y < this.HeaderHeight;
                 this.mouseDownIndex = this.mouseDownInHeader ? -1 : this.GetItemAt(e.X, e.Y);
-                if (this.CanFocus)
+                // A list on a window that must not take the focus (a drop-down's pop-up) cannot be selected.
+                if (this.CanSelect)
                 {
                     this.Focus();
                 }
@@ -816,6 +817,14 @@ namespace Dorvodor.IQ.TouchControls
             if (e.Button == MouseButtons.Left)
             {
                 this.scrollEngine.MouseUp(e.Y);
+            }
+
+            // MouseUp handlers see the selection as it was before the tap: a drop-down's pop-up compares
+            // the tapped row with it.
+            base.OnMouseUp(e);
+
+            if (e.Button == MouseButtons.Left)
+            {
                 if (!this.scrollEngine.MouseMoved && !this.mouseDownStoppedFling && this.Enabled)
                 {
                     this.HandleTap(e.X, e.Y);
@@ -824,8 +833,6 @@ namespace Dorvodor.IQ.TouchControls
                 this.mouseDownIndex = -1;
                 this.mouseDownInHeader = false;
             }
-
-            base.OnMouseUp(e);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

@@ -234,7 +234,18 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is CalibrationsView, 30000), program.Ui(() => Body.GetType().Name));
             program.MainForm.BeginInvoke(new Action(() => Raise(Body, "UpdateAll", EventArgs.Empty)));
             Assert.Equal(Text("BatchUpdateRequired"), CloseMessage().Message);
-            Assert.Equal(Text("UpdateSuccessful"), CloseMessage().StatusMessage);
+            // "Update successful" has no buttons: the body's message screen, which Back leaves for the parameters.
+            Assert.True(program.WaitFor(() => Body is MessageView && ((MessageView)Body).StatusMessage == Text("UpdateSuccessful")));
+            program.Ui(() =>
+            {
+                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
+                var back = new MouseEventArgs(MouseButtons.Left, 1, bar.Width * 3 / 4, bar.Height / 2, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { back });
+                }
+            });
+            Assert.True(program.WaitFor(() => Body is CalibrationsView && !Application.OpenForms.OfType<FormBusy>().Any(f => f.Visible), 30000), program.Ui(() => Body.GetType().Name));
             Assert.StartsWith("80", program.Ui(() => { speed.UpdateAttributes(default(DatapointAttributes)); return speed.Value; }));
         }
 

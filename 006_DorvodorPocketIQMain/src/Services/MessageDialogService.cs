@@ -2,7 +2,9 @@
 
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
+using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Dialogs;
 
@@ -30,6 +32,7 @@ namespace Dorvodor.PocketIQ.Main.Services
         public MessageDialogService()
         {
             messageDialog = new MessageDialog();
+            messageDialog.StartPosition = FormStartPosition.Manual;
         }
 
         #endregion
@@ -73,6 +76,14 @@ namespace Dorvodor.PocketIQ.Main.Services
             MessageViewButtons buttons, MessageViewType type, string statusMessage, 
             Color statusMessageColor, Font statusMessageFont, string button1Text, string button2Text)
         {
+            // A message without buttons is the body's message screen: the user leaves it with Back
+            // or Home, so there is no choice to return.
+            if (buttons == MessageViewButtons.None)
+            {
+                NavigationService.ShowMessageView(message, caption, buttons, type, statusMessage);
+                return MessageViewResult.None;
+            }
+
             messageDialog.Caption = caption;
             messageDialog.Message = message;
             messageDialog.MessageButtons = buttons;
@@ -104,8 +115,9 @@ namespace Dorvodor.PocketIQ.Main.Services
                 messageDialog.Button2Text = button2Text;
             }
 
-            // Blocks until the dialog closes; the result is read afterwards from the same
-            // instance.
+            // Shown over the program's window, in the same place every time. Blocks until the
+            // dialog closes; the result is read afterwards from the same instance.
+            messageDialog.Location = CommonWorkspaces.Body.FindForm().Location;
             messageDialog.ShowDialog();
             return messageDialog.MessageResult;
         }

@@ -4,6 +4,7 @@ using Dorvodor.IQ.Reporting;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.IQ.Xvds;
 using Dorvodor.PocketIQ.Common;
+using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Infrastructure.Views;
 using Dorvodor.PocketIQ.Main.Model;
@@ -779,6 +780,32 @@ namespace Dorvodor.PocketIQ.Main.Services
             // Display the page
             presenter.View.PreviousView = CommonWorkspaces.Body.ActiveSmartPart;
             CommonWorkspaces.Body.Show(presenter.View);
+        }
+
+        /// <summary>
+        /// The body's message screen, for a message that has no buttons: it is left with Back or Home.
+        /// </summary>
+        public static void ShowMessageView(string message, string caption, MessageViewButtons buttons, MessageViewType type, string statusMessage)
+        {
+            MessageView smartPart = RootWorkItem.SmartParts.GetOrCreate<MessageView>(Constants.SmartParts.Message);
+
+            MessagePresenter presenter = RootWorkItem.Items.Get<MessagePresenter>(Constants.Presenters.Message);
+            if (presenter == null)
+            {
+                presenter = new MessagePresenter(smartPart);
+                RootWorkItem.Items.Add(presenter, Constants.Presenters.Message);
+            }
+
+            // The message replaces that of any earlier showing.
+            presenter.IMessageView.Caption = caption;
+            presenter.IMessageView.Message = message;
+            presenter.IMessageView.MessageButtons = buttons;
+            presenter.IMessageView.MessageType = type;
+            presenter.IMessageView.StatusMessage = statusMessage;
+
+            // Display the page
+            presenter.IMessageView.PreviousView = CommonWorkspaces.Body.ActiveSmartPart;
+            CommonWorkspaces.Body.Show(presenter.IMessageView);
         }
 
         public static void ShowPreviousView()

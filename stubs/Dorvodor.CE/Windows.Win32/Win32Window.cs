@@ -1,6 +1,9 @@
-// Stand-in for the maker's Dorvodor.CE.Windows.Win32.Win32Window: edits a window's style bits through user32 where it exists.
+// Stand-in for the maker's Dorvodor.CE.Windows.Win32.Win32Window: edits a window's style bits through user32 where it exists;
+// elsewhere (Mono) it gives the no-activate style its meaning: the window never takes the focus.
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace Dorvodor.CE.Windows.Win32
 {
@@ -8,6 +11,7 @@ namespace Dorvodor.CE.Windows.Win32
     {
         private const int GWL_STYLE = -16;
         private const int GWL_EXSTYLE = -20;
+        private const int WS_EX_NOACTIVATE = 0x08000000;
 
         public static void UpdateWindowStyle(IntPtr hWnd, int removeStyles, int addStyles)
         {
@@ -21,9 +25,19 @@ namespace Dorvodor.CE.Windows.Win32
 
         private static void Update(IntPtr hWnd, int index, int removeStyles, int addStyles)
         {
-            // Mono and non-Windows hosts have no user32 window styles; the CE-only bits mean nothing there.
-            if (hWnd == IntPtr.Zero || Environment.OSVersion.Platform != PlatformID.Win32NT)
+            if (hWnd == IntPtr.Zero)
             {
+                return;
+            }
+            // Mono and non-Windows hosts have no user32 window styles; of the CE-only bits only no-activate
+            // changes what the user sees there.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Form form = Control.FromHandle(hWnd) as Form;
+                if (index == GWL_EXSTYLE && (addStyles & WS_EX_NOACTIVATE) != 0 && form != null)
+                {
+                    NoActivate(form);
+                }
                 return;
             }
             try
@@ -36,6 +50,34 @@ namespace Dorvodor.CE.Windows.Win32
             }
             catch (EntryPointNotFoundException)
             {
+            }
+        }
+
+        /// <summary>
+        /// A no-activate window leaves the focus where it is: showing it focuses nothing (the form is
+        /// disabled while WinForms would focus it, and enabled again once the show is over), and a tap
+        /// on it or its controls selects none of them.
+        /// </summary>
+        private static void NoActivate(Form form)
+        {
+            Unselectable(form);
+            form.VisibleChanged += (sender, e) =>
+            {
+                if (form.Visible && form.Enabled)
+                {
+                    form.Enabled = false;
+                    form.BeginInvoke(new MethodInvoker(() => form.Enabled = true));
+                }
+            };
+        }
+
+        private static void Unselectable(Control control)
+        {
+            typeof(Control).GetMethod("SetStyle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { ControlStyles.Selectable, false });
+            control.ControlAdded += (sender, e) => Unselectable(e.Control);
+            foreach (Control child in control.Controls)
+            {
+                Unselectable(child);
             }
         }
 
