@@ -318,15 +318,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(Text("BatchUpdateRequired"), CloseMessage().Message);
             // "Update successful" has no buttons: the body's message screen, which Back leaves for the parameters.
             Assert.True(program.WaitFor(() => Body is MessageView && ((MessageView)Body).StatusMessage == Text("UpdateSuccessful")));
-            program.Ui(() =>
-            {
-                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
-                var back = new MouseEventArgs(MouseButtons.Left, 1, bar.Width * 3 / 4, bar.Height / 2, 0);
-                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
-                {
-                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { back });
-                }
-            });
+            program.TapNavigationBar(false);
             Assert.True(program.WaitFor(() => Body is CalibrationsView && !Application.OpenForms.OfType<FormBusy>().Any(f => f.Visible), 30000), program.Ui(() => Body.GetType().Name));
             Assert.StartsWith("80", program.Ui(() => { speed.UpdateAttributes(default(DatapointAttributes)); return speed.Value; }));
         }
@@ -480,16 +472,7 @@ namespace Dorvodor.PocketIQ.Tests
         // A tap on the navigation bar's Home button (the bar's left half), then Home is up.
         private void Home()
         {
-            program.Ui(() =>
-            {
-                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
-                var e = new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 4, bar.Height / 2, 0);
-                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
-                {
-                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { e });
-                }
-            });
-            Assert.True(program.WaitFor(() => Body is HomeView), "not Home: " + program.Ui(() => Body.GetType().Name));
+            program.Home();
         }
 
         private ModuleItem Engine()
