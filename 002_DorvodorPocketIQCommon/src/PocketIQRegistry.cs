@@ -1,5 +1,6 @@
 using System;
 using System.Security;
+using Dorvodor.IQ.Platform;
 using Microsoft.Win32;
 
 namespace Dorvodor.PocketIQ.Common
@@ -12,9 +13,12 @@ namespace Dorvodor.PocketIQ.Common
         private const string PlatformKey = @"Software\Dorvodor\PocketIQ";
         private const string IdentKey = "Ident";
 
+        /// <summary>
+        /// The device's OS version, as the update logic reads it from the device data.
+        /// </summary>
         public static string OsVersion
         {
-            get { return ReadValue(PlatformKey, "OsVersion") ?? Environment.OSVersion.Version.ToString(); }
+            get { return IqRegistry.OsVersion; }
         }
 
         /// <summary>

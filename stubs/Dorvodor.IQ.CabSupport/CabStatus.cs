@@ -26,7 +26,7 @@ namespace Dorvodor.IQ.CabSupport
         CopyError,
         Installing,
         Installed,
-        InstallComplete,
+        InstallComplete = Installed,
         AlreadyInstalled,
         InstallError,
         InstallFailed,

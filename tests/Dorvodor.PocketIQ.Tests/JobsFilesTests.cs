@@ -119,6 +119,33 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Single(program.Ui(() => Field<PocketFaultList>(Body, "pocketFaultList1").Items.Cast<object>().ToArray()));
         }
 
+        // J18 (issue 20): Saved files > Recorded data > a recording with no samples > Play says it has no data and stays in Saved files.
+        [Fact]
+        public void AnEmptyRecordingIsNotPlayed()
+        {
+            WriteRecording(samples: false);
+            PocketList list = ShowSavedFiles(id, Text("RecordedData"));
+            program.Ui(() => ShowDetails(list));
+            Assert.True(program.WaitFor(() => Body is RecordingFileDetailsView));
+            IAsyncResult play = program.MainForm.BeginInvoke(new Action(() => Click(Body, "pocketButtonPlay")));
+            Assert.Equal("The recording does not contain any data.", Answer(null));
+            // What the tap threw once the message was answered (the program ends on it) is thrown here.
+            program.MainForm.EndInvoke(play);
+            Assert.True(program.WaitFor(() => Body is RecordingFileDetailsView));
+        }
+
+        // J18 (issue 20): Saved files > Recorded data > the magnifier of a file that is not a recording says so and stays in Saved files.
+        [Fact]
+        public void AMalformedRecordingIsNotOpened()
+        {
+            string file = Path.Combine(Paths.Recordings, id, "20240101 120000.rec");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "not a recording");
+            PocketList list = ShowSavedFiles(id, Text("RecordedData"));
+            Assert.Equal("The recording is not in the correct format.", Answer(() => ShowDetails(list)));
+            Assert.True(program.WaitFor(() => Body is ManageFilesView));
+        }
+
         // J19: a graph saved by the program is listed under its vehicle ID as recorded data.
         [Fact]
         public void BrowsesSavedFiles()
@@ -168,6 +195,34 @@ namespace Dorvodor.PocketIQ.Tests
                 PocketList list = ShowSavedFiles(id, Text("VehicleReports"));
                 program.Ui(() => list.Items[0].Checked = true);
                 Assert.Equal(Text("PromptCopyFile"), Answer(() => Click(Body, "pocketButtonCopy")));
+                Assert.Equal(Text("CopyDestinationUsbDrive") + " " + Text("CopySuccess"), Answer(null));
+                Assert.True(File.Exists("/USB Hard Disk/" + id + " " + Path.GetFileName(file)));
+            }
+            finally
+            {
+                if (Directory.Exists("/USB Hard Disk"))
+                {
+                    Directory.Delete("/USB Hard Disk", true);
+                }
+                Assert.True(program.WaitFor(() => storage.AttachedStorageCards.Count == 0));
+            }
+        }
+
+        // J21 (issue 20): with no USB drive, Copy asks for one; inserting it and pressing OK copies the file.
+        [Fact]
+        public void CopiesToTheUsbDriveInsertedWhenAsked()
+        {
+            string file = WriteReport("Copied when asked");
+            var storage = RootWorkItem.Services.Get<IStorageCardService>();
+            try
+            {
+                PocketList list = ShowSavedFiles(id, Text("VehicleReports"));
+                program.Ui(() => list.Items[0].Checked = true);
+                Assert.Equal(Text("PromptCopyFile"), Answer(() => Click(Body, "pocketButtonCopy")));
+                Assert.True(program.WaitFor(() => Application.OpenForms.OfType<MessageDialog>().Any(d => d.Visible && d.Message == Text("InsertUsbDrive"))), "no prompt for the drive");
+                Directory.CreateDirectory("/USB Hard Disk");
+                Assert.True(program.WaitFor(() => storage.AttachedStorageCards.Contains("USB Hard Disk")), "no drive attached");
+                Assert.Equal(Text("InsertUsbDrive"), Answer(null));
                 Assert.Equal(Text("CopyDestinationUsbDrive") + " " + Text("CopySuccess"), Answer(null));
                 Assert.True(File.Exists("/USB Hard Disk/" + id + " " + Path.GetFileName(file)));
             }
@@ -315,8 +370,8 @@ namespace Dorvodor.PocketIQ.Tests
             return file;
         }
 
-        // A recording for this test's vehicle ID made by the program's recorder: two parameters, a bookmark and a fault.
-        private void WriteRecording()
+        // A recording for this test's vehicle ID made by the program's recorder: two parameters, a bookmark and a fault (none of them without samples).
+        private void WriteRecording(bool samples = true)
         {
             var recorder = RootWorkItem.Services.Get<SnapshotRecorder>();
             var module = new SnapshotModule(1, 0, "Engine", "Engine App");
@@ -330,6 +385,11 @@ namespace Dorvodor.PocketIQ.Tests
             recorder.MaxRecordingLength = 0;
             recorder.Start();
             int start = Environment.TickCount;
+            if (!samples)
+            {
+                recorder.Stop();
+                return;
+            }
             recorder.RecordParameter(new SnapshotParameter(module.ParameterDetails[1], start) { EnglishValue = "10", MetricValue = "16" });
             recorder.RecordParameter(new SnapshotParameter(module.ParameterDetails[2], start) { EnglishValue = "5", MetricValue = "5" });
             recorder.RecordBookmark(new SnapshotBookmark(start + 1));

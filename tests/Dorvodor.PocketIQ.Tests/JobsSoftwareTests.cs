@@ -49,6 +49,19 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !((ISoftwareUpdateView)Body).TaskRunning));
         }
 
+        // J26 (issue 20): once Update device has installed the served update, its row says Installed and Install All is disabled.
+        [Fact]
+        public void UpdateDeviceReportsTheInstalledUpdateAsInstalled()
+        {
+            Open("UpdateDevice");
+            Assert.True(program.WaitFor(() => Body is SoftwareUpdateView && Texts(Body, "pocketList1").Length > 0, 30000));
+            var view = program.Ui(() => (SoftwareUpdateView)Body);
+            program.Ui(() => Click(view, "buttonInstall_Click"));
+            Assert.True(program.WaitFor(() => !view.TaskRunning, 30000));
+            Assert.Equal(Text("Installed"), program.Ui(() => List(view, "pocketList1").Items.Cast<PocketListItem>().Single().SubText));
+            Assert.False(program.Ui(() => Field<Control>(view, "buttonInstall").Enabled));
+        }
+
         // J27: Admin > Manage applications > Install applications lists the online applications and installs the chosen one.
         [Fact]
         public void InstallApplicationInstallsTheChosenOne()

@@ -398,13 +398,11 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         private void PromptInsertUsbDrive()
         {
-            // The prompt shows only an OK button but is compared with Yes, so whether the copy
-            // goes ahead depends on what MessageViewHelper returns for OK.
             if (MessageViewHelper.Show(
                 Strings.InsertUsbDrive,
                 Strings.SavedFilesHeading,
                 MessageViewButtons.OK,
-                MessageViewType.None) == MessageViewResult.Yes)
+                MessageViewType.None) == MessageViewResult.OK)
             {
                 // The card list is checked again because the drive may still be missing after the
                 // user dismisses the prompt.

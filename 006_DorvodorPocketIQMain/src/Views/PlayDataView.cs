@@ -58,7 +58,11 @@ namespace Dorvodor.PocketIQ.Main.Views
         public override void OnActivated()
         {
             base.OnActivated();
-            UpdateView();
+            // A recording the presenter rejects sends the user back before the graph is set up.
+            if (this.Workspace.ActiveSmartPart == this)
+            {
+                UpdateView();
+            }
         }
         public override void OnDeactivated()
         {

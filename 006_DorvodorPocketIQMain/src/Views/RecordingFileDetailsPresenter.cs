@@ -2,6 +2,9 @@
 
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.PocketIQ.Common;
+using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
+using Dorvodor.PocketIQ.Infrastructure.Constants;
+using Dorvodor.PocketIQ.Infrastructure.Views;
 using Dorvodor.PocketIQ.Main;
 using Dorvodor.PocketIQ.Main.Services;
 using OpenNETCF.IoC;
@@ -53,12 +56,28 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         /// <summary>
         /// The file is loaded again on each activation, so the details follow any change to
-        /// RecordingFile; loading a missing or bad file throws here.
+        /// RecordingFile; a file not in the recording format sends the user back after a
+        /// message, and loading a missing file throws here.
         /// </summary>
         void View_Activated(object sender, GenericEventArgs<ISmartPart> e)
         {
             snapshotReader = new SnapshotReader();
-            snapshotReader.Load(RecordingFile);
+            try
+            {
+                snapshotReader.Load(RecordingFile);
+            }
+            catch (FormatException)
+            {
+                MessageViewHelper.Show
+                (
+                    "The recording is not in the correct format.",
+                    Strings.SavedFilesHeading,
+                    MessageViewButtons.Ok,
+                    MessageViewType.Error
+                );
+                CommonWorkspaces.Body.Show(View.PreviousView);
+                return;
+            }
 
             View.ChassisNumber = VehicleId;
             View.Vin = snapshotReader.Header.Vin;
