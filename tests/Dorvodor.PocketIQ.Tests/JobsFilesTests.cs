@@ -200,11 +200,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
             finally
             {
-                if (Directory.Exists("/USB Hard Disk"))
-                {
-                    Directory.Delete("/USB Hard Disk", true);
-                }
-                Assert.True(program.WaitFor(() => storage.AttachedStorageCards.Count == 0));
+                RemoveUsbDrive(storage);
             }
         }
 
@@ -228,11 +224,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
             finally
             {
-                if (Directory.Exists("/USB Hard Disk"))
-                {
-                    Directory.Delete("/USB Hard Disk", true);
-                }
-                Assert.True(program.WaitFor(() => storage.AttachedStorageCards.Count == 0));
+                RemoveUsbDrive(storage);
             }
         }
 
@@ -353,6 +345,15 @@ namespace Dorvodor.PocketIQ.Tests
         {
             typeof(TouchList).GetMethod("OnSubItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(list, new object[] { new TouchListSubItemClickedEventArgs(0, 2) });
+        }
+
+        private void RemoveUsbDrive(IStorageCardService storage)
+        {
+            if (Directory.Exists("/USB Hard Disk"))
+            {
+                Directory.Delete("/USB Hard Disk", true);
+            }
+            Assert.True(program.WaitFor(() => storage.AttachedStorageCards.Count == 0));
         }
 
         // A saved report for this test's vehicle ID in the folder the program keeps reports in.
