@@ -54,7 +54,8 @@ namespace Dorvodor.PocketIQ.Tests
         public void UpdateDeviceReportsTheInstalledUpdateAsInstalled()
         {
             Open("UpdateDevice");
-            Assert.True(program.WaitFor(() => Body is SoftwareUpdateView && Texts(Body, "pocketList1").Length > 0, 30000));
+            // The search shows the offered update with its version (a list left from an earlier visit says Installed).
+            Assert.True(program.WaitFor(() => Body is SoftwareUpdateView && List(Body, "pocketList1").Items.Cast<PocketListItem>().Any(i => i.SubText == "3.2.0.0"), 30000));
             var view = program.Ui(() => (SoftwareUpdateView)Body);
             program.Ui(() => Click(view, "buttonInstall_Click"));
             Assert.True(program.WaitFor(() => !view.TaskRunning, 30000));
