@@ -42,23 +42,14 @@ namespace Dorvodor.PocketIQ.Tests
         public void UpdateDeviceInstallsTheServedUpdate()
         {
             Open("UpdateDevice");
-            Assert.True(program.WaitFor(() => Body is SoftwareUpdateView && Texts(Body, "pocketList1").Length > 0, 30000));
-            Assert.Equal(new[] { "Dorvodor OBD II" }, program.Ui(() => Texts(Body, "pocketList1")));
-            program.Ui(() => Click(Body, "buttonInstall_Click"));
-            Assert.True(program.WaitFor(() => Installed(12000) != null && Installed(12000).Version == new Version(3, 2, 0, 0), 30000));
-            Assert.True(program.WaitFor(() => !((ISoftwareUpdateView)Body).TaskRunning));
-        }
-
-        // J26 (issue 20): once Update device has installed the served update, its row says Installed and Install All is disabled.
-        [Fact]
-        public void UpdateDeviceReportsTheInstalledUpdateAsInstalled()
-        {
-            Open("UpdateDevice");
             // The search shows the offered update with its version (a list left from an earlier visit says Installed).
             Assert.True(program.WaitFor(() => Body is SoftwareUpdateView && List(Body, "pocketList1").Items.Cast<PocketListItem>().Any(i => i.SubText == "3.2.0.0"), 30000));
+            Assert.Equal(new[] { "Dorvodor OBD II" }, program.Ui(() => Texts(Body, "pocketList1")));
             var view = program.Ui(() => (SoftwareUpdateView)Body);
             program.Ui(() => Click(view, "buttonInstall_Click"));
+            Assert.True(program.WaitFor(() => Installed(12000) != null && Installed(12000).Version == new Version(3, 2, 0, 0), 30000));
             Assert.True(program.WaitFor(() => !view.TaskRunning, 30000));
+            // Issue 20: the finished row says Installed and Install All is disabled.
             Assert.Equal(Text("Installed"), program.Ui(() => List(view, "pocketList1").Items.Cast<PocketListItem>().Single().SubText));
             Assert.False(program.Ui(() => Field<Control>(view, "buttonInstall").Enabled));
         }
