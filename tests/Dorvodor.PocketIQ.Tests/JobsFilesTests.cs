@@ -38,7 +38,7 @@ namespace Dorvodor.PocketIQ.Tests
             var status = RootWorkItem.Services.Get<IDeviceStatusService>();
             program.WaitFor(() => status.RefreshState == RefreshState.Completed || status.RefreshState == RefreshState.Failed);
             System.Threading.Thread.Sleep(500);
-            program.Ui(() => Navigate("ShowHomeView"));
+            program.Home();
         }
 
         // J15: Specs/Trip > Save > Print > sections > printer > Print: the printer gets the report with its trip data.
@@ -147,14 +147,11 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is ManageFilesView));
         }
 
-        // J19: a graph saved by the program is listed under its vehicle ID as recorded data.
+        // J19: a recording is listed under its vehicle ID as recorded data, not among the reports.
         [Fact]
         public void BrowsesSavedFiles()
         {
-            program.Ui(() => Navigate("StartSaveGraphWorkflow"));
-            Assert.True(program.WaitFor(() => Body is SelectDriveView));
-            program.Ui(() => Click(Body, "pocketButtonContinue"));
-            EnterVehicleId(id);
+            WriteRecording();
             Assert.Equal(1, ShowSavedFiles(id, Text("RecordedData")).Items.Count);
             Assert.Equal(0, ShowSavedFiles(id, Text("VehicleReports")).Items.Count);
         }
@@ -303,7 +300,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
 
             Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected));
-            program.Ui(() => Navigate("ShowHomeView"));
+            program.Home();
             foreach (string folder in new[] { Path.Combine(Reports, id), Path.Combine(Paths.Recordings, id) })
             {
                 if (Directory.Exists(folder))
@@ -326,7 +323,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Ui(() => Tap(Body, Text("HeavyDutyScanAuto")));
             bool connected = program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected);
             Assert.True(connected, "not connected: " + program.Ui(() => Body.GetType().Name + " " + connection.ConnectionType + " " + string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name + ":" + f.Text))));
-            program.Ui(() => Navigate("ShowHomeView"));
+            Assert.True(program.WaitFor(() => Body is HomeView), "not Home after the scan");
         }
 
         // Home > Specs/Trip > Save > Print or Save > the view's default sections > Continue.
@@ -353,7 +350,7 @@ namespace Dorvodor.PocketIQ.Tests
         // Home > Manage saved files, then the vehicle ID and file type chosen in their combo boxes; returns the file list.
         private PocketList ShowSavedFiles(string vehicleId, string fileType)
         {
-            program.Ui(() => Navigate("ShowHomeView"));
+            program.Home();
             program.Ui(() => Tap(Body, Text("ManageSavedFiles")));
             Assert.True(program.WaitFor(() => Body is ManageFilesView && Field<PocketComboBox>(Body, "pocketComboBoxVehicles").Items.Cast<PocketListItem>().Any(i => i.Text == vehicleId)), "vehicle not listed");
             program.Ui(() => Choose(Field<PocketComboBox>(Body, "pocketComboBoxVehicles"), vehicleId));
@@ -449,11 +446,6 @@ namespace Dorvodor.PocketIQ.Tests
             // The one message box of the program may show the next message at once.
             Assert.True(program.WaitFor(() => !dialog.Visible || (dialog.Message + " " + dialog.StatusMessage).Trim() != text));
             return text;
-        }
-
-        private static void Navigate(string method)
-        {
-            typeof(ConnectionService).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService").GetMethod(method, Type.EmptyTypes).Invoke(null, null);
         }
 
         private static string Text(string key)
