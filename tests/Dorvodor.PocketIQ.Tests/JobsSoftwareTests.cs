@@ -34,7 +34,7 @@ namespace Dorvodor.PocketIQ.Tests
         {
             this.program = program;
             store = File.ReadAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"));
-            program.Ui(() => Navigate("ShowHomeView"));
+            program.Home();
         }
 
         // J26: Admin > Update device offers the served OBD II 3.2 (the example application is not entitled) and installs it.
@@ -141,7 +141,9 @@ namespace Dorvodor.PocketIQ.Tests
         {
             Register();
             Assert.True(program.WaitFor(() => Service<IDeviceStatusService>().Owner.Username == User));
-            program.Ui(() => Navigate("ShowAccountDetailsView"));
+            Open("ConfigurePocketIQ");
+            Assert.True(program.WaitFor(() => Body is ConfigureView));
+            program.Ui(() => Tap(Body, Text("OwnerInformation")));
             Assert.True(program.WaitFor(() => ((IAccountDetailsView)Body).Username == User));
             Assert.Equal("Fleet Owner", program.Ui(() => ((IAccountDetailsView)Body).FullName));
             Assert.Equal("Owner Trucking", program.Ui(() => ((IAccountDetailsView)Body).CompanyName));
@@ -171,7 +173,7 @@ namespace Dorvodor.PocketIQ.Tests
 
             File.WriteAllText(Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE"), store);
             program.Ui(() => Service<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
-            program.Ui(() => Navigate("ShowHomeView"));
+            program.Home();
         }
 
         // J31 through the program, once: Migrate to URS > Create new account > hardware product key > account > nickname > Yes.
@@ -214,7 +216,9 @@ namespace Dorvodor.PocketIQ.Tests
         // Home > Admin > the item named by the Strings key.
         private void Open(string item)
         {
-            program.Ui(() => Navigate("ShowAdminView"));
+            program.Home();
+            program.Ui(() => Tap(Body, Text("Admin")));
+            Assert.True(program.WaitFor(() => Body is AdminView));
             program.Ui(() => Tap(Body, Text(item)));
         }
 
@@ -252,7 +256,10 @@ namespace Dorvodor.PocketIQ.Tests
             return ActivationCodeManager.GetInstalledApplications().FirstOrDefault(a => a.ApplicationId == id);
         }
 
-        // NavigationService is internal to the program: its Show...View methods by name.
+        // NavigationService is internal to the program: its Show...View methods by name. Only for the screens no tap
+        // reaches in the shared started program: the migration prompt (asked at most once, on the first status refresh
+        // after the start), the account creation behind it (only while the device is unregistered) and the offline
+        // activation list (only when a status refresh failed, and nothing a user taps refreshes a status that succeeded).
         private static void Navigate(string method, params object[] arguments)
         {
             Type navigation = typeof(Dorvodor.PocketIQ.Main.MainForm).Assembly.GetType("Dorvodor.PocketIQ.Main.Services.NavigationService");
