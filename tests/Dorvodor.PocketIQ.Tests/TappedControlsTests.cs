@@ -32,7 +32,7 @@ namespace Dorvodor.PocketIQ.Tests
             for (int i = 0; i < 3; i++)
             {
                 string message = "Message " + i;
-                program.MainForm.BeginInvoke(new Action(() => MessageViewHelper.Show(message, "Caption")));
+                IAsyncResult shown = program.MainForm.BeginInvoke(new Action(() => MessageViewHelper.Show(message, "Caption")));
                 MessageDialog dialog = null;
                 Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(f => f.Visible)) != null), "no message shown");
                 Assert.Equal(program.Ui(() => program.MainForm.Location), program.Ui(() => dialog.Location));
@@ -41,7 +41,9 @@ namespace Dorvodor.PocketIQ.Tests
                     PocketButton ok = dialog.Controls.OfType<PocketButton>().First(b => b.Visible);
                     Tap(ok, ok.Width / 2, ok.Height / 2);
                 });
-                Assert.True(program.WaitFor(() => !dialog.Visible));
+                // The next message waits until this one's Show has returned, as the program's next message does.
+                Assert.True(shown.AsyncWaitHandle.WaitOne(15000));
+                program.MainForm.EndInvoke(shown);
             }
         }
 
