@@ -4,7 +4,9 @@
 // client32.ini beside it and exits with 0; 1 when there is no client32.ini. /q: quietly, else it says
 // what it wrote.
 using System;
+using System.IO;
 using System.Linq;
+using Dorvodor.CE.IO;
 using Microsoft.Win32;
 
 namespace NetSupportManager
@@ -14,16 +16,16 @@ namespace NetSupportManager
         private static int Main(string[] args)
         {
             bool quiet = args.Any(a => string.Equals(a, "/q", StringComparison.OrdinalIgnoreCase));
-            ClientIni ini = ClientIni.Load();
-            if (ini == null)
+            if (!File.Exists(ClientIni.FileName))
             {
                 Console.Error.WriteLine("cksini: no " + ClientIni.FileName);
                 return 1;
             }
 
             string name = DeviceName();
-            ini.Set("Client", "Name", name);
-            ini.Save();
+            IniFile ini = IniFile.FromFile(ClientIni.FileName);
+            ini["Client"]["Name"] = name;
+            ini.Save(ClientIni.FileName);
             if (!quiet)
             {
                 Console.WriteLine("cksini: {0}: [Client] Name={1}", ClientIni.FileName, name);

@@ -7,6 +7,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Dorvodor.CE.IO;
 
 namespace NetSupportManager
 {
@@ -16,15 +17,15 @@ namespace NetSupportManager
 
         private static int Main()
         {
-            ClientIni ini = ClientIni.Load();
-            string name = ini != null ? ini.Get("Client", "Name") : null;
+            IniFile ini = IniFile.FromFile(ClientIni.FileName);
+            string name = ini["Client"]["Name"];
             if (string.IsNullOrEmpty(name))
             {
                 Console.Error.WriteLine("client32: no device name in " + ClientIni.FileName + " (run cksini)");
                 return 1;
             }
 
-            string proxy = ini.Get("HTTP", "UseWebProxy") == "1" ? ini.Get("HTTP", "WebProxy") : "none";
+            string proxy = ini["HTTP"]["UseWebProxy"] == "1" ? ini["HTTP"]["WebProxy"] : "none";
             string id = Process.GetCurrentProcess().Id.ToString();
             File.WriteAllText(RunFile, id);
             Console.WriteLine("client32: {0} waits for the help desk (web proxy: {1})", name, proxy);
