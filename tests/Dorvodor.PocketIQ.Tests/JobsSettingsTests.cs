@@ -37,7 +37,7 @@ namespace Dorvodor.PocketIQ.Tests
             var status = RootWorkItem.Services.Get<IDeviceStatusService>();
             Assert.True(program.WaitFor(() => status.RefreshState >= RefreshState.Completed, 30000));
             Thread.Sleep(500);
-            Home();
+            program.Home();
         }
 
         // J35: the date and time screens set the device clock and go back; an invalid date gets the program's message.
@@ -68,7 +68,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
             finally
             {
-                Home();
+                program.Home();
             }
         }
 
@@ -88,7 +88,7 @@ namespace Dorvodor.PocketIQ.Tests
             finally
             {
                 TimeZoneData.SetTimeZone(zone);
-                Home();
+                program.Home();
             }
         }
 
@@ -124,7 +124,7 @@ namespace Dorvodor.PocketIQ.Tests
                 accessPoints.ForgetNetwork("Office-Guest");
                 accessPoints.AddNetwork("Workshop", NativeWifi.Wlan.Dot11AuthAlgorithm.RSNA_PSK, NativeWifi.Wlan.Dot11CipherAlgorithm.CCMP, "workshop key", 0, false);
                 accessPoints.AcquireNetwork("Workshop");
-                Home();
+                program.Home();
             }
         }
 
@@ -157,7 +157,7 @@ namespace Dorvodor.PocketIQ.Tests
             finally
             {
                 accessPoints.ForgetNetwork("Back-Office");
-                Home();
+                program.Home();
             }
         }
 
@@ -196,7 +196,7 @@ namespace Dorvodor.PocketIQ.Tests
             finally
             {
                 adapter.DhcpEnabled = true;
-                Home();
+                program.Home();
             }
         }
 
@@ -232,7 +232,7 @@ namespace Dorvodor.PocketIQ.Tests
                     ((ConfigureProxyView)Body).DisplayProxy(before);
                     Click(Body, "pocketButtonOk");
                 });
-                Home();
+                program.Home();
             }
         }
 
@@ -275,7 +275,7 @@ namespace Dorvodor.PocketIQ.Tests
                 printers.Printers.Clear();
                 printers.Printers.AddRange(before);
                 printers.Save();
-                Home();
+                program.Home();
             }
         }
 
@@ -299,7 +299,7 @@ namespace Dorvodor.PocketIQ.Tests
                 printers.Printers.Clear();
                 printers.Printers.AddRange(before);
                 printers.Save();
-                Home();
+                program.Home();
             }
         }
 
@@ -321,7 +321,7 @@ namespace Dorvodor.PocketIQ.Tests
                 Settings.Language = language;
                 Settings.Save();
                 CustomResourceManager.Instance.Culture = CustomResourceManager.Instance.GetCulture(language);
-                Home();
+                program.Home();
             }
         }
 
@@ -345,7 +345,7 @@ namespace Dorvodor.PocketIQ.Tests
             {
                 Settings.Units = units;
                 Settings.Save();
-                Home();
+                program.Home();
             }
         }
 
@@ -369,7 +369,7 @@ namespace Dorvodor.PocketIQ.Tests
                 {
                     program.Ui(() => Brightness(Body, before[0], before[1]));
                 }
-                Home();
+                program.Home();
             }
         }
 
@@ -425,7 +425,7 @@ namespace Dorvodor.PocketIQ.Tests
         {
             if (fromHome)
             {
-                Home();
+                program.Home();
             }
             foreach (string item in items)
             {
@@ -433,11 +433,6 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.True(program.WaitFor(() => Items(Body).Any(i => i.Text == text)), item + " not on " + program.Ui(() => Body.Name));
                 program.Ui(() => Tap(Body, text));
             }
-        }
-
-        private void Home()
-        {
-            program.Home();
         }
 
         private static string Text(string key)

@@ -36,7 +36,7 @@ namespace Dorvodor.PocketIQ.Tests
             IDeviceStatusService status = RootWorkItem.Services.Get<IDeviceStatusService>();
             program.WaitFor(() => status.RefreshState == RefreshState.Completed || status.RefreshState == RefreshState.Failed);
             Thread.Sleep(500);
-            Home();
+            program.Home();
         }
 
         // J1: Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules, then goes on by itself to
@@ -66,7 +66,7 @@ namespace Dorvodor.PocketIQ.Tests
                 Assert.True(program.WaitFor(() => Body is BusDiagnosticsView));
                 CycleIgnition(file, vehicle);
                 Assert.True(program.Ui(() => Body is BusDiagnosticsView && connection.ConnectionType == ConnectionType.Disconnected));
-                Home();
+                program.Home();
                 CycleIgnition(file, vehicle);
                 Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected");
             }
@@ -434,7 +434,7 @@ namespace Dorvodor.PocketIQ.Tests
 
         public void Dispose()
         {
-            Home();
+            program.Home();
             if (program.Ui(() => connection.ConnectionType == ConnectionType.Connected))
             {
                 program.Ui(() => Tap(Body, Text("DisconnectVehicle")));
@@ -467,12 +467,6 @@ namespace Dorvodor.PocketIQ.Tests
                 Tap(Body, Text(scanItem));
                 return (ScanView)Body;
             });
-        }
-
-        // A tap on the navigation bar's Home button (the bar's left half), then Home is up.
-        private void Home()
-        {
-            program.Home();
         }
 
         private ModuleItem Engine()

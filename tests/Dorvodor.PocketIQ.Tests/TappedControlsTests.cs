@@ -69,12 +69,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !protocols.DropDownShown));
             Assert.Equal(2, program.Ui(() => protocols.SelectedIndex));
 
-            program.Ui(() =>
-            {
-                Control bar = (Control)CommonWorkspaces.Navigation.ActiveSmartPart;
-                Tap(bar, bar.Width / 4, bar.Height / 2);
-            });
-            Assert.True(program.WaitFor(() => Body is HomeView));
+            program.Home();
         }
 
         private static Control Body
