@@ -38,8 +38,8 @@ namespace Dorvodor.PocketIQ.Main.Views
             set
             {
                 // Only a change of value redraws the status label. Assigning false before any true
-                // therefore leaves the label as the designer set it: red, with its text from
-                // resources.
+                // therefore leaves the label as the designer set it: red, with the "Not connected"
+                // text of its resources.
                 if (value != connectedToInternet)
                 {
                     connectedToInternet = value;
