@@ -40,6 +40,8 @@ namespace Dorvodor.PocketIQ.Main
         public static MainForm Start()
         {
             Settings.Load();
+            // The time-zone stand-in makes the zone kept the program's zone on first use: here at the start, as on the device.
+            TimeZoneData.GetTimeZone();
             CustomResourceManager.Instance.Culture = new CultureInfo(Settings.Language);
             RebexHttps.Register();
             RebexHttps.SetProxy(PocketIQProxy.GetProxy() ?? new WebProxy());

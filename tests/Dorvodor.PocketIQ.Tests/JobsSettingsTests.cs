@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Dorvodor.IQ.Common;
 using Dorvodor.CE.Net.CM;
 using Dorvodor.CE.Net.CM.Enumerations;
@@ -72,22 +73,31 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J35: a zone whose system name other zones share ("+03") is saved and shows on the menu.
+        // J35: on a new device whose own zone (Etc/UTC) is not listed, the zone shown saves; a zone whose system name
+        // other zones share ("+03") is then saved, shows on the menu, and is the program's local time.
         [Fact]
         public void SetTimeZone()
         {
-            TimeZoneInformation zone = TimeZoneData.GetTimeZone();
+            string machineZone = Environment.GetEnvironmentVariable("TZ");
             try
             {
+                NewDevice("Etc/UTC");
+                Assert.DoesNotContain(TimeZoneData.TimeZones, z => z.DisplayName.EndsWith(" Etc/UTC"));
                 Open(true, "Admin", "AdminDateTime", "TimeZone");
-                string chosen = program.Ui(() => ((TimeZoneView)Body).SelectedTimeZone = TimeZoneData.TimeZones.Single(z => z.DisplayName.EndsWith(" Asia/Riyadh")).DisplayName);
+                program.Ui(() => Click(Body, "buttonSave"));
+                Assert.True(program.Ui(() => Body is DateTimeView));
+                Assert.StartsWith("(UTC+00:00) ", TimeZoneData.GetTimeZone().DisplayName);
+                string chosen = TimeZoneData.TimeZones.Single(z => z.DisplayName.EndsWith(" Asia/Riyadh")).DisplayName;
+                Open(false, "TimeZone", chosen);
+                DateTime riyadh = DateTime.UtcNow.AddHours(3);
                 program.Ui(() => Click(Body, "buttonSave"));
                 Assert.Equal(chosen, TimeZoneData.GetTimeZone().DisplayName);
-                Assert.Equal(chosen, program.Ui(() => Items(Body).OfType<PocketListItem>().Single(i => i.Text == Text("TimeZone")).SubText));
+                Assert.Equal(chosen, SubText("TimeZone"));
+                Assert.Contains(SubText("Time"), new[] { riyadh.ToShortTimeString(), DateTime.UtcNow.AddHours(3).ToShortTimeString() });
             }
             finally
             {
-                TimeZoneData.SetTimeZone(zone);
+                NewDevice(machineZone);
                 program.Home();
             }
         }
@@ -349,7 +359,8 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J44: brightness levels set on battery and on AC are what the screen reads back when opened again.
+        // J44: brightness levels set on battery and on AC are what the screen reads back when opened again, and what
+        // a new driver reads in the next run.
         [Fact]
         public void SetScreenBrightness()
         {
@@ -362,6 +373,7 @@ namespace Dorvodor.PocketIQ.Tests
                 program.TapNavigationBar(false);
                 Open(false, "ScreenBrightness");
                 Assert.Equal(new[] { 120, 200 }, program.Ui(() => Brightness(Body)));
+                Assert.Equal("120 200", BacklightInNextRun());
             }
             finally
             {
@@ -413,6 +425,59 @@ namespace Dorvodor.PocketIQ.Tests
                 Raise(view, "ACBacklightLevelChanged");
             }
             return new[] { view.BatteryBacklightLevel, view.ACBacklightLevel };
+        }
+
+        // Forgets the zone kept and makes the given zone (none: the machine's) this program's own, as on a new device.
+        private static void NewDevice(string zone)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey("Time"))
+            {
+                key.DeleteValue("TimeZone", false);
+            }
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
+
+        private string SubText(string item)
+        {
+            return program.Ui(() => Items(Body).OfType<PocketListItem>().Single(i => i.Text == Text(item)).SubText);
+        }
+
+        // The backlight levels (battery, AC) that a new driver reads in the next run (a second application domain).
+        private static string BacklightInNextRun()
+        {
+            AppDomain run = AppDomain.CreateDomain("next run", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                run.DoCallBack(Backlight.Read);
+                return (string)run.GetData("backlight");
+            }
+            finally
+            {
+                AppDomain.Unload(run);
+            }
+        }
+
+        // The BKL1: driver as the screen brightness screen opens it.
+        private class Backlight : OpenNETCF.IO.StreamInterfaceDriver
+        {
+            private Backlight() : base("BKL1:")
+            {
+                Open(FileAccess.ReadWrite, FileShare.ReadWrite);
+            }
+
+            public static void Read()
+            {
+                var levels = new Levels();
+                int read;
+                new Backlight().DeviceIoControl(18023432, ref levels, out read);
+                AppDomain.CurrentDomain.SetData("backlight", levels.Battery + " " + levels.ExPower);
+            }
+
+            private struct Levels
+            {
+                public int ExPower, ExPowerEnabled, Battery, BatteryEnabled;
+            }
         }
 
         private static Control Body

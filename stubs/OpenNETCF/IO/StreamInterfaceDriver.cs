@@ -1,20 +1,20 @@
 // Stand-in for OpenNETCF.IO.StreamInterfaceDriver (a Windows CE stream device driver handle).
 // There is no such device here: opening and I/O controls succeed; a structure written to a device
-// is kept and read back by the next structure read, and the backlight (BKL1:) starts at full
-// brightness (255) on battery and on external power. Byte-buffer controls transfer nothing.
+// is kept, as a device driver keeps it while the program restarts, in the registry key
+// HKLM\Drivers\StreamData (value named by the device), and read back by the next structure read;
+// the backlight (BKL1:) starts at full brightness (255) on battery and on external power.
+// Byte-buffer controls transfer nothing.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
+using Microsoft.Win32;
 
 namespace OpenNETCF.IO
 {
     public abstract class StreamInterfaceDriver : IDisposable
     {
-        private static readonly Dictionary<string, byte[]> deviceData = new Dictionary<string, byte[]>
-        {
-            { "BKL1:", new byte[] { 255, 0, 0, 0, 1, 0, 0, 0, 255, 0, 0, 0, 1, 0, 0, 0 } }
-        };
+        private const string DataKey = @"Drivers\StreamData";
+        private static readonly byte[] FullBacklight = { 255, 0, 0, 0, 1, 0, 0, 0, 255, 0, 0, 0, 1, 0, 0, 0 };
 
         private readonly string portName;
         private bool isOpen;
@@ -67,12 +67,13 @@ namespace OpenNETCF.IO
             CheckOpen();
             bytesRead = 0;
             byte[] bytes;
-            lock (deviceData)
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(DataKey))
             {
-                if (!deviceData.TryGetValue(portName, out bytes) || bytes.Length < Marshal.SizeOf(typeof(T)))
-                {
-                    return;
-                }
+                bytes = (key == null ? null : key.GetValue(portName) as byte[]) ?? (portName == "BKL1:" ? FullBacklight : null);
+            }
+            if (bytes == null || bytes.Length < Marshal.SizeOf(typeof(T)))
+            {
+                return;
             }
             GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             try
@@ -102,9 +103,9 @@ namespace OpenNETCF.IO
             {
                 handle.Free();
             }
-            lock (deviceData)
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DataKey))
             {
-                deviceData[portName] = bytes;
+                key.SetValue(portName, bytes, RegistryValueKind.Binary);
             }
         }
 
