@@ -36,7 +36,8 @@ namespace Dorvodor.IQ.Xvds
         }
 
         /// <summary>
-        /// Finds the file's modules (not those marked Fallback). Nothing answers with the ignition off.
+        /// Finds the file's modules (not those marked Fallback); a DPF auto scan asks only the engine (J1939
+        /// address 0). Nothing answers with the ignition off.
         /// </summary>
         public bool Scan(AutoIdScanMode mode)
         {
@@ -51,6 +52,11 @@ namespace Dorvodor.IQ.Xvds
             foreach (XElement m in v.Elements("Module").Where(o => !VehicleFile.Bool(o, "Fallback", false)))
             {
                 AutoIdItem item = VehicleFile.ReadItem(m);
+                if (mode == AutoIdScanMode.DpfAutoScan && (item.Protocol != Protocol.J1939 || item.EcuId != 0))
+                {
+                    continue;
+                }
+
                 XvdsLogger.Write(LogAuthor.AutoIdScan, string.Format("Found {0} {1}/{2}", item.EcuLongName, item.Protocol, item.EcuId));
                 items.Add(item);
             }

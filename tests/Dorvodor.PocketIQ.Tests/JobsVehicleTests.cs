@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -239,66 +240,70 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
         }
 
-        // J4: LMT with its evaluation running (the LMT application's vehicle list installed): application, year, then the
+        // J4: LMT with its evaluation running, on the example vehicle list that ./start places: application, year, then the
         // transmission alone > OK connects that module, ECU by ECU, and goes on to Home.
         [Fact]
         public void LmtConnectsTheChosenModule()
         {
-            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
-            string store = File.ReadAllText(storeFile);
-            string xvds = Dorvodor.IQ.Common.Paths.XvdsDirectory;
-            string[] folders = { xvds + @"\OEM", xvds + @"\OEM\cc000006", xvds + @"\INI" };
-            string[] made = folders.Where(f => !Directory.Exists(f)).ToArray();
-            string config = xvds + @"\OEM\cc000006\LMTCFG.xml";
-            try
+            Lmt(() =>
             {
-                foreach (string folder in folders)
-                {
-                    Directory.CreateDirectory(folder);
-                }
-
-                File.WriteAllText(config,
-                    "<Configuration xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" ChildNodeName=\"Application\">" +
-                    "<Item xsi:type=\"Category\" Description=\"Light Medium Truck\" ChildNodeName=\"Year\">" +
-                    "<Item xsi:type=\"Category\" Description=\"2019\" ChildNodeName=\"Module\">" +
-                    "<Item xsi:type=\"Module\" Description=\"Engine\" ModuleId=\"5\" Protocol=\"J1939\" EcuId=\"0x00\" CanChannel=\"1\" />" +
-                    "<Item xsi:type=\"Module\" Description=\"Transmission\" ModuleId=\"12\" Protocol=\"SAEJ1708\" EcuId=\"0x03\" CanChannel=\"0\" />" +
-                    "</Item></Item></Configuration>");
-                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"10\"", "MaxUsageCount=\"10\" UsageCount=\"3\""));
-                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
-                program.Ui(() => Tap(Body, Text("ConnectVehicle")));
-                Assert.True(program.WaitFor(() => Body is ScanMenuView));
-                program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
-                LmtSelectionDialog dialog = null;
-                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<LmtSelectionDialog>().FirstOrDefault(f => f.Visible)) != null), "no LMT selection");
-                foreach (string choice in new[] { "Light Medium Truck", "2019", "Transmission" })
-                {
-                    program.Ui(() =>
-                    {
-                        PocketComboBox list = dialog.Controls.OfType<PocketComboBox>().Last();
-                        list.SelectedIndex = list.Items.Cast<PocketListItem>().ToList().FindIndex(i => i.Text == choice);
-                    });
-                }
-
-                program.MainForm.BeginInvoke(new Action(() => Find<PocketButton>(dialog, "buttonOK").PerformClick()));
                 Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected and Home");
                 Assert.Equal(new[] { "Transmission" }, RootWorkItem.Services.Get<XvdsClient>().Modules.Select(m => m.Name).ToArray());
                 Assert.Equal(AutoIdScanMode.AutoIdEcuByEcuMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
-            }
-            finally
-            {
-                File.WriteAllText(storeFile, store);
-                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
-                foreach (string written in new[] { config, xvds + @"\OEM\cc000006\LMT_LAST.xml", xvds + @"\INI\AppConfig.ini" })
-                {
-                    File.Delete(written);
-                }
+            }, "Light Medium Truck", "2019", "Transmission");
+        }
 
-                foreach (string folder in made.Where(Directory.Exists))
+        // Issue 25: the example list's DPF entry scans, runs the engine's parked regeneration through the test plug-in
+        // (its technician id prompt answered) and ends disconnected.
+        [Fact]
+        public void LmtDpfEntryRunsTheRegeneration()
+        {
+            PlacePlugin();
+            Lmt(() =>
+            {
+                TextInputDialog dialog = null;
+                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<TextInputDialog>().FirstOrDefault(f => f.Visible)) != null, 30000), "no regeneration");
+                Assert.Equal(AutoIdScanMode.DpfAutoScan, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
+                program.MainForm.BeginInvoke(new Action(() =>
                 {
-                    Directory.Delete(folder, true);
-                }
-            }
+                    dialog.UserInput = "T-17";
+                    Find<PocketButton>(dialog, "pocketButtonOk").PerformClick();
+                }));
+                Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Disconnected && Body is HomeView, 30000), "not disconnected and Home");
+            }, "Light Medium Truck", "2019", "Engine DPF regeneration");
+        }
+
+        // Issue 25: a self-clearing inactive fault opened after one that can't be cleared shows Clear on its details.
+        [Fact]
+        public void ClearShowsForAClearableFaultAfterOneThatIsNot()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Tap(Body, Text("ViewFaults")));
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+            program.Ui(() => Choose(Find<PocketComboBox>(Body, "pocketComboBoxModules"), "Engine"));
+            OpenFault("Engine Coolant Temperature High");
+            Assert.False(program.Ui(() => Find<PocketButton>(Body, "pocketButtonClear").Visible));
+            program.TapNavigationBar(false);
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+            OpenFault("Engine Oil Pressure Low");
+            Assert.True(program.WaitFor(() => ClearDrawn()), "Clear not on the screen");
+        }
+
+        // Issue 25: Vehicle summary > Engine's fault count > Transmission chosen on Faults > a fault's details > Back: the
+        // list holds the transmission's faults alone.
+        [Fact]
+        public void FaultListAfterDetailsHoldsTheChosenModule()
+        {
+            Connect("HeavyDutyScanAuto");
+            program.Ui(() => Tap(Body, Text("VehicleSummary")));
+            Assert.True(program.WaitFor(() => Body is VehicleSummaryView));
+            program.Ui(() => TapNode(n => n.Parent != null && n.Parent.Tag is ModuleItem && ((ModuleItem)n.Parent.Tag).Module.Name == "Engine" && n.Index == 0));
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+            program.Ui(() => Choose(Find<PocketComboBox>(Body, "pocketComboBoxModules"), "Transmission"));
+            OpenFault("Transmission Oil Temperature Sensor");
+            program.TapNavigationBar(false);
+            Assert.True(program.WaitFor(() => Body is FaultsView));
+            Assert.Equal(new[] { "Transmission" }, program.Ui(() => TreeNodes(Find<PocketTreeView>(Body, "pocketTreeView1").Nodes).Select(n => n.Tag).OfType<FaultCode>().Select(f => f.Module.Name).Distinct().ToArray()));
         }
 
         // J13: Parameters > engine session > Maximum Vehicle Speed opens the Generic plug-in's numeric editor
@@ -467,6 +472,94 @@ namespace Dorvodor.PocketIQ.Tests
                 Tap(Body, Text(scanItem));
                 return (ScanView)Body;
             });
+        }
+
+        // Home > Connect vehicle > LMT with its evaluation running (uses left): the choices in the example list's drop-downs,
+        // OK, then the job; the licence store is put back and what the dialog wrote removed.
+        private void Lmt(Action job, params string[] choices)
+        {
+            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
+            string store = File.ReadAllText(storeFile);
+            string xvds = Dorvodor.IQ.Common.Paths.XvdsDirectory;
+            try
+            {
+                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"10\"", "MaxUsageCount=\"10\" UsageCount=\"3\""));
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+                program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+                Assert.True(program.WaitFor(() => Body is ScanMenuView));
+                program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
+                LmtSelectionDialog dialog = null;
+                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<LmtSelectionDialog>().FirstOrDefault(f => f.Visible)) != null), "no LMT selection");
+                foreach (string choice in choices)
+                {
+                    program.Ui(() =>
+                    {
+                        PocketComboBox list = dialog.Controls.OfType<PocketComboBox>().Last();
+                        list.SelectedIndex = list.Items.Cast<PocketListItem>().ToList().FindIndex(i => i.Text == choice);
+                    });
+                }
+
+                program.MainForm.BeginInvoke(new Action(() => Find<PocketButton>(dialog, "buttonOK").PerformClick()));
+                job();
+            }
+            finally
+            {
+                File.WriteAllText(storeFile, store);
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+                File.Delete(xvds + @"\OEM\cc000006\LMT_LAST.xml");
+                File.Delete(xvds + @"\INI\AppConfig.ini");
+            }
+        }
+
+        // Whether fault details' Clear button is visible and drawn on the screen where it sits.
+        private static bool ClearDrawn()
+        {
+            PocketButton clear = Find<PocketButton>(Body, "pocketButtonClear");
+            using (var shot = new Bitmap(1, 1))
+            using (Graphics graphics = Graphics.FromImage(shot))
+            {
+                graphics.CopyFromScreen(clear.Parent.PointToScreen(new Point(clear.Left + 20, clear.Top + 10)), Point.Empty, shot.Size);
+                return clear.Visible && shot.GetPixel(0, 0).ToArgb() != Color.White.ToArgb();
+            }
+        }
+
+        // Faults: taps on the fault's group and row where closed, then on its "more" link, which opens its details.
+        private void OpenFault(string description)
+        {
+            program.Ui(() =>
+            {
+                PocketTreeNode fault = TreeNodes(Find<PocketTreeView>(Body, "pocketTreeView1").Nodes).First(n => n.Tag is FaultCode && ((FaultCode)n.Tag).Description == description);
+                foreach (PocketTreeNode node in new[] { fault.Parent, fault }.Where(n => !n.IsExpanded))
+                {
+                    TapNode(n => n == node);
+                }
+
+                TapNode(n => n == fault.Nodes[fault.Nodes.Count - 1]);
+            });
+            Assert.True(program.WaitFor(() => Body is FaultDetailsView));
+        }
+
+        // A tap on the middle of the first node of the body's tree that matches, as a finger gives it.
+        private static void TapNode(Func<PocketTreeNode, bool> match)
+        {
+            PocketTreeView tree = Find<PocketTreeView>(Body, "pocketTreeView1");
+            Rectangle bounds = TreeNodes(tree.Nodes).First(match).Bounds;
+            var e = new MouseEventArgs(MouseButtons.Left, 1, bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2, 0);
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<PocketTreeNode> TreeNodes(PocketTreeNodeCollection nodes)
+        {
+            return nodes.Cast<PocketTreeNode>().SelectMany(n => new[] { n }.Concat(TreeNodes(n.Nodes)));
+        }
+
+        // Chooses the drop-down's module with this name.
+        private static void Choose(PocketComboBox modules, string name)
+        {
+            modules.SelectedItem = modules.Items.Cast<PocketListItem>().First(i => ((ModuleItem)i.Tag).Module.Name == name);
         }
 
         private ModuleItem Engine()

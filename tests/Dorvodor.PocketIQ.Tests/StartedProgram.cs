@@ -64,6 +64,14 @@ namespace Dorvodor.PocketIQ.Tests
                     File.Copy(Path.Combine(root, "stubs/NetSupportManager", file), Path.Combine(client, Path.GetFileName(file)));
                 }
             }
+            // The vehicle link's folders, and the example LMT vehicle list when missing, as ./start places them.
+            string lmt = Path.Combine(Paths.XvdsDirectory, "OEM", "cc000006");
+            Directory.CreateDirectory(Path.Combine(Paths.XvdsDirectory, "INI"));
+            Directory.CreateDirectory(lmt);
+            if (!File.Exists(Path.Combine(lmt, "LMTCFG.xml")))
+            {
+                File.Copy(Path.Combine(root, "stubs/Dorvodor.IQ.Xvds/LMTCFG.xml"), Path.Combine(lmt, "LMTCFG.xml"));
+            }
             Environment.SetEnvironmentVariable("DORVODOR_URS_ADDRESS", new UrsServerFixture().Address);
             Environment.SetEnvironmentVariable("DORVODOR_LICENCE_STORE", Path.Combine(Data, "Licences.xml"));
             Environment.SetEnvironmentVariable("DORVODOR_DEVICE_DATA", Path.Combine(Data, "DeviceData.ini"));

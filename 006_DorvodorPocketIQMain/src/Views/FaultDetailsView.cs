@@ -15,6 +15,7 @@ namespace Dorvodor.PocketIQ.Main.Views
         private PocketTreeView pocketTreeView1;
         private PocketButton pocketButtonClear;
         private System.Windows.Forms.Panel panel1;
+        private bool clearable;
 	
 		public FaultDetailsView()
 		{
@@ -79,7 +80,14 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 pocketTreeView1.Nodes.Add(string.Format(Strings.FaultOccurrences,fault.Occurrences.Value));
             }
-            pocketButtonClear.Visible = fault.CanSelfClear && !fault.IsActive;
+            clearable = fault.CanSelfClear && !fault.IsActive;
+        }
+
+        // Clear is shown or hidden once the view is up: under Mono a button shown while its view is hidden stays hidden.
+        public override void OnActivated()
+        {
+            pocketButtonClear.Visible = clearable;
+            base.OnActivated();
         }
 
         public void SetDisplayedFreezeFrameData(System.Collections.Generic.IEnumerable<Datapoint> data)
@@ -115,7 +123,7 @@ namespace Dorvodor.PocketIQ.Main.Views
             {
                 pocketTreeView1.Nodes.Add(string.Format(Strings.FaultOccurrences, fault.Occurrences));
             }
-            pocketButtonClear.Visible = false;
+            clearable = false;
         }
 
         /// <summary> 

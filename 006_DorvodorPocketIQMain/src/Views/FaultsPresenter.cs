@@ -172,7 +172,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         private void View_SelectedModuleItemChanged(object sender, GenericEventArgs<ModuleItem> e)
         {
-            ModuleService.SelectedModuleItem = e.Value;
+            SelectedModuleItem = ModuleService.SelectedModuleItem = e.Value;
 
             var faultCodes = new List<FaultCode>();
             faultCodes.AddRange(ModuleService.SelectedModuleItem.Module.FaultCodes);
