@@ -228,16 +228,28 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(AutoIdScanMode.ModuleConfigurationMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
         }
 
-        // J3 and J4: without their add-on licences DPF regeneration is greyed out and LMT tells that its trial has expired.
+        // J3 and J4: without their add-on licences DPF regeneration is greyed out, and LMT with its evaluation used up tells that its trial has expired.
         [Fact]
         public void AddOnScansShowTheirGates()
         {
-            program.Ui(() => Tap(Body, Text("ConnectVehicle")));
-            Assert.True(program.WaitFor(() => Body is ScanMenuView));
-            Assert.False(program.Ui(() => List(Body).Items.Cast<PocketListItem>().First(i => i.Text == Text("DpfRegen")).Enabled));
-            program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
-            Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
-            Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
+            string store = File.ReadAllText(storeFile);
+            try
+            {
+                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"3\"", "MaxUsageCount=\"10\" UsageCount=\"10\""));
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+                program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+                Assert.True(program.WaitFor(() => Body is ScanMenuView));
+                Assert.False(program.Ui(() => List(Body).Items.Cast<PocketListItem>().First(i => i.Text == Text("DpfRegen")).Enabled));
+                program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
+                Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
+                Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+            }
+            finally
+            {
+                File.WriteAllText(storeFile, store);
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
+            }
         }
 
         // J4: LMT with its evaluation running, on the example vehicle list that ./start places: application, year, then the
@@ -474,7 +486,7 @@ namespace Dorvodor.PocketIQ.Tests
             });
         }
 
-        // Home > Connect vehicle > LMT with its evaluation running (uses left): the choices in the example list's drop-downs,
+        // Home > Connect vehicle > LMT with the example store's evaluation running (uses left): the choices in the example list's drop-downs,
         // OK, then the job; the licence store is put back and what the dialog wrote removed.
         private void Lmt(Action job, params string[] choices)
         {
@@ -483,8 +495,6 @@ namespace Dorvodor.PocketIQ.Tests
             string xvds = Dorvodor.IQ.Common.Paths.XvdsDirectory;
             try
             {
-                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"10\"", "MaxUsageCount=\"10\" UsageCount=\"3\""));
-                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
                 program.Ui(() => Tap(Body, Text("ConnectVehicle")));
                 Assert.True(program.WaitFor(() => Body is ScanMenuView));
                 program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
