@@ -9,8 +9,8 @@ namespace Dorvodor.PocketIQ.Controls
 {
 	/// <summary>
 	/// The window, region and keyboard calls the controls make. Regions are kept as managed
-	/// Region objects behind handles, and keyboard input goes to the keyboard's target control, so
-	/// the calls work on any platform.
+	/// Region objects behind handles, and keyboard input goes to the focused control of the keyboard
+	/// target's form, so the calls work on any platform.
 	/// </summary>
 	internal static class NativeMethods
 	{
@@ -142,8 +142,9 @@ namespace Dorvodor.PocketIQ.Controls
 		}
 
 		/// <summary>
-		/// Delivers a key to the keyboard's target control as typing would: a key-down message raises
-		/// KeyDown, then KeyPress for each of its characters; a key-up message raises KeyUp.
+		/// Delivers a key to the focused control of the keyboard target's form as typing would: a
+		/// key-down message raises KeyDown, then KeyPress for each of its characters; a key-up message
+		/// raises KeyUp.
 		/// </summary>
 		public static bool PostKeybdMessage(IntPtr hwnd, int virtualKey, KeyStateFlags keyState, int characters, KeyStateFlags[] shiftStates, int[] chars)
 		{
@@ -152,11 +153,12 @@ namespace Dorvodor.PocketIQ.Controls
 				return true;
 
 			// The keys go to the window that has the focus on its form, as on the device: a composite
-			// control such as the address box hands them to its active field.
+			// control such as the address box hands them to its active field, and a view that moves
+			// the focus to its next box gets the next keys there.
 			Control active = target.FindForm() != null ? target.FindForm().ActiveControl : null;
 			while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null)
 				active = ((ContainerControl)active).ActiveControl;
-			if (active != null && target.Contains(active))
+			if (active != null)
 				target = active;
 
 			Keys key = (Keys)virtualKey;

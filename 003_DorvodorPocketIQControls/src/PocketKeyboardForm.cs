@@ -79,6 +79,10 @@ namespace Dorvodor.PocketIQ.Controls {
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "PocketKeyboardForm";
             this.Text = "PocketKeyboard";
+            // Above every window of the program, dialogs included, as the device's input panel, and
+            // where StartAnimation puts it, not where the platform would cascade a new window.
+            this.StartPosition = FormStartPosition.Manual;
+            this.TopMost = true;
             this.ResumeLayout(false);
         }
 

@@ -80,6 +80,29 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Field<PocketLabel>(Body, "pocketLabelError").Text == refused));
         }
 
+        // J28 typed on the on-screen keyboard in one go: once a box is full, the next keys land in the next box.
+        [Fact]
+        public void ProductKeyTypedOnTheKeyboardFillsTheBoxesInTurn()
+        {
+            Register();
+            Manage("ActivateApplications");
+            Assert.True(program.WaitFor(() => Body is ProductKeyView));
+            // The view keeps the key of an earlier visit.
+            program.Ui(() => ((ProductKeyView)Body).ProductKey = string.Empty);
+            program.Ui(() => TappedControlsTests.Tap(Field<Control>(Body, "textBoxProductKey0"), 10, 10));
+            Assert.True(program.WaitFor(() => PocketKeyboard.Visible));
+            // The alpha view's top row: q w e r t y u at 72-pixel steps.
+            foreach (int key in new[] { 0, 1, 2, 3, 4, 5, 6, 0, 1, 2, 3, 4, 5 })
+            {
+                program.Ui(() => TappedControlsTests.Tap(Application.OpenForms["PocketKeyboardForm"], 36 + 72 * key, 28));
+            }
+
+            Assert.Equal(new[] { "QWER", "TYUQW", "ERTY" }, program.Ui(() => new[] { 0, 1, 2 }.Select(i => Field<Control>(Body, "textBoxProductKey" + i).Text).ToArray()));
+            // The keyboard's window was made on the program's thread and is disposed there, so the keyboard tests, on
+            // their own thread, make a new one.
+            program.Ui(() => Application.OpenForms["PocketKeyboardForm"].Dispose());
+        }
+
         // J29: the offline path (taken when the status refresh fails): an unregistered application, a typed code, refused.
         [Fact]
         public void ActivateOfflineRefusesTheTypedCode()

@@ -25,23 +25,38 @@ namespace Dorvodor.PocketIQ.Tests
             this.program = program;
         }
 
-        // Every message box shows in the same place, over the program's window.
+        // Every dialog shows in the same place, over the program's window: three message boxes, then an ECU's text
+        // prompt twice.
         [Fact]
-        public void MessageDialogStaysOverTheProgram()
+        public void DialogsStayOverTheProgram()
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 5; i++)
             {
                 string message = "Message " + i;
-                IAsyncResult shown = program.MainForm.BeginInvoke(new Action(() => MessageViewHelper.Show(message, "Caption")));
-                MessageDialog dialog = null;
-                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(f => f.Visible)) != null), "no message shown");
+                bool prompt = i >= 3;
+                IAsyncResult shown = program.MainForm.BeginInvoke(new Action(() =>
+                {
+                    if (!prompt)
+                    {
+                        MessageViewHelper.Show(message, "Caption");
+                        return;
+                    }
+
+                    using (TextInputDialog input = new TextInputDialog())
+                    {
+                        input.Message = message;
+                        input.ShowDialog();
+                    }
+                }));
+                PocketDialog dialog = null;
+                Assert.True(program.WaitFor(() => (dialog = Application.OpenForms.OfType<PocketDialog>().FirstOrDefault(f => f.Visible)) != null), "no dialog shown");
                 Assert.Equal(program.Ui(() => program.MainForm.Location), program.Ui(() => dialog.Location));
                 program.Ui(() =>
                 {
-                    PocketButton ok = dialog.Controls.OfType<PocketButton>().First(b => b.Visible);
+                    PocketButton ok = dialog.Controls.Find(prompt ? "pocketButtonOk" : "pocketButton1", true).OfType<PocketButton>().First();
                     Tap(ok, ok.Width / 2, ok.Height / 2);
                 });
-                // The next message waits until this one's Show has returned, as the program's next message does.
+                // The next dialog waits until this one's Show has returned, as the program's next dialog does.
                 Assert.True(shown.AsyncWaitHandle.WaitOne(15000));
                 program.MainForm.EndInvoke(shown);
             }
@@ -85,7 +100,7 @@ namespace Dorvodor.PocketIQ.Tests
             Tap(list, row.X + 10, row.Y + row.Height / 2);
         }
 
-        private static void Tap(Control control, int x, int y)
+        internal static void Tap(Control control, int x, int y)
         {
             MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
             IntPtr point = new IntPtr((y << 16) | x);

@@ -2,9 +2,7 @@
 
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 using Dorvodor.PocketIQ.Infrastructure.BusinessObjects;
-using Dorvodor.PocketIQ.Infrastructure.Constants;
 using Dorvodor.PocketIQ.Infrastructure.Services;
 using Dorvodor.PocketIQ.Main.Dialogs;
 
@@ -32,7 +30,6 @@ namespace Dorvodor.PocketIQ.Main.Services
         public MessageDialogService()
         {
             messageDialog = new MessageDialog();
-            messageDialog.StartPosition = FormStartPosition.Manual;
         }
 
         #endregion
@@ -115,9 +112,8 @@ namespace Dorvodor.PocketIQ.Main.Services
                 messageDialog.Button2Text = button2Text;
             }
 
-            // Shown over the program's window, in the same place every time. Blocks until the
-            // dialog closes; the result is read afterwards from the same instance.
-            messageDialog.Location = CommonWorkspaces.Body.FindForm().Location;
+            // Blocks until the dialog closes; the result is read afterwards from the same
+            // instance.
             messageDialog.ShowDialog();
             return messageDialog.MessageResult;
         }

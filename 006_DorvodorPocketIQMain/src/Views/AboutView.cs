@@ -20,6 +20,8 @@ namespace Dorvodor.PocketIQ.Main.Views
 
             pocketList1.Font = PocketIq2Style.DefaultListItemFont;
             pocketList1.ItemHeight = 100;
+            // Rows are measured, so a two-line sub-text (version, then status) shows whole.
+            pocketList1.DrawMode = Dorvodor.CE.Windows.Forms.DrawMode.OwnerDrawVariable;
         }
 
         #region IAboutView Members
