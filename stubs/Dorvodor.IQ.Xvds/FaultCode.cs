@@ -11,7 +11,7 @@ namespace Dorvodor.IQ.Xvds
             Module = module;
             Definition = definition;
             Description = VehicleFile.Text(definition, "Description", string.Empty);
-            FlashCode = new FaultCodeAttribute(VehicleFile.Text(definition, "FlashCode", string.Empty), VehicleFile.Text(definition, "FlashCodeType", "DTC"));
+            FlashCode = new FaultCodeAttribute(VehicleFile.Text(definition, "FlashCode", string.Empty), VehicleFile.Text(definition, "FlashCodeType", "Flash code"));
             IdType = new FaultCodeAttribute(VehicleFile.Text(definition, "IdType", "SPN"), "Id type");
             Id = new FaultCodeAttribute(VehicleFile.Text(definition, "Id", string.Empty), "Id");
             Fmi = new FaultCodeAttribute(VehicleFile.Text(definition, "Fmi", string.Empty), "FMI");
