@@ -40,8 +40,9 @@ namespace Dorvodor.PocketIQ.Main
         public static MainForm Start()
         {
             Settings.Load();
-            // The time-zone stand-in makes the zone kept the program's zone on first use: here at the start, as on the device.
-            TimeZoneData.GetTimeZone();
+            // The time-zone stand-in makes the zone kept the program's zone in its class constructor: run here at the start,
+            // as on the device, without listing the zones.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TimeZoneData).TypeHandle);
             CustomResourceManager.Instance.Culture = new CultureInfo(Settings.Language);
             RebexHttps.Register();
             RebexHttps.SetProxy(PocketIQProxy.GetProxy() ?? new WebProxy());
