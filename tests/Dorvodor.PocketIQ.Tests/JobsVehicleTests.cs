@@ -113,13 +113,20 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected again");
         }
 
-        // J6: Vehicle summary shows the engine's VIN and model year; tapping the active count opens Faults.
+        // J6: Vehicle summary shows the engine's VIN and model year, and the whole make above the module tree (OBD II
+        // layout); tapping the active count opens Faults.
         [Fact]
         public void VehicleSummaryShowsTheEngine()
         {
             Connect("HeavyDutyScanAuto");
             program.Ui(() => Tap(Body, Text("VehicleSummary")));
             Assert.True(program.WaitFor(() => Body is VehicleSummaryView && ((VehicleSummaryView)Body).Vin == "1DVXA2CK7KSJD4203"));
+            program.Ui(() =>
+            {
+                PocketLabel make = Find<PocketLabel>(Body, "pocketLabelMake");
+                Assert.True(TextRenderer.MeasureText(make.Text, make.Font, new Size(make.Width, 0), TextFormatFlags.WordBreak).Height <= make.Height, make.Text);
+                Assert.True(Find<PocketTreeView>(Body, "pocketTreeView1").Top > make.Bottom);
+            });
             ModuleItem engine = Engine();
             program.Ui(() => Raise(Body, "ShowModuleFaults", engine, true));
             Assert.True(program.WaitFor(() => Body is FaultsView));
@@ -228,28 +235,16 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(AutoIdScanMode.ModuleConfigurationMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
         }
 
-        // J3 and J4: without their add-on licences DPF regeneration is greyed out, and LMT with its evaluation used up tells that its trial has expired.
+        // J3 and J4: without their add-on licences DPF regeneration is greyed out and LMT tells that its trial has expired.
         [Fact]
         public void AddOnScansShowTheirGates()
         {
-            string storeFile = Environment.GetEnvironmentVariable("DORVODOR_LICENCE_STORE");
-            string store = File.ReadAllText(storeFile);
-            try
-            {
-                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"3\"", "MaxUsageCount=\"10\" UsageCount=\"10\""));
-                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
-                program.Ui(() => Tap(Body, Text("ConnectVehicle")));
-                Assert.True(program.WaitFor(() => Body is ScanMenuView));
-                Assert.False(program.Ui(() => List(Body).Items.Cast<PocketListItem>().First(i => i.Text == Text("DpfRegen")).Enabled));
-                program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
-                Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
-                Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
-            }
-            finally
-            {
-                File.WriteAllText(storeFile, store);
-                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
-            }
+            program.Ui(() => Tap(Body, Text("ConnectVehicle")));
+            Assert.True(program.WaitFor(() => Body is ScanMenuView));
+            Assert.False(program.Ui(() => List(Body).Items.Cast<PocketListItem>().First(i => i.Text == Text("DpfRegen")).Enabled));
+            program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
+            Assert.Equal(Text("LMTExpired"), CloseMessage().Message);
+            Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
         }
 
         // J4: LMT with its evaluation running, on the example vehicle list that ./start places: application, year, then the
@@ -486,7 +481,7 @@ namespace Dorvodor.PocketIQ.Tests
             });
         }
 
-        // Home > Connect vehicle > LMT with the example store's evaluation running (uses left): the choices in the example list's drop-downs,
+        // Home > Connect vehicle > LMT with its evaluation running (uses left): the choices in the example list's drop-downs,
         // OK, then the job; the licence store is put back and what the dialog wrote removed.
         private void Lmt(Action job, params string[] choices)
         {
@@ -495,6 +490,8 @@ namespace Dorvodor.PocketIQ.Tests
             string xvds = Dorvodor.IQ.Common.Paths.XvdsDirectory;
             try
             {
+                File.WriteAllText(storeFile, store.Replace("MaxUsageCount=\"10\" UsageCount=\"10\"", "MaxUsageCount=\"10\" UsageCount=\"3\""));
+                program.Ui(() => RootWorkItem.Services.Get<IActivationCodeManagerService>().UpdateInstalledApplicationsCache());
                 program.Ui(() => Tap(Body, Text("ConnectVehicle")));
                 Assert.True(program.WaitFor(() => Body is ScanMenuView));
                 program.MainForm.BeginInvoke(new Action(() => Tap(Body, Text("LMT"))));
