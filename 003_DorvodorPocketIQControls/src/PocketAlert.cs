@@ -58,7 +58,8 @@ namespace Dorvodor.PocketIQ.Controls
           else
             Size = originalSize;
 
-          AutoAdjustHeight();
+          if (autoSizeHeight)
+            AutoAdjustHeight();
 
           Invalidate();
         }
@@ -223,7 +224,8 @@ namespace Dorvodor.PocketIQ.Controls
       // smaller.
       if (Height < MinimumHeight)
         Height = MinimumHeight;
-      originalSize = Size;
+      if (!autoSizeHeight)
+        originalSize = Size;
     }
 
     protected override void OnTextChanged(EventArgs e)
@@ -252,7 +254,7 @@ namespace Dorvodor.PocketIQ.Controls
       // Height changes only when there is text to measure; an empty title and message leave the
       // size as it is.
       if (totalTextHeight > 0)
-        Height = messageMeasureSize.Height + TitleSpacing;
+        Height = totalTextHeight + (Height - textBounds.Height);
     }
 
     #endregion
