@@ -53,6 +53,9 @@ namespace Dorvodor.PocketIQ.Controls
 
                 if (this.buffer != null)
                    this.buffer.Dispose();
+
+                this.timerUpdate.Enabled = false;
+                this.timerUpdate.Dispose();
             }
 
             if (disposing && (components != null))
@@ -155,7 +158,7 @@ namespace Dorvodor.PocketIQ.Controls
 
             // The buffer is rebuilt at the new size on every resize, so it always matches the
             // control's area. The previous buffer is disposed first.
-            this.buffer = new Bitmap(this.Width, this.Height, PixelFormat.Format32bppRgb);
+            this.buffer = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height), PixelFormat.Format32bppRgb);
         }
 
         ///<summary>
