@@ -281,15 +281,15 @@ namespace Dorvodor.PocketIQ.Controls
         /// <param name="e">The event arguments.</param>
         protected override void OnClick(EventArgs e)
         {
-            // The stored field is tested and copied, not the DialogResult property. This runs
+            // The DialogResult property is tested and copied, not the stored field. This runs
             // before base.OnClick, so Click handlers see the form's DialogResult already set. The
             // cast requires the top-level control to be a Form.
-            if (dialogResult != DialogResult.None)
+            if (DialogResult != DialogResult.None)
             {
                 var topControl = TopLevelControl;
                 if (topControl != null && topControl.Handle != IntPtr.Zero)
                 {
-                    ((Form)topControl).DialogResult = dialogResult;
+                    ((Form)topControl).DialogResult = DialogResult;
                 }
             }
 
