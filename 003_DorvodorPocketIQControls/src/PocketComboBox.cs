@@ -629,6 +629,7 @@ namespace Dorvodor.PocketIQ.Controls
 					this.pocketList.Height = num5;
 					this.pocketListForm.Location = new Point(point.X, point.Y + base.Height - 1);
 				}
+				this.pocketList.Width = this.DropDownWidth;
 				this.pocketListForm.Size = this.pocketList.Size;
 				this.pocketList.SelectedIndex = this.SelectedIndex;
 				this.pocketList.EnsureVisible(this.SelectedIndex);
@@ -729,7 +730,7 @@ namespace Dorvodor.PocketIQ.Controls
 				this.HideDropDown();
 				base.Invalidate();
 				int itemAt = this.pocketList.GetItemAt(e.X, e.Y);
-				if (itemAt != -1 && itemAt != this.pocketList.SelectedIndex)
+				if (itemAt != -1 && itemAt != this.SelectedIndex)
 				{
 					this.SelectedIndex = itemAt;
 				}
