@@ -90,9 +90,9 @@ namespace Dorvodor.PocketIQ.Controls
             if (this.buffer != null)
                 this.buffer.Dispose();
 
-            // Width and Height decide whether a buffer exists, but its size comes from ClientSize.
+            // ClientSize decides whether a buffer exists and also gives its size.
             // The 24bpp format has no alpha channel.
-            if ((this.control.Width > 0) && (this.control.Height > 0))
+            if ((this.control.ClientSize.Width > 0) && (this.control.ClientSize.Height > 0))
                 this.buffer = new Bitmap(this.control.ClientSize.Width, this.control.ClientSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             else
                 this.buffer = null;
