@@ -157,7 +157,8 @@ namespace Dorvodor.PocketIQ.Controls
             // row. Otherwise the row's own ToString is used.
             if(DisplayMember != null && DisplayMember != string.Empty)
             {
-                text = properties[DisplayMember].GetValue(row).ToString();
+                object value = properties[DisplayMember].GetValue(row);
+                text = value != null ? value.ToString() : string.Empty;
             }
             else
             {
