@@ -460,7 +460,7 @@ namespace Dorvodor.PocketIQ.Controls
             {
               if ( result == PocketDialogResult.None )
                 return PocketDialogResult.Yes;
-              return result == PocketDialogResult.Yes ? PocketDialogResult.No : PocketDialogResult.No;
+              return result == PocketDialogResult.Yes ? PocketDialogResult.Yes : PocketDialogResult.No;
             }
           }
         }
@@ -485,7 +485,7 @@ namespace Dorvodor.PocketIQ.Controls
             {
               if ( result == PocketDialogResult.None )
                 return PocketDialogResult.Yes;
-              return result == PocketDialogResult.Yes ? PocketDialogResult.No : PocketDialogResult.No;
+              return result == PocketDialogResult.Yes ? PocketDialogResult.Yes : PocketDialogResult.No;
             }
           }
       }
@@ -645,7 +645,7 @@ namespace Dorvodor.PocketIQ.Controls
             {
               if ( result == PocketDialogResult.None )
                 return PocketDialogResult.Yes;
-              return result == PocketDialogResult.Yes ? PocketDialogResult.No : PocketDialogResult.No;
+              return result == PocketDialogResult.Yes ? PocketDialogResult.Yes : PocketDialogResult.No;
             }
           }
         }
@@ -670,7 +670,7 @@ namespace Dorvodor.PocketIQ.Controls
             {
               if ( result == PocketDialogResult.None )
                 return PocketDialogResult.Yes;
-              return result == PocketDialogResult.Yes ? PocketDialogResult.No : PocketDialogResult.No;
+              return result == PocketDialogResult.Yes ? PocketDialogResult.Yes : PocketDialogResult.No;
             }
           }
       }
