@@ -382,9 +382,9 @@ namespace Dorvodor.PocketIQ.Controls
 					// field to the first.
 					if (SelectNextControl(control, true, true, true, true))
 					{
-						// The new focus is searched only under the old control's parent. If focus
-						// left that parent, nothing gets selected.
-						control = FindFocusedControl(control.Parent);
+						// The new focus is searched only under the old control's parent, or under
+						// the form when there is no parent. If focus left that parent, nothing gets selected.
+						control = FindFocusedControl(control.Parent ?? this);
 						if (!assign)
 						{
 							PocketComboBox comboBox = control as PocketComboBox;
@@ -548,7 +548,7 @@ namespace Dorvodor.PocketIQ.Controls
 				{
 					if (SelectNextControl(control, false, true, true, true))
 					{
-						control = FindFocusedControl(control.Parent);
+						control = FindFocusedControl(control.Parent ?? this);
 						if (!assign)
 						{
 							PocketComboBox comboBox = control as PocketComboBox;
