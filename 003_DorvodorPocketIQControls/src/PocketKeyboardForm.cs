@@ -316,7 +316,7 @@ namespace Dorvodor.PocketIQ.Controls {
                 using (Graphics graphics = Graphics.FromImage(buffer)) {
                     graphics.Clear(BackColor);
 
-                    foreach (Key key in keyboardViews[selectedView].Keys) {
+                    foreach (Key key in GetSelectedKeys()) {
                         if (e.ClipRectangle.IntersectsWith(key.Bounds)) {
                             // The selected key is drawn last, so its highlight sits above
                             // overlapping neighbours.
@@ -460,7 +460,7 @@ namespace Dorvodor.PocketIQ.Controls {
         /// default. The first match wins.
         /// </summary>
         private Key GetKey(char character, int modifier) {
-            foreach (Key key in keyboardViews[selectedView].Keys) {
+            foreach (Key key in GetSelectedKeys()) {
                 switch (modifier) {
                     case 0x12:
                         if (character == key.AltCharacter) return key;
@@ -477,8 +477,14 @@ namespace Dorvodor.PocketIQ.Controls {
             return null;
         }
 
+        private KeyCollection GetSelectedKeys() {
+            KeyboardView view;
+            if (selectedView != null && keyboardViews.TryGetValue(selectedView, out view)) return view.Keys;
+            return new KeyCollection(this);
+        }
+
         private Key GetKeyAtPoint(Point pt) {
-            foreach (Key key in keyboardViews[selectedView].Keys) {
+            foreach (Key key in GetSelectedKeys()) {
                 if (key.Bounds.Contains(pt)) return key;
             }
 
