@@ -174,7 +174,7 @@ namespace Dorvodor.PocketIQ.Controls
 
 			if ((this.DisplayMember != null) && (this.DisplayMember != string.Empty))
 			{
-				text = this.properties[this.DisplayMember].GetValue(row).ToString();
+				text = Convert.ToString(this.properties[this.DisplayMember].GetValue(row));
 			}
 			else
 			{
@@ -253,7 +253,7 @@ namespace Dorvodor.PocketIQ.Controls
 			if (this.CheckBoxes) { availableWidth -= (PocketList.CheckBoxSize + PocketList.Padding); }
 			if (li.ShowSelectionBox) { availableWidth -= (PocketList.SelectionBoxWidth + (PocketList.Padding + PocketList.Padding)); }
 			if (li.ImageIndex != -1) { if (this.AlphaImageList != null) { availableWidth -= (PocketList.Padding + AlphaImageList.ImageSize.Width); } else if (this.ImageList != null) availableWidth -= (PocketList.Padding + ImageList.ImageSize.Width); }
-            if (li.ShowRightArrow) { availableWidth -= (PocketList.Padding + this.imageRightArrow.Width); }
+            if (li.ShowRightArrow && this.imageRightArrow != null) { availableWidth -= (PocketList.Padding + this.imageRightArrow.Width); }
 
 			TextFormatFlags textFlags = TextFormatFlags.NoPrefix;
 			// These flags must match the ones in DrawItemInternal, or the measured heights will
@@ -465,7 +465,7 @@ namespace Dorvodor.PocketIQ.Controls
 				rect.Width = rect.Width - (PocketList.Padding + this.ImageList.ImageSize.Width);
 			}
 
-            if (li.ShowRightArrow) 
+            if (li.ShowRightArrow && this.imageRightArrow != null && this.imageRightArrowWhite != null) 
 			{ 
 				// The white arrow is used on the highlighted background of selected rows.
 				AlphaImage img = selected ? imageRightArrowWhite : imageRightArrow;
