@@ -104,6 +104,25 @@ namespace Dorvodor.PocketIQ.Controls
             return true;
         }
 
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            ((PocketListColumnHeader)value).PocketList = null;
+            owner.Invalidate();
+        }
+
+        protected override void OnClear()
+        {
+            foreach (PocketListColumnHeader header in InnerList)
+            {
+                header.PocketList = null;
+            }
+        }
+
+        protected override void OnClearComplete()
+        {
+            owner.Invalidate();
+        }
+
         public IEnumerator<PocketListColumnHeader> GetEnumerator()
         {
             return List.Cast<PocketListColumnHeader>().GetEnumerator();
