@@ -50,7 +50,7 @@ namespace Dorvodor.PocketIQ.Controls
             //  Draw the text of the radio button.
             if(!string.IsNullOrEmpty(radioButtonText))
             {
-                Rectangle textBounds = new Rectangle(radioButtonBounds.Right + 15, bounds.Y, bounds.Width - radioButtonBounds.Right - 15, bounds.Height);
+                Rectangle textBounds = new Rectangle(radioButtonBounds.Right + 15, bounds.Y, bounds.Right - radioButtonBounds.Right - 15, bounds.Height);
 
                 Color textColor = foreColor;
 
