@@ -199,6 +199,11 @@ namespace Dorvodor.PocketIQ.Controls {
 			set {
 				if (text != value) {
 					text = value;
+					if (pocketTreeView != null && IsVisible) {
+						pocketTreeView.UpdateNodeMeasurements(this, false);
+						pocketTreeView.UpdateNodeLocations(this);
+						pocketTreeView.UpdateSize();
+					}
 					UpdateNode();
 				}
 			}
