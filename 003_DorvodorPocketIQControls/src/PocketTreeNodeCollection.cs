@@ -76,7 +76,8 @@ namespace Dorvodor.PocketIQ.Controls
             if (owner.PocketTreeView != null)
             {
                 owner.PocketTreeView.EndUpdate();
-                owner.PocketTreeView.UpdateNodeLocations(nodes[0]);
+                if (nodes.Length > 0)
+                    owner.PocketTreeView.UpdateNodeLocations(nodes[0]);
                 owner.PocketTreeView.UpdateSize();
                 owner.PocketTreeView.Invalidate();
             }
