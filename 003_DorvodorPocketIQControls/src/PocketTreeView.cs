@@ -574,7 +574,7 @@ namespace Dorvodor.PocketIQ.Controls
 						}
 					}
 
-					DrawPocketTreeNodeEventArgs e = new DrawPocketTreeNodeEventArgs(graphics, node, n.Bounds, state);
+					DrawPocketTreeNodeEventArgs e = new DrawPocketTreeNodeEventArgs(graphics, n, n.Bounds, state);
 					n.DrawNode(e);
 				}
 			}
@@ -606,7 +606,10 @@ namespace Dorvodor.PocketIQ.Controls
 							 Padding);	// no indent
 
 			int width = DisplayRectangle.Width - x - Padding;
-			node.MeasureNode(CreateGraphics(), width);
+			using (Graphics g = CreateGraphics())
+			{
+				node.MeasureNode(g, width);
+			}
 			node.Bounds = new Rectangle(x, 0, width, node.Height);
 		}
 
