@@ -141,7 +141,7 @@ namespace Dorvodor.PocketIQ.Controls
 				int idleTime = Environment.TickCount - scrollTicks;
 				// Example: 150 px over 300 ms gives 500 px/s. A sample older than one second never
 				// starts a fling.
-				scrollPixelsPerSecond = distDiff / ((float)timeDiff / 1000);
+				scrollPixelsPerSecond = timeDiff > 0 ? distDiff / ((float)timeDiff / 1000) : 0;
 				if (Math.Abs(scrollPixelsPerSecond) > 1f && idleTime < 1000)
 				{
 					scrollTimer.Enabled = true;
