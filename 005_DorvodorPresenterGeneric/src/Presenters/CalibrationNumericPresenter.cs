@@ -52,15 +52,18 @@ namespace Dorvodor.Presenter.Generic.Presenters {
             }
 
             double testValue;
-            // In hex mode, input that is not valid hex throws here. A decimal parse that fails
-            // leaves testValue at whatever TryParse assigns; that value is then bounds-checked.
+            bool parsed;
+            // Input that does not parse, in hex or decimal mode, is rejected with the same message
+            // as a value out of range.
             if (this.ICalibrationNumericView.IsHex) {
-                testValue = UInt64.Parse(this.ICalibrationNumericView.NewDatapointValue, NumberStyles.HexNumber);
+                ulong hexValue;
+                parsed = UInt64.TryParse(this.ICalibrationNumericView.NewDatapointValue, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out hexValue);
+                testValue = hexValue;
             }
             else {
-                ParseHelper.TryParse(this.ICalibrationNumericView.NewDatapointValue, out testValue);
+                parsed = ParseHelper.TryParse(this.ICalibrationNumericView.NewDatapointValue, out testValue);
             }
-            if (!this.CheckBounds(testValue)) {
+            if (!parsed || !this.CheckBounds(testValue)) {
                 this.ICalibrationNumericView.ShowMessage(Strings.ValueOutOfRange, Strings.ParameterDetails, XvdsHelper.MB_OK, XvdsHelper.MB_ICONSTOP);
                 return;
             }
@@ -141,9 +144,10 @@ namespace Dorvodor.Presenter.Generic.Presenters {
             }
             else {
                 // Hex ranges go through a double and are cast to ulong, so "255" shows as "FF" and
-                // a fractional bound is truncated. A bound that cannot be parsed throws here.
-                if (this.ICalibrationNumericView.IsHex) {
-                    this.ICalibrationNumericView.Range = String.Format("{0:X} - {1:X} {2}", (ulong) Double.Parse(this.minimumValue), (ulong) Double.Parse(this.maximumValue), this.unitOfMeasure).Trim();
+                // a fractional bound is truncated. When a bound cannot be parsed, the range is shown as sent.
+                double hexMin, hexMax;
+                if (this.ICalibrationNumericView.IsHex && Double.TryParse(this.minimumValue, NumberStyles.Float, CultureInfo.InvariantCulture, out hexMin) && Double.TryParse(this.maximumValue, NumberStyles.Float, CultureInfo.InvariantCulture, out hexMax)) {
+                    this.ICalibrationNumericView.Range = String.Format("{0:X} - {1:X} {2}", (ulong) hexMin, (ulong) hexMax, this.unitOfMeasure).Trim();
                 }
                 else {
                     this.ICalibrationNumericView.Range = String.Format("{0} - {1} {2}", this.minimumValue, this.maximumValue, this.unitOfMeasure).Trim();
