@@ -144,15 +144,15 @@ namespace Dorvodor.PocketIQ.Tests
         }
 
         [Fact]
-        public void PasswordIsSentOnlyWhenBothEntriesMatchAndAreShorterThanTheMaximum()
+        public void PasswordIsSentOnlyWhenBothEntriesMatchAndAreNoLongerThanTheMaximum()
         {
             Start(4, "201§0§10§8§0§0§0");
             Enter("abc1234", "abc1235");
-            Enter("abcd1234", "abcd1234");
+            Enter("abcd12345", "abcd12345");
             Assert.Empty(Sent());
 
-            Enter("abc1234", "abc1234");
-            Assert.Equal(new[] { "310§10§abc1234§" }, Sent());
+            Enter("abcd1234", "abcd1234");
+            Assert.Equal(new[] { "310§10§abcd1234§" }, Sent());
         }
 
         // Key types by KeyPressType: 3 Numeric, 2 Alpha, 1 AlphaNumeric, 0 AllCharacters.

@@ -50,12 +50,12 @@ namespace Dorvodor.Presenter.Generic.Presenters {
         }
 
         /// <summary>
-        /// A blank password, a mismatch between the two entries, or a length at or above the
-        /// maximum returns silently, with no message shown. The rule is strict: with a maximum of
-        /// 8, only up to 7 characters are accepted. No busy message is shown before sending.
+        /// A blank password, a mismatch between the two entries, or a length above the
+        /// maximum returns silently, with no message shown. With a maximum of
+        /// 8, up to 8 characters are accepted. No busy message is shown before sending.
         /// </summary>
         private void UpdatePassword() {
-            if (String.IsNullOrEmpty(this.ICalibrationPasswordView.Password1) || this.ICalibrationPasswordView.Password1 != this.ICalibrationPasswordView.Password2 || this.ICalibrationPasswordView.Password1.Length >= this.maximumLength) {
+            if (String.IsNullOrEmpty(this.ICalibrationPasswordView.Password1) || this.ICalibrationPasswordView.Password1 != this.ICalibrationPasswordView.Password2 || this.ICalibrationPasswordView.Password1.Length > this.maximumLength) {
                 return;
             }
             if (!this.CheckConfirmation()) {
