@@ -374,7 +374,19 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
 
                     List<AutoIdItem> familyAutoIdItems = GetFamilyAutoIdItems(this.DisplayedAutoIdItems, autoId);
 
-                    this.selectedAutoIdItems.AddRange(familyAutoIdItems);
+                    foreach (AutoIdItem item in familyAutoIdItems)
+                    {
+                        if (!this.selectedAutoIdItems.Contains(item))
+                        {
+                            this.selectedAutoIdItems.Add(item);
+                        }
+                    }
+                }
+
+                // Heavy Duty CAN can only be selected by itself.
+                if (autoId.Protocol == Protocol.HeavyDutyCan)
+                {
+                    ClearAndDisableHeavyDutyItems();
                 }
             }
             else
