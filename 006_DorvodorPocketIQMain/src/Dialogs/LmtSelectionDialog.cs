@@ -325,6 +325,7 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
             // The list is rebuilt from the root so replaying the saved path always starts at the
             // first level.
             this.ShowSubItems(-1, rootNode);
+            this.buttonOK.Enabled = false;
 
             // Each entry is matched by its description against the list at the same depth, and
             // each matched category creates the next list before the loop reaches it.
@@ -447,8 +448,8 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
             // VIN (8th digit) or Vehicle
             for (int i = 0; i < visibleLists.Count; ++i)
             {
-                if (visibleLabels[i].Text == @"VIN (8th digit)" ||
-                    (visibleLabels[i].Text == @"Vehicle" &&
+                if (visibleLabels[i].Text.StartsWith(@"VIN (8th digit)") ||
+                    (visibleLabels[i].Text.StartsWith(@"Vehicle") &&
                     visibleLists[i] != null &&
                     visibleLists[i].SelectedItem != null))
                 {
@@ -460,7 +461,7 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
             // Model
             for (int i = 0; i < visibleLists.Count; ++i)
             {
-                if (visibleLabels[i].Text == @"Type / Model" && visibleLists[i] != null && visibleLists[i].SelectedItem != null)
+                if (visibleLabels[i].Text.StartsWith(@"Type / Model") && visibleLists[i] != null && visibleLists[i].SelectedItem != null)
                 {
                     vehicleInfoCollection.Add("TYPEMODEL=" + ((ILmtConfigItem)visibleLists[i].SelectedItem.Tag).Description);
                     break;
@@ -520,7 +521,7 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
         {
             // The first module's scan mode decides for the whole set. A mode other than None
             // discards any collected items and requests a scan instead of connecting directly.
-            bool defaultMode = modules.First().AutoIdScanMode == AutoIdScanMode.None;
+            bool defaultMode = modules.Any() == false || modules.First().AutoIdScanMode == AutoIdScanMode.None;
             if (defaultMode)
             {
                 // Write the selected vehicle and modules to AppConfig.ini.
@@ -567,6 +568,8 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
 
         private void buttonLastVehicle_Click(object sender, EventArgs e)
         {
+            if (xmlParsed == false) return;
+
             this.LoadLastVehicleFromFile();
         }
         
