@@ -397,7 +397,7 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
             // The load list is rebuilt on every controller change. With nothing selected it stays
             // empty.
             manualIdItems.Clear();
-            if (pocketListControllers.SelectedIndex != -1)
+            if (pocketListControllers.SelectedIndex != -1 && selectedApplication != null)
             {
                 selectedAutoIdItem = (AutoIdItem)pocketListControllers.SelectedItem.Tag;
                 PopulateManualIdItems(selectedAutoIdItem.Value, selectedApplication);
@@ -455,9 +455,9 @@ namespace Dorvodor.PocketIQ.Main.Dialogs
 
         private void UpdateView()
         {
-            // Load is enabled only while a controller is selected. Selecting a controller always
-            // fills manualIdItems.
-            pocketButtonLoad.Enabled = pocketListControllers.SelectedIndex != -1;
+            // Load is enabled only while a controller and an application are selected. Selecting a
+            // controller then always fills manualIdItems.
+            pocketButtonLoad.Enabled = pocketListControllers.SelectedIndex != -1 && selectedApplication != null;
         }
 
         #endregion
