@@ -22,23 +22,24 @@ namespace Dorvodor.PocketIQ.Main.Entities
             if (y == null)
                 return -1;
 
-            // When both items are test plans (or both applications) this returns 1 either way, so
-            // equal types are not ordered against each other.
-            if (y.ManifestItem.CabType == CabType.Testplan)
+            // When both items are test plans (or both applications, or both system package 12008)
+            // neither branch applies, so equal types fall through to the description and version
+            // ordering.
+            if (y.ManifestItem.CabType == CabType.Testplan && x.ManifestItem.CabType != CabType.Testplan)
                 return 1;
-            if (x.ManifestItem.CabType == CabType.Testplan)
+            if (x.ManifestItem.CabType == CabType.Testplan && y.ManifestItem.CabType != CabType.Testplan)
                 return -1;
 
-            if (y.ManifestItem.CabType == CabType.Application)
+            if (y.ManifestItem.CabType == CabType.Application && x.ManifestItem.CabType != CabType.Application)
                 return 1;
-            if (x.ManifestItem.CabType == CabType.Application)
+            if (x.ManifestItem.CabType == CabType.Application && y.ManifestItem.CabType != CabType.Application)
                 return -1;
 
             if (x.ManifestItem.CabType == CabType.System && y.ManifestItem.CabType == CabType.System)
             {
-                if (y.ManifestItem.ApplicationId == 12008)
+                if (y.ManifestItem.ApplicationId == 12008 && x.ManifestItem.ApplicationId != 12008)
                     return 1;
-                if (x.ManifestItem.ApplicationId == 12008)
+                if (x.ManifestItem.ApplicationId == 12008 && y.ManifestItem.ApplicationId != 12008)
                     return -1;
             }
 
