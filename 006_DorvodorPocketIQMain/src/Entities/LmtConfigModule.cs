@@ -14,6 +14,7 @@ namespace Dorvodor.PocketIQ.Main.Entities
         public LmtConfigModule()
         {
             ModuleId = 6;
+            CanChannel = 1;
         }
 
         [XmlAttribute]
