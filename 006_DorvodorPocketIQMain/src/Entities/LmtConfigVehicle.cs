@@ -19,7 +19,7 @@ namespace Dorvodor.PocketIQ.Main.Entities
             // Builds a new list on every call, so adding to it does not change ModulesImpl.
             get
             {
-                return this.ModulesImpl.Select(mod => (ILmtConfigModule)mod).ToList();
+                return (this.ModulesImpl ?? new List<LmtConfigModule>()).Select(mod => (ILmtConfigModule)mod).ToList();
             }
         }
 
