@@ -79,12 +79,12 @@ namespace Dorvodor.PocketIQ.Main
                 return;
             }
 
-            // certificates issued for the known hosts are accepted and remembered
-            if (
+            // certificates with a trusted chain issued for the known hosts are accepted and remembered
+            if (valid.Status == ValidationStatus.CnNotMatch && (
                     string.Compare(commonName, "*.vendor.example", System.StringComparison.OrdinalIgnoreCase) == 0 ||
                     string.Compare(commonName, "download.vendor.example", System.StringComparison.OrdinalIgnoreCase) == 0 ||
                     string.Compare(commonName, "*.partner.example", System.StringComparison.OrdinalIgnoreCase) == 0
-                )
+                ))
             {
                 // add new trusted key
                 trustedThumbprints.Add(thumbprint);

@@ -63,24 +63,48 @@ namespace Rebex.Security.Certificates
 
         /// <summary>
         /// Valid when the platform found no chain or name error for the connected host, and
-        /// the name asked about is that host.
+        /// the name asked about is that host; Status tells which of the two failed.
         /// </summary>
         public ValidationResult Validate(string serverName)
         {
-            bool valid = leaf != null && errors == SslPolicyErrors.None &&
-                string.Equals(serverName, host, StringComparison.OrdinalIgnoreCase);
-            return new ValidationResult(valid);
+            ValidationStatus status = ValidationStatus.None;
+            if (leaf == null || (errors & ~SslPolicyErrors.RemoteCertificateNameMismatch) != SslPolicyErrors.None)
+            {
+                status |= ValidationStatus.ChainNotTrusted;
+            }
+            if ((errors & SslPolicyErrors.RemoteCertificateNameMismatch) != SslPolicyErrors.None ||
+                !string.Equals(serverName, host, StringComparison.OrdinalIgnoreCase))
+            {
+                status |= ValidationStatus.CnNotMatch;
+            }
+            return new ValidationResult(status);
         }
+    }
+
+    /// <summary>
+    /// What failed in a validation; None when nothing did.
+    /// </summary>
+    [Flags]
+    public enum ValidationStatus
+    {
+        None = 0,
+        ChainNotTrusted = 1,
+        CnNotMatch = 2
     }
 
     public class ValidationResult
     {
-        public ValidationResult(bool valid)
+        public ValidationResult(ValidationStatus status)
         {
-            Valid = valid;
+            Status = status;
         }
 
-        public bool Valid { get; private set; }
+        public ValidationStatus Status { get; private set; }
+
+        public bool Valid
+        {
+            get { return Status == ValidationStatus.None; }
+        }
     }
 }
 
