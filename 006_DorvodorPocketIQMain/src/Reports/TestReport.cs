@@ -42,7 +42,10 @@ namespace Dorvodor.PocketIQ.Main.Reports
             var defaultFont = new Font("Arial", 10, FontStyle.Regular);
             var headerFont = new Font("Arial", 10, FontStyle.Bold);
 
-            printController.StartDocument();
+            if (!printController.StartDocument())
+            {
+                throw new PrintException("Could not start the document");
+            }
             printController.StartPage();
 
             // Every DrawText line is drawn in call order between StartPage and EndDocument, so
