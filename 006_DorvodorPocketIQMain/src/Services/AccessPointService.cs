@@ -117,10 +117,16 @@ namespace Dorvodor.PocketIQ.Main.Services
 
         public WlanAvailableNetwork ConnectedNetwork
         {
-            // This reads the field without taking lockObject. SingleOrDefault throws if more than
+            // This reads the field while holding lockObject. SingleOrDefault throws if more than
             // one entry carries the Connected flag, and it returns the default struct when no
             // entry does.
-            get { return availableNetworks.SingleOrDefault(n => (n.flags & WlanAvailableNetworkFlags.Connected) == WlanAvailableNetworkFlags.Connected); }
+            get
+            {
+                lock (lockObject)
+                {
+                    return availableNetworks.SingleOrDefault(n => (n.flags & WlanAvailableNetworkFlags.Connected) == WlanAvailableNetworkFlags.Connected);
+                }
+            }
         }
 
         public List<String> PreferredNetworks
