@@ -473,11 +473,11 @@ namespace Dorvodor.PocketIQ.Main.Services
 
         void backgroundWorkerConnect_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Rethrows the worker's exception here, where the completed event is raised, instead
-            // of treating it as a failed connect.
+            // An exception in the worker is treated as a failed connect.
             if (e.Error != null)
             {
-                throw e.Error;
+                ConnectionType = ConnectionType.Disconnected;
+                return;
             }
 
             if ((bool)e.Result == true)
