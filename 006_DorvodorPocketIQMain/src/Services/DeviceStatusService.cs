@@ -236,8 +236,8 @@ namespace Dorvodor.PocketIQ.Main.Services
                     {
                         SO_OrgDetails orgDetails;
 
-                        // If GetOrg fails, orgDetails may be unset, yet it is still read below
-                        // when a user is assigned.
+                        // If GetOrg fails, orgDetails may be unset, so it is read only on
+                        // success.
                         UserResponseCode userResponseCode = accountServiceWrapper.GetOrg(deviceStatus.OrgReference, out orgDetails); 
                         if (!Running)
                         {
@@ -265,7 +265,7 @@ namespace Dorvodor.PocketIQ.Main.Services
                         {
                             var user = new SO_DeviceOrgUser
                                            {
-                                               OrgReference = orgDetails.OrgReference,
+                                               OrgReference = deviceStatus.OrgReference,
                                                ProductId = (int) activationCodeManagerService.ProductId,
                                                ProductIdSpecified = true,
                                                ProductKey = activationCodeManagerService.DeviceProductKey,
