@@ -507,7 +507,15 @@ namespace Dorvodor.PocketIQ.Main.Services
             int sourceModuleId = array[1];
             // Runs on the worker thread. The plugin field is written here before the event is set
             // and is read by StartTest only after the wait.
-            IGuiExtension guiExtension = GuiExtensionPluginProvider.FindAndLoadPlugin(pluginModuleId);
+            IGuiExtension guiExtension = null;
+            try
+            {
+                guiExtension = GuiExtensionPluginProvider.FindAndLoadPlugin(pluginModuleId);
+            }
+            catch (Exception)
+            {
+                // A missing finder or an unreadable output file counts as no plugin found.
+            }
             if (guiExtension != null)
             {
                 plugin = new Plugin(guiExtension, pluginModuleId, sourceModuleId);
