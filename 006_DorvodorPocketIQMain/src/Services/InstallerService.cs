@@ -253,6 +253,10 @@ namespace Dorvodor.PocketIQ.Main.Services
 						SetStatus(cabItem, CabStatus.InstallError, result.Error);
 					}
 				}
+				else if (cabItem.ManifestItem.CabType == InstallHelper.CabType.OS)
+				{
+					osInstalledEvent.Set();
+				}
 			}
 
 			// Signal completion
