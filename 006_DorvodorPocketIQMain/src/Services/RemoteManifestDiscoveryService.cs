@@ -105,7 +105,7 @@ namespace Dorvodor.PocketIQ.Main.Services
 				// Set before the thread starts so a Refresh call made right after Start is ignored
 				// rather than queued.
 				RefreshState = RefreshState.Refreshing;
-				refreshEvent.Reset();
+				refreshEvent = new AutoResetEvent(false);
 
 				thread = new Thread(DiscoverManifestItemsThread);
 				thread.IsBackground = true;
@@ -207,7 +207,7 @@ namespace Dorvodor.PocketIQ.Main.Services
 				thread.Join();
 				thread = null;
 				// Closed only after Join, when the thread can no longer wait on or be woken by the
-				// event; Start on a stopped instance would reuse this closed event.
+				// event; Start on a stopped instance creates a fresh event.
 				refreshEvent.Close();
 			}
 		}
@@ -216,15 +216,17 @@ namespace Dorvodor.PocketIQ.Main.Services
 		{
 			int interval;
 			bool haveUpdatedManifestBefore = false;
+			DateTime lastUpdateDt = DateTime.MinValue;
 
 			while (Running)
 			{
 				interval = PollSuccessInterval;
 				RefreshState = RefreshState.Refreshing;
 
+				DateTime pollStartDt = DateTime.Now;
 				SO_ManifestReq manifestRequest = new SO_ManifestReq()
 				{
-					LastUpdateDt = haveUpdatedManifestBefore ? DateTime.Now : DateTime.MinValue,
+					LastUpdateDt = haveUpdatedManifestBefore ? lastUpdateDt : DateTime.MinValue,
 					LastUpdateDtSpecified = true,
 					ProductId = (int)activationCodeManagerService.ProductId,
 					ProductIdSpecified = true,
@@ -237,6 +239,7 @@ namespace Dorvodor.PocketIQ.Main.Services
 				if (deviceResponseCode == DeviceResponseCode.Success)
 				{
 					haveUpdatedManifestBefore = true;
+					lastUpdateDt = pollStartDt;
 
 					List<ManifestItem> allItems = WebManifestItemsToLocalManifestItems(manifestResponse.Manifest);
 					List<ManifestItem> relevantItems = new List<ManifestItem>();
