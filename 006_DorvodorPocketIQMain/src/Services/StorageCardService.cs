@@ -49,7 +49,7 @@ namespace Dorvodor.PocketIQ.Main.Services
             {
                 lock (sync)
                 {
-                    return attachedStorageCards;
+                    return new List<string>(attachedStorageCards);
                 }
             }
         }
