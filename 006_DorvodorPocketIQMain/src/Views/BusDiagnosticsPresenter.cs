@@ -264,6 +264,7 @@ namespace Dorvodor.PocketIQ.Main.Views
                         messageText = GetExceptionMessage(ex);
 
                         BeginDisconnect();
+                        break;
                     }
                 }
             }
