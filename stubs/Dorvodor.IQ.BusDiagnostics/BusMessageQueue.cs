@@ -7,8 +7,8 @@ using System.Diagnostics;
 namespace Dorvodor.IQ.BusDiagnostics
 {
     /// <summary>
-    /// Keeps the last listSize messages. FetchMessageList copies them, oldest first, into the
-    /// caller's lists and tells how many arrived since the previous fetch (those are the last ones).
+    /// Keeps the last listSize messages until they are fetched. FetchMessageList moves them, oldest
+    /// first, into the caller's first lists and tells how many lists it filled.
     /// </summary>
     public class BusMessageQueue
     {
@@ -19,7 +19,6 @@ namespace Dorvodor.IQ.BusDiagnostics
         private readonly MessageTiming timing;
         private int start;
         private int count;
-        private int fresh;
 
         public BusMessageQueue(short bufferSize, short listSize, MessageTiming timing)
         {
@@ -46,7 +45,6 @@ namespace Dorvodor.IQ.BusDiagnostics
                     count++;
                 Array.Copy(message, ring[slot], length);
                 lengths[slot] = length;
-                fresh = Math.Min(fresh + 1, ring.Length);
             }
             if (timing != null)
                 timing.AddMessage(message, length);
@@ -58,7 +56,6 @@ namespace Dorvodor.IQ.BusDiagnostics
             {
                 start = 0;
                 count = 0;
-                fresh = 0;
             }
         }
 
@@ -66,18 +63,19 @@ namespace Dorvodor.IQ.BusDiagnostics
         {
             lock (sync)
             {
+                bufferUsed = Math.Min(count, messageList.Count);
                 for (int i = 0; i < messageList.Count; i++)
                 {
                     messageList[i].Clear();
-                    if (i < count)
+                    if (i < bufferUsed)
                     {
                         int slot = (start + i) % ring.Length;
                         for (int b = 0; b < lengths[slot]; b++)
                             messageList[i].Add(ring[slot][b]);
                     }
                 }
-                bufferUsed = Math.Min(fresh, messageList.Count);
-                fresh = 0;
+                start = 0;
+                count = 0;
             }
         }
     }

@@ -248,7 +248,9 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is BusDiagnosticsView));
             var view = program.Ui(() => (BusDiagnosticsView)Body);
             program.Ui(() => Click(view, "pocketButtonStartStop"));
-            Assert.True(program.WaitFor(() => view.Connected && Field<PocketList>(view, "pocketListMessagesReceived").Items.Count > 0), "no bus traffic");
+            Assert.True(program.WaitFor(() => view.Connected && Field<PocketList>(view, "pocketListMessagesReceived").Items.Count > 3), "no bus traffic");
+            // Rows added to those already shown hold the new messages, not empty or earlier buffers.
+            Assert.DoesNotContain("", program.Ui(() => Field<PocketList>(view, "pocketListMessagesReceived").Items.Cast<PocketListItem>().Select(i => i.Text).ToArray()));
             Assert.Equal("1A2B", program.Ui(() => view.CableId));
             Assert.Equal("250K", program.Ui(() => view.ConnectionSpeed));
             program.Ui(() => Click(view, "pocketButtonStartStop"));

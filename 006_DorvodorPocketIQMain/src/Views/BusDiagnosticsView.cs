@@ -307,7 +307,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 				// step 2: Add rows to the bottom.
 				for (int i = totalMessages; i < totalMessages + messagesToAdd; i++)
 				{
-					string messageString = GetMessageString(messageList[i]);
+					string messageString = GetMessageString(messageList[i - totalMessages]);
 					PocketListItem item = CreatePocketListItem(messageString);
 					pocketListMessagesReceived.Items.Add(item);
 				}
