@@ -178,11 +178,6 @@ namespace Dorvodor.PocketIQ.Main.Views
                 {
                     if (radioButtonManual.Checked == true)
                     {
-                        if (proxy == null)
-                        {
-                            proxy = new System.Net.WebProxy();
-                        }
-
                         string server = textBoxExServer.Text;
 
                         if (!server.StartsWith(Strings.Http, StringComparison.CurrentCultureIgnoreCase))
@@ -190,7 +185,26 @@ namespace Dorvodor.PocketIQ.Main.Views
                             server = Strings.Http + textBoxExServer.Text;
                         }
 
-                        proxy.Address = new Uri(server + ":" + textBoxExPort.Text);
+                        Uri address;
+                        try
+                        {
+                            address = new Uri(server + ":" + textBoxExPort.Text);
+                        }
+                        catch (UriFormatException)
+                        {
+                            pocketLabelServer.Font = ErrorLabelFont;
+                            pocketLabelServer.ForeColor = Color.Red;
+                            pocketLabelPort.Font = ErrorLabelFont;
+                            pocketLabelPort.ForeColor = Color.Red;
+                            return;
+                        }
+
+                        if (proxy == null)
+                        {
+                            proxy = new System.Net.WebProxy();
+                        }
+
+                        proxy.Address = address;
 
                         if (checkBoxAuthentication.Checked)
                         {
