@@ -166,7 +166,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 				var cmConnectionDetails = AccessPointService.GetConnectionDetails(pendingNetwork);
 				// Connecting is started only when the network is neither connected nor connecting
 				// already.
-				if (cmConnectionDetails.State != CM_CONNECTION_STATE.CONNECTED && cmConnectionDetails.State != CM_CONNECTION_STATE.CONNECTING)
+				if (cmConnectionDetails == null || (cmConnectionDetails.State != CM_CONNECTION_STATE.CONNECTED && cmConnectionDetails.State != CM_CONNECTION_STATE.CONNECTING))
 				{
 					ConnectNetworkThread(null);
 				}
@@ -201,8 +201,13 @@ namespace Dorvodor.PocketIQ.Main.Views
 					if (acquireOk)
 					{
 						// The network was successfully acquired
-						View.HideBusyMessage();
-						CommonWorkspaces.Body.Show(View.PreviousView);
+						Action successAction = delegate
+						{
+							View.HideBusyMessage();
+							CommonWorkspaces.Body.Show(View.PreviousView);
+						};
+
+						RootWorkItem.Invoke(successAction);
 					}
 					else
 					{
