@@ -88,9 +88,9 @@ namespace Dorvodor.PocketIQ.Main.Views
                 return startIndex;
             }
             
-            // If the max value of our range has a timestamp that is less than the x value, then
-            // return the max value of the range.
-            if (parameters[endIndex].Timestamp < x)
+            // If the max value of our range has a timestamp that is less than or equal to the x
+            // value, then return the max value of the range.
+            if (parameters[endIndex].Timestamp <= x)
             {
                 return endIndex;
             }
@@ -100,11 +100,11 @@ namespace Dorvodor.PocketIQ.Main.Views
             // Check if the next timestamp is greater than the x value and the current timestamp
             // is less than or equal to the x value. If that is the case, then the current timestamp
             // is the one that we were looking for.
-            if (parameters[midPoint].Timestamp <= x && parameters[midPoint+1].Timestamp >= x)
+            if (parameters[midPoint].Timestamp <= x && parameters[midPoint+1].Timestamp > x)
             {
                 return midPoint;
             }
-            else if (parameters[midPoint].Timestamp < x)
+            else if (parameters[midPoint].Timestamp <= x)
             {
                 return FindForwardStepIndex(parameters, midPoint, endIndex, x);
             }
