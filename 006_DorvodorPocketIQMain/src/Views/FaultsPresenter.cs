@@ -135,8 +135,11 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         private void View_ClearFaults(object sender, System.EventArgs e)
         {
-			// SelectedModuleItem is dereferenced without a null check, so this handler relies on a
-			// module having been selected first.
+			// Nothing is cleared when no module has been selected.
+			if ( ModuleService.SelectedModuleItem == null )
+			{
+				return;
+			}
 			if ( ModuleService.SelectedModuleItem.Module.CanClearAllFaults )
 			{
 				View.ShowBusyMessage( Strings.ClearingFaults, 1000 );
