@@ -393,6 +393,7 @@ namespace Dorvodor.PocketIQ.Main.Views
       nodeActiveFaults.Nodes.Clear();
       nodeInactiveFaults.Nodes.Clear();
       pocketTreeView1.Nodes.Clear();
+      pocketTreeView1.Nodes.AddRange( new PocketTreeNode[] { nodeActiveFaults, nodeInactiveFaults } );
 
       UpdateView();
     }
