@@ -41,10 +41,10 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         void View_ResetPassword(object sender, EventArgs e)
         {
-            // An empty username is treated as a caller error rather than prompting the user.
+            // An empty username is ignored rather than prompting the user.
             if (string.IsNullOrEmpty(View.Username))
             {
-                throw new InvalidOperationException();
+                return;
             }
 
             if (MessageDialogService.Show(string.Format(Strings.ResetPasswordForUsername, View.Username), Strings.ResetPassword, MessageViewButtons.YesNo, MessageViewType.Question) == MessageViewResult.Yes)
