@@ -269,6 +269,7 @@ namespace Dorvodor.PocketIQ.Main.Views
         private void InitializeGraph()
         {
             // Clear graphed Datapoints.
+            var previouslyGraphedDatapoints = new List<Datapoint>(this.listGraphedDatapoints);
             this.listGraphedDatapoints.Clear();
 
             GraphArea ga = this.pocketLineGraph1.GraphAreas[0];
@@ -285,6 +286,9 @@ namespace Dorvodor.PocketIQ.Main.Views
             ax.Maximum = Environment.TickCount;
             ax.Minimum = ax.Maximum - GraphTimeRange;
             ax.Visible = false;
+
+            // Return rows of readings no longer graphed to their Show state and original slot.
+            this.UpdateListItems(previouslyGraphedDatapoints);
         }
 
         /// <summary>
