@@ -257,9 +257,10 @@ namespace Dorvodor.PocketIQ.Main.Views
 		void UpdateView()
 		{
 			this.View.ScanMode = this.ScanVehicleService.ScanMode;
-			// Only an adapter connection counts as connected; file and demo sessions show as
-			// disconnected.
-			this.View.VehicleConnected = (this.ConnectionService.ConnectionType == ConnectionType.Adapter);
+			// Adapter, file and demo sessions all count as connected.
+			this.View.VehicleConnected = (this.ConnectionService.ConnectionType == ConnectionType.Adapter
+				|| this.ConnectionService.ConnectionType == ConnectionType.File
+				|| this.ConnectionService.ConnectionType == ConnectionType.Demo);
 			this.View.UpdateView();
 		}
 
