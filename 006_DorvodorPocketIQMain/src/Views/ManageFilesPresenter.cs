@@ -473,8 +473,8 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         #region GeneratePreviewThreads
         /// <summary>
-        /// Runs on a pool thread. Only a FormatException is caught and turned into an error
-        /// message. Other exceptions from rendering are not caught.
+        /// Runs on a pool thread. Any exception from rendering is caught and turned into an error
+        /// message.
         /// </summary>
         private void GeneratePreviewThread(object state)
         {
@@ -491,7 +491,7 @@ namespace Dorvodor.PocketIQ.Main.Views
                 // the vehicle stored in the file.
                 fileVehicleId = fileManager.GetVehicleIdentifier(fileInfo.FullName);
             }
-            catch (FormatException ex)
+            catch (Exception ex)
             {
                 exception = ex;
             }
