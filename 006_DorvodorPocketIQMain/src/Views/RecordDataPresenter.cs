@@ -127,37 +127,40 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         void View_StopRecording(object sender, EventArgs e)
         {
-            // Stopping twice or after the recorder already stopped does nothing.
-            if (SnapshotRecorder.Recording)
+            lock (recorderAccess)
             {
-                // All final samples share one tick count so they line up as a single closing
-                // sample.
-                int tickCount = Environment.TickCount;
-
-                var datapoints = ModuleService.SelectedModuleItem.DataListCategory.GetDatapoints();
-
-                foreach (Datapoint datapoint in datapoints)
+                // Stopping twice or after the recorder already stopped does nothing.
+                if (SnapshotRecorder.Recording)
                 {
-                    datapoint.UpdateAttributes(DatapointAttributes.EnglishValue | DatapointAttributes.MetricValue);
+                    // All final samples share one tick count so they line up as a single closing
+                    // sample.
+                    int tickCount = Environment.TickCount;
 
-                    // Single throws if the module or parameter is absent from the recording or
-                    // appears more than once.
-                    SnapshotModule module = SnapshotRecorder.Modules.Single(o => o.Id == datapoint.Module.Handle);
-                    SnapshotParameterDetail parameterDetail = module.ParameterDetails.Single(o => o.Value.Id == datapoint.Id).Value;
+                    var datapoints = ModuleService.SelectedModuleItem.DataListCategory.GetDatapoints();
 
-                    SnapshotParameter parameter = new SnapshotParameter(parameterDetail, tickCount)
+                    foreach (Datapoint datapoint in datapoints)
                     {
-                        EnglishValue = datapoint.EnglishValue,
-                        MetricValue = datapoint.MetricValue
-                    };
+                        datapoint.UpdateAttributes(DatapointAttributes.EnglishValue | DatapointAttributes.MetricValue);
 
-                    SnapshotRecorder.RecordParameter(parameter);
+                        // Single throws if the module or parameter is absent from the recording or
+                        // appears more than once.
+                        SnapshotModule module = SnapshotRecorder.Modules.Single(o => o.Id == datapoint.Module.Handle);
+                        SnapshotParameterDetail parameterDetail = module.ParameterDetails.Single(o => o.Value.Id == datapoint.Id).Value;
+
+                        SnapshotParameter parameter = new SnapshotParameter(parameterDetail, tickCount)
+                        {
+                            EnglishValue = datapoint.EnglishValue,
+                            MetricValue = datapoint.MetricValue
+                        };
+
+                        SnapshotRecorder.RecordParameter(parameter);
+                    }
+
+                    // Unsubscribing before Stop keeps new datapoints from arriving once the final
+                    // sample is taken.
+                    ModuleService.SelectedModuleItem.Module.UnsubscribeDatapoints(datapoints);
+                    SnapshotRecorder.Stop();
                 }
-
-                // Unsubscribing before Stop keeps new datapoints from arriving once the final
-                // sample is taken.
-                ModuleService.SelectedModuleItem.Module.UnsubscribeDatapoints(datapoints);
-                SnapshotRecorder.Stop();
             }
         }
 
@@ -198,6 +201,8 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         void XvdsClient_FaultCodeReceived(object sender, FaultCodeReceivedEventArgs e)
         {
+            bool recorded = false;
+
             lock (recorderAccess)
             {
                 if (!SnapshotRecorder.Recording)
@@ -225,9 +230,13 @@ namespace Dorvodor.PocketIQ.Main.Views
                 };
 
                 SnapshotRecorder.RecordFault(fault);
+                recorded = true;
+            }
 
-                // The fault counter is a view property, so it is marshalled to the UI thread; the
-                // recorder write above stays under the lock.
+            // The fault counter is a view property, so it is marshalled to the UI thread; the
+            // recorder write above stays under the lock and the invoke runs after it is released.
+            if (recorded)
+            {
                 RootWorkItem.Invoke(new Action(() =>
                 {
                     View.FaultCount++;
