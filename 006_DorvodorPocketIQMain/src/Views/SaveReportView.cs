@@ -214,9 +214,9 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         public void SetDisplayedItems(IEnumerable<SelectableItem> items)
         {
-            foreach (Control control in panel1.Controls)
+            for (int i = panel1.Controls.Count - 1; i >= 0; i--)
             {
-                var pocketCheckBox = control as PocketCheckBox;
+                var pocketCheckBox = panel1.Controls[i] as PocketCheckBox;
                 if (pocketCheckBox != null)
                 {
                     pocketCheckBox.Dispose();
