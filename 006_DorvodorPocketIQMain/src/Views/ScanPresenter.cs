@@ -476,10 +476,10 @@ namespace Dorvodor.PocketIQ.Main.Views
                 }
 
                 // Show message
-                MessageViewHelper.Show(manualLoadFailList.ToString(), 
+                RootWorkItem.Invoke((Action)(() => MessageViewHelper.Show(manualLoadFailList.ToString(), 
                     string.Empty,
                     Infrastructure.BusinessObjects.MessageViewButtons.Ok,
-                    Infrastructure.BusinessObjects.MessageViewType.Error);
+                    Infrastructure.BusinessObjects.MessageViewType.Error)));
 
                 // Cancel connection
                 retVal = false;
