@@ -27,6 +27,8 @@ namespace Dorvodor.PocketIQ.Main.Views
         {
             if (disposing)
             {
+                timerUpdateView.Enabled = false;
+                timerUpdateView.Dispose();
                 imageDim.Dispose();
                 imageGreen.Dispose();
                 imageYellow.Dispose();
