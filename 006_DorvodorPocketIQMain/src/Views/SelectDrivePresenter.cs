@@ -143,18 +143,19 @@ namespace Dorvodor.PocketIQ.Main.Views
             // Matches the volume names without the leading backslash, unlike the paths returned by
             // Drive.
             usbDriveItem.Enabled = StorageCardService.AttachedStorageCards.Contains("USB Hard Disk");
-			usbDriveItem.Selected = selectedItem == usbDriveItem;
+			usbDriveItem.Selected = usbDriveItem.Enabled && selectedItem == usbDriveItem;
 
             sdCardItem.Enabled = StorageCardService.AttachedStorageCards.Contains("SDMemory");
-			sdCardItem.Selected = selectedItem == sdCardItem;
+			sdCardItem.Selected = sdCardItem.Enabled && selectedItem == sdCardItem;
 
             View.UpdateDestinationItem(usbDriveItem);
 			View.UpdateDestinationItem(sdCardItem);
 
-            // With no external drive present, internal storage is forced back to selected.
-            if (!usbDriveItem.Enabled && !sdCardItem.Enabled)
+            // With no available external drive selected, internal storage is forced back to selected.
+            if (!usbDriveItem.Selected && !sdCardItem.Selected)
 			{
 				pocketIQItem.Selected = true;
+				selectedItem = pocketIQItem;
 				View.UpdateDestinationItem(pocketIQItem);
 			}
 		}
