@@ -79,8 +79,9 @@ namespace Dorvodor.PocketIQ.Main.Views
                         }
 
                         // If no module item matches the displayed category's module,
-                        // SelectedModuleItem may still be null here and this line throws.
-                        ModuleService.SelectedModuleItem.TestCategory = displayedCategory;
+                        // SelectedModuleItem may still be null here and activation is cancelled below.
+                        if (ModuleService.SelectedModuleItem != null)
+                            ModuleService.SelectedModuleItem.TestCategory = displayedCategory;
                     }
                 }
             }
