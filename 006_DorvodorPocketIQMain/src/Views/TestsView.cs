@@ -105,8 +105,9 @@ namespace Dorvodor.PocketIQ.Main.Views
             PocketDatapointListItem item;
             foreach (var p in parameterItems)
             {
-                // Only readable parameters get a row; the rest are left out of the list.
-                if (p.Readable)
+                // Only readable parameters, or those readable with permission, get a row; the rest
+                // are left out of the list.
+                if (p.Readable || p.ReadableWithPermission)
                 {
 					item = null;
 					if (!p.Readable)
