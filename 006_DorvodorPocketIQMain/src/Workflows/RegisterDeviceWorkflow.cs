@@ -210,8 +210,8 @@ namespace Dorvodor.PocketIQ.Main.Workflows
 
             Exit();
 
-            // The callback runs after failures too, despite its name, once the views are unwound.
-            if (onSuccessAction != null)
+            // The callback runs only after success, once the views are unwound.
+            if (success && onSuccessAction != null)
             {
                 onSuccessAction();
             }
