@@ -326,40 +326,40 @@ namespace Dorvodor.PocketIQ.Controls
 		protected virtual void OnDrawComboBoxItem(DrawItemEventArgs e)
 		{
 			Rectangle bounds = e.Bounds;
-			bool flag = (e.State & DrawItemState.Disabled) == DrawItemState.Disabled;
-			bool flag2 = (e.State & DrawItemState.Focus) == DrawItemState.Focus;
-			bool flag3 = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
+			bool disabled = (e.State & DrawItemState.Disabled) == DrawItemState.Disabled;
+			bool focused = (e.State & DrawItemState.Focus) == DrawItemState.Focus;
+			bool selected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
 			Color backColor = e.BackColor;
-			if (flag3 || flag2)
+			if (selected || focused)
 			{
 				backColor = PocketIq2Style.Highlight;
 			}
 			e.DrawBackground(backColor);
-			Color color = flag ? SystemColors.GrayText : (flag2 ? SystemColors.HighlightText : Color.Black);
+			Color color = disabled ? SystemColors.GrayText : (focused ? SystemColors.HighlightText : Color.Black);
 			using (Pen pen = new Pen(color, 2f))
 			{
 				// The arrow width is forced odd so its tip falls on a whole centre pixel. A height
 				// of 40 gives a 33 by 16 arrow.
-				int num = bounds.Height - 8;
-				if (num % 2 == 0)
+				int arrowWidth = bounds.Height - 8;
+				if (arrowWidth % 2 == 0)
 				{
-					num++;
+					arrowWidth++;
 				}
-				int num2 = num / 2;
-				Rectangle rectangle = new Rectangle(bounds.Right - bounds.Height + (bounds.Height - num) / 2 - 4, bounds.Y + (bounds.Height - num2) / 2, num, num2);
+				int arrowHeight = arrowWidth / 2;
+				Rectangle rectangle = new Rectangle(bounds.Right - bounds.Height + (bounds.Height - arrowWidth) / 2 - 4, bounds.Y + (bounds.Height - arrowHeight) / 2, arrowWidth, arrowHeight);
 				if (this.dropDownButtonClicked)
 				{
 					rectangle.X++;
 					rectangle.Y++;
 				}
-				int num3 = rectangle.X + rectangle.Width / 2;
+				int arrowTipX = rectangle.X + rectangle.Width / 2;
 				// Three offset strokes on each side build the thick arrow.
-				e.Graphics.DrawLine(pen, rectangle.X + 1, rectangle.Y + 1, num3, rectangle.Y + num2);
-				e.Graphics.DrawLine(pen, rectangle.X + 2, rectangle.Y + 1, num3, rectangle.Y + num2 - 1);
-				e.Graphics.DrawLine(pen, rectangle.X + 2, rectangle.Y, num3, rectangle.Y + num2 - 2);
-				e.Graphics.DrawLine(pen, num3, rectangle.Y + num2, rectangle.Right - 2, rectangle.Y + 1);
-				e.Graphics.DrawLine(pen, num3, rectangle.Y + num2 - 1, rectangle.Right - 3, rectangle.Y + 1);
-				e.Graphics.DrawLine(pen, num3, rectangle.Y + num2 - 2, rectangle.Right - 3, rectangle.Y);
+				e.Graphics.DrawLine(pen, rectangle.X + 1, rectangle.Y + 1, arrowTipX, rectangle.Y + arrowHeight);
+				e.Graphics.DrawLine(pen, rectangle.X + 2, rectangle.Y + 1, arrowTipX, rectangle.Y + arrowHeight - 1);
+				e.Graphics.DrawLine(pen, rectangle.X + 2, rectangle.Y, arrowTipX, rectangle.Y + arrowHeight - 2);
+				e.Graphics.DrawLine(pen, arrowTipX, rectangle.Y + arrowHeight, rectangle.Right - 2, rectangle.Y + 1);
+				e.Graphics.DrawLine(pen, arrowTipX, rectangle.Y + arrowHeight - 1, rectangle.Right - 3, rectangle.Y + 1);
+				e.Graphics.DrawLine(pen, arrowTipX, rectangle.Y + arrowHeight - 2, rectangle.Right - 3, rectangle.Y);
 				// Text may not run under the arrow.
 				bounds.Width -= 1 + rectangle.Width;
 			}
@@ -423,10 +423,10 @@ namespace Dorvodor.PocketIQ.Controls
 			char c = (char)e.KeyValue;
 			if (char.IsLetterOrDigit(c))
 			{
-				int num = this.FindItemText(c.ToString());
-				if (num != -1)
+				int index = this.FindItemText(c.ToString());
+				if (index != -1)
 				{
-					this.SelectedIndex = num;
+					this.SelectedIndex = index;
 				}
 			}
 			base.OnKeyDown(e);
@@ -582,51 +582,51 @@ namespace Dorvodor.PocketIQ.Controls
 					PocketListItem pocketListItem = (PocketListItem)obj;
 					// Items are cloned so that the pop-up colours do not change the control's own
 					// items.
-					PocketListItem pocketListItem2 = (PocketListItem)pocketListItem.Clone();
-					pocketListItem2.BackColor = Color.FromArgb(0x50, 0x50, 0x50);
-					pocketListItem2.ForeColor = Color.White;
-					pocketListItem2.SubColor = Color.White;
-					this.pocketList.Items.Add(pocketListItem2);
+					PocketListItem popupItem = (PocketListItem)pocketListItem.Clone();
+					popupItem.BackColor = Color.FromArgb(0x50, 0x50, 0x50);
+					popupItem.ForeColor = Color.White;
+					popupItem.SubColor = Color.White;
+					this.pocketList.Items.Add(popupItem);
 				}
 				this.pocketList.EndUpdate();
-				int num = 0;
-				int num2 = this.pocketList.Height - this.pocketList.ClientRectangle.Height;
+				int listHeight = 0;
+				int borderHeight = this.pocketList.Height - this.pocketList.ClientRectangle.Height;
 				if (this.DrawMode == DrawMode.OwnerDrawVariable)
 				{
-					num = this.pocketList.GetTotalItemHeight() + num2;
+					listHeight = this.pocketList.GetTotalItemHeight() + borderHeight;
 				}
 				else
 				{
 					// With no items the pop-up still gets 3 rows. For example, 20 items, 8 max,
 					// item height 80 and a 2 pixel border give 8 * 80 + 2 = 642.
-					int num3 = Math.Min(this.maxDropDownItems, this.pocketList.Items.Count);
-					if (num3 == 0)
+					int rows = Math.Min(this.maxDropDownItems, this.pocketList.Items.Count);
+					if (rows == 0)
 					{
-						num3 = 3;
+						rows = 3;
 					}
-					num = num3 * this.pocketList.ItemHeight + num2;
+					listHeight = rows * this.pocketList.ItemHeight + borderHeight;
 				}
 				Point point = base.Parent.PointToScreen(base.Location);
 				// Opens below if the full height fits. Otherwise it opens on the side with more
 				// room and is cut to that room. With a screen bottom of 640, a top of 500 and a
 				// height of 40, a 642 pixel list opens above at 500 pixels tall.
-				int num4 = point.Y;
-				int num5 = Screen.PrimaryScreen.Bounds.Bottom - (point.Y + base.Height);
-				if (num <= num5)
+				int roomAbove = point.Y;
+				int roomBelow = Screen.PrimaryScreen.Bounds.Bottom - (point.Y + base.Height);
+				if (listHeight <= roomBelow)
 				{
-					this.pocketList.Height = num;
+					this.pocketList.Height = listHeight;
 					// The pop-up overlaps the control by one pixel so the two borders meet as one
 					// line.
 					this.pocketListForm.Location = new Point(point.X, point.Y + base.Height - 1);
 				}
-				else if (num4 > num5)
+				else if (roomAbove > roomBelow)
 				{
-					this.pocketList.Height = Math.Min(num, num4);
+					this.pocketList.Height = Math.Min(listHeight, roomAbove);
 					this.pocketListForm.Location = new Point(point.X, point.Y - this.pocketList.Height + 1);
 				}
 				else
 				{
-					this.pocketList.Height = num5;
+					this.pocketList.Height = roomBelow;
 					this.pocketListForm.Location = new Point(point.X, point.Y + base.Height - 1);
 				}
 				this.pocketList.Width = this.DropDownWidth;
@@ -700,11 +700,10 @@ namespace Dorvodor.PocketIQ.Controls
 			using (Graphics graphics = base.CreateGraphics())
 			{
 				SizeF sizeF = graphics.MeasureString("W", this.Font);
-				int num = base.Height - base.ClientRectangle.Height;
+				int borderHeight = base.Height - base.ClientRectangle.Height;
 				// One line of text plus the border, with one pixel above and one below. A 20.4
 				// pixel line and a 2 pixel border give 1 + 22 + 1 = 24.
-				int num2 = 1 + (int)(sizeF.Height + (float)num) + 1;
-				result = num2;
+				result = 1 + (int)(sizeF.Height + borderHeight) + 1;
 			}
 			return result;
 		}
