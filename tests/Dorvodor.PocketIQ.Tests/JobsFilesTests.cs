@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Dorvodor.PocketIQ.Tests
 {
-    // The files jobs (jobs.md J15-J24) from Home: reports, recordings, saved files, bus diagnostics, remote access.
+    // The files jobs from Home: reports, recordings, saved files, bus diagnostics, remote access.
     [Collection("Program")]
     public class JobsFilesTests : IDisposable
     {
@@ -41,7 +41,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Home();
         }
 
-        // J15: Specs/Trip > Save > Print > sections > printer > Print: the printer gets the report with its trip data.
+        // Specs/Trip > Save > Print > sections > printer > Print: the printer gets the report with its trip data.
         [Fact]
         public void PrintsAVehicleReport()
         {
@@ -63,7 +63,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J16 (issue 8): Specs/Trip > Save > Save > internal storage > vehicle ID: a PDF holding the sections chosen, listed under the ID.
+        // Specs/Trip > Save > Save > internal storage > vehicle ID: a PDF holding the sections chosen, listed under the ID.
         [Fact]
         public void SavesAVehicleReportAsPdf()
         {
@@ -79,7 +79,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(1, ShowSavedFiles(id, Text("VehicleReports")).Items.Count);
         }
 
-        // J17 (issue 8): Advanced tools > Record data > ID > session > Record, Flag, Stop: the .rec file reads back what was recorded.
+        // Advanced tools > Record data > ID > session > Record, Flag, Stop: the .rec file reads back what was recorded.
         [Fact]
         public void RecordsData()
         {
@@ -106,7 +106,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Single(reader.Bookmarks);
         }
 
-        // J18: Saved files > Recorded data > file > Play: the recording's parameters, bookmark and fault are shown.
+        // Saved files > Recorded data > file > Play: the recording's parameters, bookmark and fault are shown.
         [Fact]
         public void PlaysBackARecording()
         {
@@ -120,7 +120,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Single(program.Ui(() => Field<PocketFaultList>(Body, "pocketFaultList1").Items.Cast<object>().ToArray()));
         }
 
-        // J18 (issue 20): Saved files > Recorded data > a recording with no samples > Play says it has no data and stays in Saved files.
+        // Saved files > Recorded data > a recording with no samples > Play says it has no data and stays in Saved files.
         [Fact]
         public void AnEmptyRecordingIsNotPlayed()
         {
@@ -135,7 +135,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is RecordingFileDetailsView));
         }
 
-        // J18 (issue 20): Saved files > Recorded data > the magnifier of a file that is not a recording says so and stays in Saved files.
+        // Saved files > Recorded data > the magnifier of a file that is not a recording says so and stays in Saved files.
         [Fact]
         public void AMalformedRecordingIsNotOpened()
         {
@@ -147,7 +147,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is ManageFilesView));
         }
 
-        // J19: a recording is listed under its vehicle ID as recorded data, not among the reports.
+        // A recording is listed under its vehicle ID as recorded data, not among the reports.
         [Fact]
         public void BrowsesSavedFiles()
         {
@@ -156,7 +156,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(0, ShowSavedFiles(id, Text("VehicleReports")).Items.Count);
         }
 
-        // J20: Saved files > report > details shows the preview; Print sends the saved report to the printer.
+        // Saved files > report > details shows the preview; Print sends the saved report to the printer.
         [Fact]
         public void PreviewsAndPrintsASavedReport()
         {
@@ -180,7 +180,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J21: with a USB drive attached, Saved files > check a report > Copy puts "<id> <file>" on the drive.
+        // With a USB drive attached, Saved files > check a report > Copy puts "<id> <file>" on the drive.
         [Fact]
         public void CopiesSavedFilesToAUsbDrive()
         {
@@ -202,7 +202,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J21 (issue 20): with no USB drive, Copy asks for one; inserting it and pressing OK copies the file.
+        // With no USB drive, Copy asks for one; inserting it and pressing OK copies the file.
         [Fact]
         public void CopiesToTheUsbDriveInsertedWhenAsked()
         {
@@ -226,7 +226,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J22: Saved files > check a report > Delete removes it and its now empty vehicle folder.
+        // Saved files > check a report > Delete removes it and its now empty vehicle folder.
         [Fact]
         public void DeletesSavedFiles()
         {
@@ -239,7 +239,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.False(Directory.Exists(Path.Combine(Reports, id)));
         }
 
-        // J23: Advanced tools > Bus diagnostics > Start on J1939 Ch1: cable ID, speed and messages of the stand-in bus.
+        // Advanced tools > Bus diagnostics > Start on J1939 Ch1: cable ID, speed and messages of the stand-in bus.
         [Fact]
         public void ShowsBusDiagnostics()
         {
@@ -257,7 +257,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !view.Connected));
         }
 
-        // J24: Advanced tools > Remote access > Enable with a proxy set writes it into client32.ini (cksini then adds the
+        // Advanced tools > Remote access > Enable with a proxy set writes it into client32.ini (cksini then adds the
         // device's name) and starts the NetSupport client; Disable stops it.
         [Fact]
         public void RemoteAccessStartsTheClientWithTheProxy()

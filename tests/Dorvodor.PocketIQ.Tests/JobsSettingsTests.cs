@@ -25,7 +25,7 @@ using Xunit;
 
 namespace Dorvodor.PocketIQ.Tests
 {
-    // The device-settings jobs (jobs.md J35-J44), each run from Admin as a user runs it.
+    // The device-settings jobs, each run from Admin as a user runs it.
     [Collection("Program")]
     public class JobsSettingsTests
     {
@@ -41,7 +41,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Home();
         }
 
-        // J35: the date and time screens set the device clock and go back; an invalid date gets the program's message.
+        // The date and time screens set the device clock and go back; an invalid date gets the program's message.
         [Fact]
         public void SetDateAndTime()
         {
@@ -73,7 +73,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J35: on a new device whose own zone (Etc/UTC) is not listed, the zone shown saves; a zone whose system name
+        // On a new device whose own zone (Etc/UTC) is not listed, the zone shown saves; a zone whose system name
         // other zones share ("+03") is then saved, shows on the menu, and is the program's local time.
         [Fact]
         public void SetTimeZone()
@@ -102,7 +102,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J36: the network screen shows the associated Wi-Fi network; picking an open network in range connects to it.
+        // The network screen shows the associated Wi-Fi network; picking an open network in range connects to it.
         [Fact]
         public void ConnectToWiFiNetwork()
         {
@@ -138,7 +138,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J37: a hidden network entered by hand (WPA2-PSK) is added to the device's networks.
+        // A hidden network entered by hand (WPA2-PSK) is added to the device's networks.
         [Fact]
         public void AddHiddenWiFiNetwork()
         {
@@ -171,7 +171,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J38: static IP settings entered for the Wi-Fi adapter are applied to it and shown again; DHCP clears them.
+        // Static IP settings entered for the Wi-Fi adapter are applied to it and shown again; DHCP clears them.
         [Fact]
         public void ConfigureWiFiAdapterIPSettings()
         {
@@ -210,7 +210,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J39: a proxy entered on the proxy screen is saved, and the network screen's internet check goes through it.
+        // A proxy entered on the proxy screen is saved, and the network screen's internet check goes through it.
         [Fact]
         public void ConfigureWebProxy()
         {
@@ -246,7 +246,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J40: a network printer is added and prints its test page, edited, and deleted; a USB printer is added.
+        // A network printer is added and prints its test page, edited, and deleted; a USB printer is added.
         [Fact]
         public void ManagePrinters()
         {
@@ -289,7 +289,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J41: picking a printer on the default-printer screen moves the default to it.
+        // Picking a printer on the default-printer screen moves the default to it.
         [Fact]
         public void SetDefaultPrinter()
         {
@@ -313,7 +313,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J42: choosing a language saves it and says so.
+        // Choosing a language saves it and says so.
         [Fact]
         public void SelectLanguage()
         {
@@ -335,7 +335,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J43: choosing Metric saves the units setting.
+        // Choosing Metric saves the units setting.
         [Fact]
         public void SelectUnits()
         {
@@ -359,7 +359,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J44: brightness levels set on battery and on AC are what the screen reads back when opened again, and what
+        // Brightness levels set on battery and on AC are what the screen reads back when opened again, and what
         // a new driver reads in the next run.
         [Fact]
         public void SetScreenBrightness()

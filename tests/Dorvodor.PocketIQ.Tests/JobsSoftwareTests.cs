@@ -17,8 +17,8 @@ using Xunit;
 
 namespace Dorvodor.PocketIQ.Tests
 {
-    // The software, licence and registration jobs (jobs.md J26-J34) from Home against the licence store copy
-    // and the stand-in server. The device stays registered once J31 (or a test needing it) has registered it;
+    // The software, licence and registration jobs from Home against the licence store copy
+    // and the stand-in server. The device stays registered once the registration (or a test needing it) has registered it;
     // Owner.xml in the program folder is put back as found, so the next start (a new server) asks no migration.
     [Collection("Program")]
     public class JobsSoftwareTests : IDisposable
@@ -37,7 +37,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Home();
         }
 
-        // J26: Admin > Update device offers the served OBD II 3.2 (the example application is not entitled) and installs it.
+        // Admin > Update device offers the served OBD II 3.2 (the example application is not entitled) and installs it.
         [Fact]
         public void UpdateDeviceInstallsTheServedUpdate()
         {
@@ -49,12 +49,12 @@ namespace Dorvodor.PocketIQ.Tests
             program.Ui(() => Click(view, "buttonInstall_Click"));
             Assert.True(program.WaitFor(() => Installed(12000) != null && Installed(12000).Version == new Version(3, 2, 0, 0), 30000));
             Assert.True(program.WaitFor(() => !view.TaskRunning, 30000));
-            // Issue 20: the finished row says Installed and Install All is disabled.
+            // The finished row says Installed and Install All is disabled.
             Assert.Equal(Text("Installed"), program.Ui(() => List(view, "pocketList1").Items.Cast<PocketListItem>().Single().SubText));
             Assert.False(program.Ui(() => Field<Control>(view, "buttonInstall").Enabled));
         }
 
-        // J27: Admin > Manage applications > Install applications lists the online applications and installs the chosen one.
+        // Admin > Manage applications > Install applications lists the online applications and installs the chosen one.
         [Fact]
         public void InstallApplicationInstallsTheChosenOne()
         {
@@ -67,7 +67,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.NotNull(program.Ui(() => Installed(1)));
         }
 
-        // J28: Manage applications > Activate applications on a registered device: the server refuses the product key.
+        // Manage applications > Activate applications on a registered device: the server refuses the product key.
         [Fact]
         public void ActivateOnlineShowsTheRefusedProductKey()
         {
@@ -80,7 +80,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Field<PocketLabel>(Body, "pocketLabelError").Text == refused));
         }
 
-        // J28 typed on the on-screen keyboard in one go: once a box is full, the next keys land in the next box.
+        // Activation typed on the on-screen keyboard in one go: once a box is full, the next keys land in the next box.
         [Fact]
         public void ProductKeyTypedOnTheKeyboardFillsTheBoxesInTurn()
         {
@@ -103,7 +103,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Ui(() => Application.OpenForms["PocketKeyboardForm"].Dispose());
         }
 
-        // J29: the offline path (taken when the status refresh fails): an unregistered application, a typed code, refused.
+        // The offline path (taken when the status refresh fails): an unregistered application, a typed code, refused.
         [Fact]
         public void ActivateOfflineRefusesTheTypedCode()
         {
@@ -118,7 +118,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(Text("ActivationFailed"), program.Ui(() => Field<PocketLabel>(Body, "pocketLabelError").Text));
         }
 
-        // J30: Manage applications > Uninstall applications removes the chosen application from the store.
+        // Manage applications > Uninstall applications removes the chosen application from the store.
         [Fact]
         public void UninstallRemovesTheChosenApplication()
         {
@@ -131,7 +131,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !Texts(Body, "pocketList").Contains("OBD II")));
         }
 
-        // J31: Migrate to URS > Create new account: hardware key, account, nickname, Yes: the server registers the device.
+        // Migrate to URS > Create new account: hardware key, account, nickname, Yes: the server registers the device.
         [Fact]
         public void MigrateRegistersTheDevice()
         {
@@ -141,7 +141,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal("Shop handheld", program.Ui(() => Service<IDeviceStatusService>().DeviceNickname));
         }
 
-        // J32: Create account > Login > Forgot password > Reset > Yes: the server takes the reset.
+        // Create account > Login > Forgot password > Reset > Yes: the server takes the reset.
         [Fact]
         public void ForgotPasswordSendsATemporaryPassword()
         {
@@ -158,7 +158,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(Text("TemporaryPasswordSent"), Answer());
         }
 
-        // J33: account details of the registered device show the owner from the server.
+        // Account details of the registered device show the owner from the server.
         [Fact]
         public void AccountDetailsShowTheOwner()
         {
@@ -172,7 +172,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal("Owner Trucking", program.Ui(() => ((IAccountDetailsView)Body).CompanyName));
         }
 
-        // J34: Admin > About lists the device and the store's applications with their evaluation state.
+        // Admin > About lists the device and the store's applications with their evaluation state.
         [Fact]
         public void AboutListsTheLicences()
         {
@@ -199,7 +199,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Home();
         }
 
-        // J31 through the program, once: Migrate to URS > Create new account > hardware product key > account > nickname > Yes.
+        // Registration through the program, once: Migrate to URS > Create new account > hardware product key > account > nickname > Yes.
         private void Register()
         {
             if (registeredMessage != null)

@@ -22,7 +22,7 @@ using Module = Dorvodor.IQ.Xvds.Module;
 
 namespace Dorvodor.PocketIQ.Tests
 {
-    // The vehicle jobs (jobs.md J1-J14, J25, J45) from Home on the example vehicle file.
+    // The vehicle jobs from Home on the example vehicle file.
     [Collection("Program")]
     public class JobsVehicleTests : IDisposable
     {
@@ -40,7 +40,7 @@ namespace Dorvodor.PocketIQ.Tests
             program.Home();
         }
 
-        // J1: Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules, then goes on by itself to
+        // Home > Connect vehicle > heavy-duty scan finds, registers and lists both modules, then goes on by itself to
         // Home in its connected layout, which offers the connected jobs.
         [Fact]
         public void ScanConnectsTheExampleVehicle()
@@ -52,7 +52,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Subset(new System.Collections.Generic.HashSet<string>(home), new System.Collections.Generic.HashSet<string>(new[] { "VehicleSummary", "ViewFaults", "ViewLiveData", "DisconnectVehicle" }.Select(Text)));
         }
 
-        // Issue 14: the ignition coming on with no vehicle connected brings up the scan view, which connects the vehicle;
+        // The ignition coming on with no vehicle connected brings up the scan view, which connects the vehicle;
         // not while bus diagnostics is shown.
         [Fact]
         public void IgnitionOnConnects()
@@ -77,7 +77,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J5: Home (connected) > Disconnect vehicle > the scan view, then Home in its disconnected layout.
+        // Home (connected) > Disconnect vehicle > the scan view, then Home in its disconnected layout.
         [Fact]
         public void DisconnectReturnsHome()
         {
@@ -88,7 +88,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Empty(RootWorkItem.Services.Get<XvdsClient>().Modules);
         }
 
-        // Issue 17: key off with a module that failed to register (the connect went on without it) disconnects the vehicle and
+        // Key off with a module that failed to register (the connect went on without it) disconnects the vehicle and
         // returns to Home in its disconnected layout.
         [Fact]
         public void KeyOffWithAFailedModuleDisconnects()
@@ -113,7 +113,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => connection.ConnectionType == ConnectionType.Connected && Body is HomeView, 30000), "not connected again");
         }
 
-        // J6: Vehicle summary shows the engine's VIN and model year, and the whole make above the module tree (OBD II
+        // Vehicle summary shows the engine's VIN and model year, and the whole make above the module tree (OBD II
         // layout); tapping the active count opens Faults.
         [Fact]
         public void VehicleSummaryShowsTheEngine()
@@ -132,7 +132,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is FaultsView));
         }
 
-        // J7: Faults lists the engine's active and inactive codes; details, then its freeze frame.
+        // Faults lists the engine's active and inactive codes; details, then its freeze frame.
         [Fact]
         public void FaultDetailsAndFreezeFrame()
         {
@@ -149,7 +149,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is FreezeFrameView));
         }
 
-        // J8: Clear faults on the engine empties its fault list.
+        // Clear faults on the engine empties its fault list.
         [Fact]
         public void ClearFaultsEmptiesTheList()
         {
@@ -162,7 +162,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !engine.Module.FaultCodes.Any() && Nodes(Body, "nodeActiveFaults") + Nodes(Body, "nodeInactiveFaults") == 0));
         }
 
-        // J9: Live data: choose the engine's data list, values stream in; a datapoint opens its detail page.
+        // Live data: choose the engine's data list, values stream in; a datapoint opens its detail page.
         [Fact]
         public void LiveDataStreamsValues()
         {
@@ -178,7 +178,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Body is LiveDataDetailsView));
         }
 
-        // J10 and J11: Live data > Graph plots the first parameter, a second is added; Save > this device > vehicle id writes a recording.
+        // Live data > Graph plots the first parameter, a second is added; Save > this device > vehicle id writes a recording.
         [Fact]
         public void GraphIsSavedAsRecording()
         {
@@ -205,7 +205,7 @@ namespace Dorvodor.PocketIQ.Tests
             Directory.Delete(folder, true);
         }
 
-        // J25: Advanced tools > Scan vehicle logging starts XVDS AutoId logging; a second tap stops it.
+        // Advanced tools > Scan vehicle logging starts XVDS AutoId logging; a second tap stops it.
         [Fact]
         public void ScanVehicleLoggingToggles()
         {
@@ -217,7 +217,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.False(XvdsLogger.LoggingStarted);
         }
 
-        // J12: Specifications and trip data list the engine's vehicle info and trip values.
+        // Specifications and trip data list the engine's vehicle info and trip values.
         [Fact]
         public void SpecsAndTripData()
         {
@@ -227,7 +227,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => Tree(Body).Any(t => t.StartsWith("Engine Hours: 8412.5")) && Tree(Body).Any(t => t.StartsWith("Model Year: 2019"))), string.Join("|", program.Ui(() => Tree(Body))));
         }
 
-        // J2: Demo scan connects through the same scan view in the module-configuration mode.
+        // Demo scan connects through the same scan view in the module-configuration mode.
         [Fact]
         public void DemoScanConnects()
         {
@@ -235,7 +235,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(AutoIdScanMode.ModuleConfigurationMode, RootWorkItem.Services.Get<IScanVehicleService>().ScanMode);
         }
 
-        // J3 and J4: without their add-on licences DPF regeneration is greyed out and LMT tells that its trial has expired.
+        // Without their add-on licences DPF regeneration is greyed out and LMT tells that its trial has expired.
         [Fact]
         public void AddOnScansShowTheirGates()
         {
@@ -247,7 +247,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
         }
 
-        // J4: LMT with its evaluation running, on the example vehicle list that ./start places: application, year, then the
+        // LMT with its evaluation running, on the example vehicle list that ./start places: application, year, then the
         // transmission alone > OK connects that module, ECU by ECU, and goes on to Home.
         [Fact]
         public void LmtConnectsTheChosenModule()
@@ -260,7 +260,7 @@ namespace Dorvodor.PocketIQ.Tests
             }, "Light Medium Truck", "2019", "Transmission");
         }
 
-        // Issue 25: the example list's DPF entry scans, runs the engine's parked regeneration through the test plug-in
+        // The example list's DPF entry scans, runs the engine's parked regeneration through the test plug-in
         // (its technician id prompt answered) and ends disconnected.
         [Fact]
         public void LmtDpfEntryRunsTheRegeneration()
@@ -280,7 +280,7 @@ namespace Dorvodor.PocketIQ.Tests
             }, "Light Medium Truck", "2019", "Engine DPF regeneration");
         }
 
-        // Issue 25: a self-clearing inactive fault opened after one that can't be cleared shows Clear on its details.
+        // A self-clearing inactive fault opened after one that can't be cleared shows Clear on its details.
         [Fact]
         public void ClearShowsForAClearableFaultAfterOneThatIsNot()
         {
@@ -296,7 +296,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => ClearDrawn()), "Clear not on the screen");
         }
 
-        // Issue 25: Vehicle summary > Engine's fault count > Transmission chosen on Faults > a fault's details > Back: the
+        // Vehicle summary > Engine's fault count > Transmission chosen on Faults > a fault's details > Back: the
         // list holds the transmission's faults alone.
         [Fact]
         public void FaultListAfterDetailsHoldsTheChosenModule()
@@ -313,7 +313,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.Equal(new[] { "Transmission" }, program.Ui(() => TreeNodes(Find<PocketTreeView>(Body, "pocketTreeView1").Nodes).Select(n => n.Tag).OfType<FaultCode>().Select(f => f.Module.Name).Distinct().ToArray()));
         }
 
-        // J13: Parameters > engine session > Maximum Vehicle Speed opens the Generic plug-in's numeric editor
+        // Parameters > engine session > Maximum Vehicle Speed opens the Generic plug-in's numeric editor
         // (PluginFinder and the plug-in placed where the program looks: its folder and Tests); the new value is programmed.
         [Fact]
         public void ParameterEditedThroughThePlugin()
@@ -335,7 +335,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.StartsWith("80", program.Ui(() => { speed.UpdateAttributes(default(DatapointAttributes)); return speed.Value; }));
         }
 
-        // Issue 9: a device whose service pack is older than the plug-in's minimum bundle refuses the plug-in.
+        // A device whose service pack is older than the plug-in's minimum bundle refuses the plug-in.
         [Fact]
         public void PluginNeedsItsBundle()
         {
@@ -355,7 +355,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // Issue 9: modules that share an evaluation's usage id count one use per connect.
+        // Modules that share an evaluation's usage id count one use per connect.
         [Fact]
         public void EvaluationUseIsCountedOncePerConnect()
         {
@@ -375,7 +375,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // Issue 17: the vehicle interface refuses the modules of an evaluation that is used up; the connect fails, no use is
+        // The vehicle interface refuses the modules of an evaluation that is used up; the connect fails, no use is
         // counted, and the scan returns to Home disconnected.
         [Fact]
         public void UsedUpEvaluationIsRefused()
@@ -400,7 +400,7 @@ namespace Dorvodor.PocketIQ.Tests
             }
         }
 
-        // J14 and J45: Run tests > engine tests > Cylinder Cutout: the module's prompts are answered, its progress shown and hidden.
+        // Run tests > engine tests > Cylinder Cutout: the module's prompts are answered, its progress shown and hidden.
         [Fact]
         public void TestRunsWithTheModulesPrompts()
         {
@@ -424,7 +424,7 @@ namespace Dorvodor.PocketIQ.Tests
             Assert.True(program.WaitFor(() => !engine.RunningIOCommand));
         }
 
-        // J45: a vehicle application's text prompt (the parked regeneration's technician id) is answered and written back.
+        // A vehicle application's text prompt (the parked regeneration's technician id) is answered and written back.
         [Fact]
         public void ModuleTextPromptIsAnswered()
         {
