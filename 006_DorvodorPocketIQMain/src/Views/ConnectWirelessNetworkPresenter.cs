@@ -174,14 +174,14 @@ namespace Dorvodor.PocketIQ.Main.Views
 			else
 			{
 				// Failed to add a profile
-				Action errorAtion = delegate
+				Action errorAction = delegate
 				{
 					pendingNetwork = null;
 					View.ConnectionResult = Strings.ErrorAddingNetwork;
 					View.HideBusyMessage();
 				};
 
-				RootWorkItem.Invoke(errorAtion);
+				RootWorkItem.Invoke(errorAction);
 			}
 		}
 
@@ -215,13 +215,13 @@ namespace Dorvodor.PocketIQ.Main.Views
 						pendingNetwork = null;
 
 						// Failed to acquire connection
-						Action errorAtion = delegate
+						Action errorAction = delegate
 						{
 							View.ConnectionResult = Strings.ErrorConnectingNetwork;
 							View.HideBusyMessage();
 						};
 
-						RootWorkItem.Invoke(errorAtion);
+						RootWorkItem.Invoke(errorAction);
 					}
 				}
 			}
