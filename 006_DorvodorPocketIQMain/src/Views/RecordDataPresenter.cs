@@ -201,8 +201,6 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         void XvdsClient_FaultCodeReceived(object sender, FaultCodeReceivedEventArgs e)
         {
-            bool recorded = false;
-
             lock (recorderAccess)
             {
                 if (!SnapshotRecorder.Recording)
@@ -230,18 +228,15 @@ namespace Dorvodor.PocketIQ.Main.Views
                 };
 
                 SnapshotRecorder.RecordFault(fault);
-                recorded = true;
             }
 
             // The fault counter is a view property, so it is marshalled to the UI thread; the
             // recorder write above stays under the lock and the invoke runs after it is released.
-            if (recorded)
+            // Every path that records nothing has returned inside the lock.
+            RootWorkItem.Invoke(new Action(() =>
             {
-                RootWorkItem.Invoke(new Action(() =>
-                {
-                    View.FaultCount++;
-                }));
-            }
+                View.FaultCount++;
+            }));
         }
     }
 }
