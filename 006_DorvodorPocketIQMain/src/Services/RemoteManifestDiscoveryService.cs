@@ -215,7 +215,7 @@ namespace Dorvodor.PocketIQ.Main.Services
 		private void DiscoverManifestItemsThread()
 		{
 			int interval;
-			bool haveUpdatedManifestBefore = false;
+			// MinValue until the first successful poll, so that poll asks for everything.
 			DateTime lastUpdateDt = DateTime.MinValue;
 
 			while (Running)
@@ -226,7 +226,7 @@ namespace Dorvodor.PocketIQ.Main.Services
 				DateTime pollStartDt = DateTime.Now;
 				SO_ManifestReq manifestRequest = new SO_ManifestReq()
 				{
-					LastUpdateDt = haveUpdatedManifestBefore ? lastUpdateDt : DateTime.MinValue,
+					LastUpdateDt = lastUpdateDt,
 					LastUpdateDtSpecified = true,
 					ProductId = (int)activationCodeManagerService.ProductId,
 					ProductIdSpecified = true,
@@ -238,7 +238,6 @@ namespace Dorvodor.PocketIQ.Main.Services
 
 				if (deviceResponseCode == DeviceResponseCode.Success)
 				{
-					haveUpdatedManifestBefore = true;
 					lastUpdateDt = pollStartDt;
 
 					List<ManifestItem> allItems = WebManifestItemsToLocalManifestItems(manifestResponse.Manifest);
