@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Dorvodor.IQ.Xvds;
 using Dorvodor.PocketIQ.Controls;
@@ -153,6 +154,41 @@ namespace Dorvodor.PocketIQ.Tests
 
             Enter("abcd1234", "abcd1234");
             Assert.Equal(new[] { "310§10§abcd1234§" }, Sent());
+        }
+
+        // The module's init, message and disconnect reach the password editor on the messaging thread.
+        [Fact]
+        public void PasswordEditorTakesTheModulesMessagesOffTheScreensThread()
+        {
+            generic.ParseMessage("1§4");
+            bool check = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            Exception error = null;
+            Thread messages = new Thread(() =>
+            {
+                try
+                {
+                    foreach (string message in new[] { "201§0§10§8§0§0§0", "217§Password written§0§64", "206" })
+                    {
+                        generic.ParseMessage(message);
+                    }
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            messages.Start();
+            while (!messages.Join(10))
+            {
+                Application.DoEvents();
+            }
+            Control.CheckForIllegalCrossThreadCalls = check;
+
+            Assert.Null(error);
+            Assert.Equal("Road Speed Limit", Find<Label>("labelDescription").Text);
+            Assert.Equal(new[] { "Password written|0|64" }, dialogs.Shown);
+            Assert.Equal(new[] { "311" }, Sent());
         }
 
         // Key types by KeyPressType: 3 Numeric, 2 Alpha, 1 AlphaNumeric, 0 AllCharacters.

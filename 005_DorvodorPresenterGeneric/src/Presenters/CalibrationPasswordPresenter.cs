@@ -105,8 +105,7 @@ namespace Dorvodor.Presenter.Generic.Presenters {
         #region IGenericPresenter Members
 
         /// <summary>
-        /// Unlike the other presenters, view updates here run on the calling thread and are not
-        /// marshalled through Invoke.
+        /// Messages arrive off the UI thread, so all view work is marshalled through Invoke.
         /// </summary>
         public void ParseMessage(string message) {
             if (String.IsNullOrEmpty(message)) {
@@ -120,48 +119,54 @@ namespace Dorvodor.Presenter.Generic.Presenters {
             int messageType = int.Parse(fields[fieldIndex++]);
             switch (messageType) {
                 case MessageInit:
-                    // get the datapoint
-                    uint datapointId = Convert.ToUInt32(fields[++fieldIndex], CultureInfo.InvariantCulture);
-                    this.datapoint = this.module.CreateDatapoint(datapointId);
-                    this.datapoint.UpdateAttributes(DatapointAttributes.Descriptions);
-                    this.datapoint.UpdateDescriptions();
-                    this.ICalibrationPasswordView.DatapointDescription = this.datapoint.LongDescription;
-                    // A length that will not parse leaves maximumLength unchanged. At zero, the
-                    // check in UpdatePassword rejects every password.
-                    var maxLengthString = fields[++fieldIndex];
-                    ParseHelper.TryParse(maxLengthString, ref this.maximumLength);
-                    var keyTypeString = fields[++fieldIndex];
-                    uint keyTypeValue;
-                    ParseHelper.TryParse(keyTypeString, out keyTypeValue);
+                    this.ICalibrationPasswordView.Invoke(() => {
+                        // get the datapoint
+                        uint datapointId = Convert.ToUInt32(fields[++fieldIndex], CultureInfo.InvariantCulture);
+                        this.datapoint = this.module.CreateDatapoint(datapointId);
+                        this.datapoint.UpdateAttributes(DatapointAttributes.Descriptions);
+                        this.datapoint.UpdateDescriptions();
+                        this.ICalibrationPasswordView.DatapointDescription = this.datapoint.LongDescription;
+                        // A length that will not parse leaves maximumLength unchanged. At zero, the
+                        // check in UpdatePassword rejects every password.
+                        var maxLengthString = fields[++fieldIndex];
+                        ParseHelper.TryParse(maxLengthString, ref this.maximumLength);
+                        var keyTypeString = fields[++fieldIndex];
+                        uint keyTypeValue;
+                        ParseHelper.TryParse(keyTypeString, out keyTypeValue);
 
-                    this.ICalibrationPasswordView.MaximumPasswordLength = this.maximumLength;
-                    // The parsed number is cast straight to KeyPressType, so an unparsed value
-                    // falls back to whatever TryParse leaves in it.
-                    this.ICalibrationPasswordView.SetAllowableKeys((KeyPressType) (int) keyTypeValue);
+                        this.ICalibrationPasswordView.MaximumPasswordLength = this.maximumLength;
+                        // The parsed number is cast straight to KeyPressType, so an unparsed value
+                        // falls back to whatever TryParse leaves in it.
+                        this.ICalibrationPasswordView.SetAllowableKeys((KeyPressType) (int) keyTypeValue);
 
-                    this.showTattleTale = Convert.ToBoolean(Convert.ToInt32(fields[++fieldIndex], CultureInfo.InvariantCulture));
-                    this.SetupTattleTale(this.showTattleTale, ref fieldIndex, fields);
+                        this.showTattleTale = Convert.ToBoolean(Convert.ToInt32(fields[++fieldIndex], CultureInfo.InvariantCulture));
+                        this.SetupTattleTale(this.showTattleTale, ref fieldIndex, fields);
 
-                    this.requiresConfirmation = Convert.ToBoolean(Convert.ToInt32(fields[++fieldIndex], CultureInfo.InvariantCulture));
-                    if (this.requiresConfirmation) {
-                        this.confirmationMessage = fields[++fieldIndex];
-                    }
+                        this.requiresConfirmation = Convert.ToBoolean(Convert.ToInt32(fields[++fieldIndex], CultureInfo.InvariantCulture));
+                        if (this.requiresConfirmation) {
+                            this.confirmationMessage = fields[++fieldIndex];
+                        }
 
-                    this.UpdateView();
+                        this.UpdateView();
+                    });
                     break;
                 case MessageDisconnected:
-                    this.UpdateView();
-                    this.QuitTest();
+                    this.ICalibrationPasswordView.Invoke(() => {
+                        this.UpdateView();
+                        this.QuitTest();
+                    });
                     break;
                 case MessageShowMessage: {
-                    // show the tattletale to give feedback on whether the message was received and processed   
-                    this.UpdateView();
-                    // fieldIndex is 1 here, so the message text, the flags and the type are read
-                    // from fields 1 to 3.
-                    var message1 = fields[fieldIndex++];
-                    var flags = Convert.ToInt32(fields[fieldIndex++]);
-                    var type = Convert.ToInt32(fields[fieldIndex++]);
-                    this.ICalibrationPasswordView.ShowMessage(message1, Strings.ParameterDetails, flags, type);
+                    this.ICalibrationPasswordView.Invoke(() => {
+                        // show the tattletale to give feedback on whether the message was received and processed   
+                        this.UpdateView();
+                        // fieldIndex is 1 here, so the message text, the flags and the type are read
+                        // from fields 1 to 3.
+                        var message1 = fields[fieldIndex++];
+                        var flags = Convert.ToInt32(fields[fieldIndex++]);
+                        var type = Convert.ToInt32(fields[fieldIndex++]);
+                        this.ICalibrationPasswordView.ShowMessage(message1, Strings.ParameterDetails, flags, type);
+                    });
                     break;
                 }
             }
