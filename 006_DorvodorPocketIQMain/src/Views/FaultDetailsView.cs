@@ -48,6 +48,12 @@ namespace Dorvodor.PocketIQ.Main.Views
         public void SetDisplayedFaultCode(FaultCode fault)
         {
             pocketTreeView1.Nodes.Clear();
+            // A null fault leaves the details empty, with nothing to clear.
+            if (fault == null)
+            {
+                clearable = false;
+                return;
+            }
             pocketTreeView1.Nodes.Add(string.Format("{0}: {1}", Strings.Component, fault.Module.Name));
             pocketTreeView1.Nodes.Add(string.Format("{0}: {1}", Strings.Application, fault.Module.ApplicationName));
             pocketTreeView1.Nodes.Add(fault.Description);
