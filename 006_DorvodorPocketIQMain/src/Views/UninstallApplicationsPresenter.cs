@@ -52,23 +52,29 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         #endregion Private Properties
 
+        private bool uninstalling;
+
         #region EventHandlers
 
         private void View_Activated(object sender, GenericEventArgs<OpenNETCF.IoC.UI.ISmartPart> e)
         {
-            // Subscribes only while the view is active, so results that arrive while it is hidden
-            // produce no dialog.
+            // Subscribes while the view is active, and stays subscribed while an uninstall it
+            // started runs, so that uninstall's result still hides the busy dialog and refreshes the
+            // cache. Removing first keeps a single subscription.
+            UninstallerService.StatusChanged -= UninstallerService_StatusChanged;
             UninstallerService.StatusChanged += UninstallerService_StatusChanged;
             UpdateApplicationList();
         }
 
         private void View_Deactivated(object sender, GenericEventArgs<OpenNETCF.IoC.UI.ISmartPart> e)
         {
-            UninstallerService.StatusChanged -= UninstallerService_StatusChanged;
+            if (!uninstalling)
+                UninstallerService.StatusChanged -= UninstallerService_StatusChanged;
         }
 
         private void View_UninstallItem(object sender, GenericEventArgs<VehicleApplication> e)
         {
+            uninstalling = true;
             TaskDialogService.Show(string.Format(Strings.FormatUninstallingApplication, e.Value.Description));
             var application = ConvertVehicleApplicationToCabItem(e.Value);
             // A single item is uninstalled per request, so exactly one success or failure status
@@ -100,6 +106,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         private void UninstallSucceeded()
         {
+            uninstalling = false;
             this.TaskDialogService.Hide();
             this.MessageDialogService.Show(Strings.UninstallSucceeded, this.View.Caption, MessageViewButtons.OK, MessageViewType.Information);
             UpdateApplicationList();
@@ -107,6 +114,7 @@ namespace Dorvodor.PocketIQ.Main.Views
 
         private void UninstallFailed(ICabItem cabItem)
         {
+            uninstalling = false;
             this.TaskDialogService.Hide();
             this.MessageDialogService.Show(string.Format(Strings.FormatUninstallFailed, cabItem.GetStatusDescription()), this.View.Caption, MessageViewButtons.OK, MessageViewType.Error);
             UpdateApplicationList();
