@@ -313,7 +313,7 @@ namespace Dorvodor.PocketIQ.Controls
           topTextBounds.Width -= imageBounds.Width;
         }
       }
-      else if (item.ShowStar == true)
+      else if (item.ShowStar == true && imageStar != null)
       {
         Rectangle starBounds = this.GetStarBounds(item);
         if (item.Starred == true)
@@ -398,7 +398,7 @@ namespace Dorvodor.PocketIQ.Controls
 
     private Rectangle GetStarBounds(PocketDatapointListItem item)
     {
-      if (item.ShowStar == true)
+      if (item.ShowStar == true && this.imageStar != null)
       {
         if (item.ShowButton == true && item.ButtonRightAligned == true)
         {
